@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Tile
+{
+    public class TileTwo_X2 : TileInterface
+    {
+        public override GameObject InitPrefab(Material _material = null)
+        {
+            return base.InitPrefab(_material);
+        }
+    }
+}

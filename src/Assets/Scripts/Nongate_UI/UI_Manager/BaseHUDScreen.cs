@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+ 
+
+public class BaseHUDScreen : MonoBehaviour {
+
+	public virtual void InitIn(){}
+
+	public virtual void InitOut(){}
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EndMarker : MonoBehaviour
+{
+    public bool IsForceCamera;
+}
