@@ -23,7 +23,7 @@ public class DiffSegManager : MonoBehaviour
             Destroy(gameObject);
         }
     }
-    public DiffSegParams getParams(string resourcePath, bool useCached)
+    public DiffSegParams getParams(string resourcePath, bool useCached = true)
     {
         DiffSegParams config = null;
         if (useCached && _dictCached.TryGetValue(resourcePath, out config))
@@ -39,7 +39,7 @@ public class DiffSegManager : MonoBehaviour
         return config;
     }
 
-    public SegCoinParams getCoinParams(string resourcePath, bool useCached)
+    public SegCoinParams getCoinParams(string resourcePath, bool useCached = true)
     {
         SegCoinParams config = null;
         if (useCached && _coinCached.TryGetValue(resourcePath, out config))

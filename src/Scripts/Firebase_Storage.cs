@@ -167,7 +167,6 @@ public class Firebase_Storage : MonoBehaviour
             try
             {
                 JsonSerializer serializer = JsonSerializer.CreateDefault();
-                if (!serializer.IsCheckAdditionalContentSet())
                 {
                     serializer.CheckAdditionalContent = true;
                 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using GameDesign;
+using static GameDesign;
 
 public class HudStore : MonoBehaviour {
 

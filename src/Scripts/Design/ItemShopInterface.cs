@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-using GameDesign;
+using static GameDesign;
 using Pine.Unity;
 using UnityEngine.Purchasing;
 

@@ -34,7 +34,7 @@ public class PageListControl : MonoBehaviour {
 		SetPage (page);
 	}
 
-	public void InitNew(int num, int page)
+	public void InitNew(int num, int page = 0)
 	{
 		if (_listPage == null) {
 			_listPage = new List<Image> ();

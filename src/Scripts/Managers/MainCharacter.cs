@@ -4341,7 +4341,7 @@ public class MainCharacter : MonoBehaviour
 
     public void OnTakeTrophy(ItemConfig.TypeItem type, int value)
     {
-        if (type == ItemConfig.TypeItem._Coin)
+        if (type == ItemConfig.TypeItem._Star_)
         {
             /// check is collector
             if (SaveGame._this.dataSaveDetail._isDoubleStar || SaveGame._this.dataSaveDetail._isCollector)
@@ -4758,6 +4758,7 @@ public class MainCharacter : MonoBehaviour
         HitObstacleWhenShortJump = 2,
         HitObstacleWhenRun = 3,
         EndSpecialEvent = 4,
+        Drown = 5,
     }
 
     private enum enumTypeJump

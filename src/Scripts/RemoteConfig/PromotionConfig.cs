@@ -75,7 +75,7 @@ public class PromotionConfig : MonoBehaviour {
 			try
 			{
 				var dataLoad = Newtonsoft.Json.JsonSerializer.CreateDefault();
-				if (!dataLoad.IsCheckAdditionalContentSet()) dataLoad.CheckAdditionalContent = true;
+				dataLoad.CheckAdditionalContent = true;
 				StreamReader streamreader = new StreamReader(SavePathJSON);
 				using (Newtonsoft.Json.JsonTextReader jreader = new Newtonsoft.Json.JsonTextReader(streamreader))
 				{

@@ -1660,7 +1660,7 @@ public class HudOpenReward : MonoBehaviour
 				if (SaveGame._this.dataSaveDetail._stateConvertTrophy == 1)
 				{
 					DialogInterface.BoxConfig boxconfig = new DialogInterface.BoxConfig(700, 430, 28, 25, new Color(0f, 0f, 0f, StaticFunction.GetValueColor(50)));
-					HudController.Instance.InitDialog(Dialog.TypeDialog.Convert_Trophies, "NO MORE TROPHIES!", "We've converted your trophies to stars\nYou will enjoy it!", boxconfig, null, addViewThanks: false, disableWhenPlay: true, "NO", "OK");
+					HudController.Instance.InitDialog(Dialog.TypeDialog.Convert_Trophies, "NO MORE TROPHIES!", "We've converted your trophies to stars\nYou will enjoy it!", boxconfig, null, false, true, "NO", "OK");
 				}
 				break;
 			}

@@ -87,7 +87,7 @@ public class HudDailyRewardCollect : MonoBehaviour
 			_button.GetComponent<CanvasGroup>().DOFade(1, .5f).SetEase(Ease.InOutQuad).SetDelay(delay).OnComplete(() =>
 				{
 					_isPlayEffect = false;
-					if (HudController.Instance._currentTypeAppear == HudController.TypeAppear.NONE)
+					if (HudController.Instance._currentTypeAppear == HudController.TypeAppear.None)
 				{
 					HudController.Instance.SetDoneAppear();
 				}

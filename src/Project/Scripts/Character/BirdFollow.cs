@@ -155,7 +155,7 @@ public class BirdFollow : MonoBehaviour {
 	void SetMove()
 	{
 		_NewTarget.x = _target.x + Random.Range (0.15f, 0.7f) * (Random.value < 0.5f ? -1 : 1);
-		if (_type == PetConfigParams.PetConfig.TypePet.fly) {
+		if (_type == PetConfigParams.PetConfig.TypePet.Fly) {
 			_NewTarget.y = _target.y + Random.Range (-1f, 0.25f);
 		} else {
 			_NewTarget.y = _target.y;

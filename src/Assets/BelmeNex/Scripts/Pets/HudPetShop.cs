@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using DG.Tweening;
-using GameDesign;
-using GameDesign.FileSkyDance_Pets;
+using static GameDesign;
+using static GameDesign.FileSkyDance_Pets;
 using UnityEngine;
 using UnityEngine.UI;
 

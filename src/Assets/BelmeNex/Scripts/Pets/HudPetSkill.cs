@@ -1,5 +1,5 @@
-using GameDesign;
-using GameDesign.FileSkyDance_Pets;
+using static GameDesign;
+using static GameDesign.FileSkyDance_Pets;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-using GameDesign.FileSkyDance_Pets;
+using static GameDesign.FileSkyDance_Pets;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1084,7 +1084,7 @@ public class HudController : MonoBehaviour
 		HudCharacter3dModel._this.OffLight();
 	}
 
-	public void LoadHudEventPlaying(float waite)
+	public void LoadHudEventPlaying(float waite = 0f)
 	{
 		SetScreenStatus(ScreenStatus._SCREEN_EVENT);
 		StartCoroutine(PlayLoadHudEventPlaying(waite));
@@ -1240,7 +1240,7 @@ public class HudController : MonoBehaviour
 		switch (SaveGame._this.dataSaveDetail.dailyQuest.CurrentIndex)
 		{
 		case 0:
-			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == DailyQuest.State.NEW_QUEST)
+			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing)
 			{
 			}
 			else
@@ -1249,7 +1249,7 @@ public class HudController : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == DailyQuest.State.NEW_QUEST)
+			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing)
 			{
 			}
 			else
@@ -1258,7 +1258,7 @@ public class HudController : MonoBehaviour
 			}
 			break;
 		case 2:
-			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == DailyQuest.State.NEW_QUEST)
+			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing)
 			{
 			}
 			else
@@ -1267,7 +1267,7 @@ public class HudController : MonoBehaviour
 			}
 			break;
 		case 3:
-			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == DailyQuest.State.NEW_QUEST)
+			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing)
 			{
 			}
 			else
@@ -1276,7 +1276,7 @@ public class HudController : MonoBehaviour
 			}
 			break;
 		default:
-			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == DailyQuest.State.NEW_QUEST)
+			if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing)
 			{
 			}
 			else
@@ -1762,7 +1762,7 @@ public class HudController : MonoBehaviour
 		return false;
 	}
 
-	public void InitDialog(Dialog.TypeDialog type, string title, string desc, DialogInterface.BoxConfig config = null, object obj = null, bool No = true, bool Yes = true, string strNo = "No", string strYes = "Yes")
+	public void InitDialog(Dialog.TypeDialog type, string title, string desc = "", DialogInterface.BoxConfig config = null, object obj = null, bool No = true, bool Yes = true, string strNo = "No", string strYes = "Yes")
 	{
 		if (_dialog == null)
 		{
@@ -2688,7 +2688,7 @@ public class HudController : MonoBehaviour
 		}
 	}
 
-	public bool CheckDoneEffecctMainMenu(bool checkTouch)
+	public bool CheckDoneEffecctMainMenu(bool checkTouch = true)
 	{
 		if (_listAppear.Count > 0 && checkTouch)
 		{
@@ -2776,7 +2776,7 @@ public class HudController : MonoBehaviour
 				break;
 			case TypeAppear.Dialog_Unlock_Mode:
 			{
-				DialogInterface.BoxConfig config = new DialogInterface.BoxConfig(700.0, 430.0, 28.0, 25.0, new Color(0f, 0f, 0f, StaticFunction.GetValueColor(50)));
+				DialogInterface.BoxConfig config = new DialogInterface.BoxConfig(700, 430, 28, 25, new Color(0f, 0f, 0f, StaticFunction.GetValueColor(50)));
 				Instance.InitDialog(Dialog.TypeDialog.Comfirm, "AWESOME!", "You're ready to take a higher!", config, null, true, false, "OK", "OK");
 				break;
 			}
@@ -2785,7 +2785,7 @@ public class HudController : MonoBehaviour
 				break;
 			case TypeAppear.Dialog_Ask_Notify:
 			{
-				DialogInterface.BoxConfig config2 = new DialogInterface.BoxConfig(650.0, 380.0, 28.0, 25.0, new Color(0f, 0f, 0f, StaticFunction.GetValueColor(50)));
+				DialogInterface.BoxConfig config2 = new DialogInterface.BoxConfig(650, 380, 28, 25, new Color(0f, 0f, 0f, StaticFunction.GetValueColor(50)));
 				Instance.InitDialog(Dialog.TypeDialog.Ask_Push_Notify, "Notification!", "Would you like to be notified about free gifts?", config2, null, true, true, "No", "Yes");
 				break;
 			}

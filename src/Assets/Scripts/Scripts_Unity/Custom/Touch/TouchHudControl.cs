@@ -27,7 +27,7 @@ public class TouchHudControl : MonoBehaviour {
 	{
 		if (Input.GetMouseButtonDown(0) && Input.mousePosition.y > 200f){
 
-			if (_touchState == CameraControl.TouchState.NONE || _touchState == CameraControl.TouchState.TOUCH_UP) {
+			if (_touchState == CameraControl.TouchState.TOUCH_NONE || _touchState == CameraControl.TouchState.TOUCH_UP) {
 				
 				_touchState = CameraControl.TouchState.TOUCH_DRAG;
 
@@ -59,7 +59,7 @@ public class TouchHudControl : MonoBehaviour {
 			_touchState = CameraControl.TouchState.TOUCH_UP;
 		}
 
-		if (_touchState == CameraControl.TouchState.TOUCH_UP || _touchState == CameraControl.TouchState.NONE) {
+		if (_touchState == CameraControl.TouchState.TOUCH_UP || _touchState == CameraControl.TouchState.TOUCH_NONE) {
 
 			if( _offsetMove > -3f && _offsetMove < 3f)
 			{

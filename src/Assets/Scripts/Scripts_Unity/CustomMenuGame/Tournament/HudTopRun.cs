@@ -255,7 +255,7 @@ public class HudTopRun : BaseHUDScreen {
 		
 	//download
 
-	public static IEnumerator DownloadAvatar(Image avatar, string url, float time)
+	public static IEnumerator DownloadAvatar(Image avatar, string url, float time = 0f)
 	{
 		yield return new WaitForSeconds (time);
 

@@ -5,6 +5,11 @@ using UnityEngine.UI;
 public class HudCharacter3dModel : MonoBehaviour
 {
     public static HudCharacter3dModel _this;
+
+    public static class HudCharacter
+    {
+        public const int Link_FB_Data = 0;
+    }
     public Transform ModelObject;
     public Light _light;
 
@@ -26,7 +31,7 @@ public class HudCharacter3dModel : MonoBehaviour
     }
 
     // Hàm bật tắt hình mặc shop
-    public void InitModel(int index, int skin)
+    public void InitModel(int index, int skin = 0)
     {
         if (CharacterModel != null)
         {
@@ -39,8 +44,8 @@ public class HudCharacter3dModel : MonoBehaviour
         }
         StartLight();
         CurrentIndex = index;
-        CharacterModel CharacterModel = MainCharacter._this.GetCharacterModel(index, skin);
-        this.CharacterModel = CharacterModel;
+        CharacterModel model = MainCharacter._this.GetCharacterModel(index, skin);
+        this.CharacterModel = model;
         this.CharacterModel.transform.SetParent(ModelObject);
         this.CharacterModel.transform.localPosition = Vector3.zero;
         this.CharacterModel.transform.localEulerAngles = Vector3.zero;

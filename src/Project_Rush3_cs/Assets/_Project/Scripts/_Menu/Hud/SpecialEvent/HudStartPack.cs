@@ -143,7 +143,7 @@ public class HudStartPack : MonoBehaviour
 			CameraControl._this.EnableBlurCamera();
 			CharacterSoundPlay._this.PlaySoundButton();
 			HudController.Instance._typePromo = _typePromo;
-			HudController.Instance.InitDialog(Dialog.TypeDialog.Promotion, string.Empty, string.Empty, null, null, isError: false, isConnecting: false, "No", "Yes");
+			HudController.Instance.InitDialog(Dialog.TypeDialog.Promotion, string.Empty, string.Empty, null, null, false, false, "No", "Yes");
 			Firebase_Analytics.Analytics_special_offer_click();
 		}
 	}

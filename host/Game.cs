@@ -1,0 +1,179 @@
+// The start: plays the Unity player's part for the game's scripts (see README).
+// It loads the loading scene, runs frames, and takes taps from standard input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Game
+{
+    public class Options
+    {
+        public string DataFolder = Path.Combine(Directory.GetCurrentDirectory(), "data");
+        public string CloudFolder = Path.Combine(Directory.GetCurrentDirectory(), "cloud");
+        public int Frames = 3000;
+        public string UserId;
+        public string UserName;
+        public bool Online;
+    }
+
+    public const string FirstScene = "SceneLoading";
+
+    static readonly Assembly GameAssembly = typeof(GameManagerConrol).Assembly;
+
+    public static Options Parse(string[] args)
+    {
+        Options o = new Options();
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            string v = args[i + 1];
+            switch (args[i])
+            {
+                case "--data": o.DataFolder = Path.GetFullPath(v); break;
+                case "--cloud": o.CloudFolder = Path.GetFullPath(v); break;
+                case "--frames": o.Frames = int.Parse(v); break;
+                case "--user": o.UserId = v; break;
+                case "--user-name": o.UserName = v; break;
+                case "--online": o.Online = v == "true"; break;
+                default: throw new ArgumentException("unknown option " + args[i]);
+            }
+        }
+        return o;
+    }
+
+    // Starts the game as the player does: a fresh engine, the scenes registered, the first scene loaded.
+    public static void Start(Options o)
+    {
+        ResetStatics();
+        Engine.Init(o.DataFolder);
+        Engine.InternetReachable = o.Online;
+        Engine.LocalUserId = o.UserId;
+        Engine.LocalUserName = o.UserName ?? o.UserId;
+        Firebase.CloudStore.Folder = o.CloudFolder;
+        foreach (KeyValuePair<string, string[][]> scene in Scenes.All)
+        {
+            SceneManager.RegisterScene(scene.Key, scene.Value.Select(root => root.Select(FindType).ToArray()).ToArray());
+        }
+        SceneManager.LoadScene(FirstScene);
+    }
+
+    // Runs frames until GameManagerConrol's loading ends, then lets the main menu settle.
+    public static bool RunUntilLoaded(int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !GameManagerConrol.LoadComplete; i++)
+        {
+            Engine.Frame();
+        }
+        if (!GameManagerConrol.LoadComplete) return false;
+        Frames(60);
+        return true;
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n && !Engine.QuitRequested; i++)
+        {
+            Engine.Frame();
+        }
+    }
+
+    public static Type FindType(string name)
+    {
+        Type t = GameAssembly.GetType(name) ?? typeof(Engine).Assembly.GetType(name) ?? GameAssembly.GetTypes().FirstOrDefault(x => x.Name == name);
+        if (t == null) throw new ArgumentException("no component " + name);
+        return t;
+    }
+
+    public static Component Find(string component)
+    {
+        return UnityEngine.Object.FindObjectOfType(FindType(component)) as Component;
+    }
+
+    // Calls a method on the live scene object carrying the component, as a button's listener would.
+    public static object Tap(string component, string method, params string[] args)
+    {
+        Component target = Find(component);
+        if (target == null) throw new InvalidOperationException("no live " + component);
+        MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        if (m == null) throw new MissingMethodException(component, method);
+        ParameterInfo[] ps = m.GetParameters();
+        object[] values = new object[ps.Length];
+        for (int i = 0; i < ps.Length; i++)
+        {
+            values[i] = Convert(args[i], ps[i].ParameterType);
+        }
+        return m.Invoke(m.IsStatic ? null : target, values);
+    }
+
+    static object Convert(string arg, Type type)
+    {
+        if (type == typeof(string)) return arg;
+        if (type.IsEnum) return Enum.Parse(type, arg);
+        if (type == typeof(GameObject)) return ((Component)Find(arg)).gameObject;
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            Component c = Find(arg);
+            return c.GetComponent(type) ?? c.gameObject.AddComponent(type);
+        }
+        return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+    }
+
+    // Unity reloads the scripts' statics on each play; so does the host, for the singletons the scenes set.
+    static void ResetStatics()
+    {
+        foreach (Type t in GameAssembly.GetTypes())
+        {
+            if (t.IsGenericTypeDefinition) continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsLiteral || f.IsInitOnly) continue;
+                if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || (f.FieldType.IsClass && f.FieldType.Assembly == GameAssembly))
+                {
+                    f.SetValue(null, null);
+                }
+            }
+        }
+        GameManagerConrol.LoadComplete = false;
+    }
+
+    // The commands of standard input: tap <Component> <Method> [args], frames N, quit.
+    public static int Run(string[] args, TextReader input)
+    {
+        Options o = Parse(args);
+        Start(o);
+        if (!RunUntilLoaded(o.Frames))
+        {
+            Console.WriteLine("[host] loading did not complete in " + o.Frames + " frames");
+            return 1;
+        }
+        Console.WriteLine("[host] LoadComplete; screen " + HudController.Instance.GetLastScreenStatus());
+        string line;
+        while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            try
+            {
+                if (w[0] == "quit") break;
+                if (w[0] == "frames") Frames(int.Parse(w[1]));
+                else if (w[0] == "tap" && w.Length >= 3)
+                {
+                    object r = Tap(w[1], w[2], w.Skip(3).ToArray());
+                    Console.WriteLine("[host] " + line + (r != null ? " -> " + r : ""));
+                    Frames(1);
+                }
+                else Console.WriteLine("[host] unknown command: " + line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[host] " + line + " failed: " + (e.InnerException ?? e));
+            }
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,58 @@
+// The scene lists of the start: for each scene, its root objects, each given as the component types it carries.
+// As in Unity's scenes, the values of their fields are not written here: the engine stand-in fills blank placeholders.
+using System.Collections.Generic;
+
+public static class Scenes
+{
+    public static readonly Dictionary<string, string[][]> All = new Dictionary<string, string[][]>
+    {
+        [Game.FirstScene] = new[]
+        {
+            new[] { "LoadingScript" },
+            new[] { "LoadingControl" },
+            new[] { "GDPRControl" },
+            new[] { "LoadingMini" },
+            new[] { "Firebase_Data" },
+            new[] { "Firebase_Storage" },
+            new[] { "Firebase_Analytics" },
+            new[] { "PromotionConfig" },
+            new[] { "RemoteConfigController" },
+            new[] { "DiffSegManager" },
+        },
+        ["SceneGameplayNew"] = new[]
+        {
+            new[] { "GameManagerConrol" },
+            new[] { "UnityEngine.Camera", "CameraControl" },
+            new[] { "HudController" },
+            new[] { "HudManager" },
+            new[] { "HudMainMenu" },
+            new[] { "MainTopHud" },
+            new[] { "MainCharacter" },
+            new[] { "CharacterSoundPlay" },
+            new[] { "SegmentManager" },
+            new[] { "CoinPool" },
+            new[] { "TrophyManager" },
+            new[] { "HighJumpHintPool" },
+            new[] { "TutorialControl" },
+            new[] { "TouchControl" },
+            new[] { "TouchHudControl" },
+            new[] { "SocialController" },
+            new[] { "FBController" },
+            new[] { "Firebase_Auth" },
+            new[] { "CrossPromotionPopup" },
+            new[] { "RelicHudObject" },
+            new[] { "LocalFriendList" },
+            new[] { "HudCharacter3dModel" },
+            new[] { "EffectTeleport" },
+            new[] { "EffectTrickShot" },
+            new[] { "EffectCoinAdd" },
+            new[] { "AnimCharacterConfig" },
+            new[] { "AchivementConfig" },
+            new[] { "ShardManager" },
+            new[] { "AutoPlayAction" },
+            new[] { "ParticalFootManager" },
+            new[] { "ParticalFollowChar14" },
+            new[] { "ParticalCloudSmokeManager" },
+        },
+    };
+}
