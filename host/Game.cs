@@ -123,7 +123,8 @@ public static class Game
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
-    // Unity reloads the scripts' statics on each play; so does the host, for the singletons the scenes set.
+    // Unity reloads the scripts' statics on each play; so does the host, for the singletons: the scenes' objects go,
+    // a plain singleton that its class creates is created anew.
     static void ResetStatics()
     {
         foreach (Type t in GameAssembly.GetTypes())
@@ -132,9 +133,13 @@ public static class Game
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (f.IsLiteral || f.IsInitOnly) continue;
-                if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || (f.FieldType.IsClass && f.FieldType.Assembly == GameAssembly))
+                if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType))
                 {
                     f.SetValue(null, null);
+                }
+                else if (f.FieldType == t && f.GetValue(null) != null)
+                {
+                    f.SetValue(null, Activator.CreateInstance(t, true));
                 }
             }
         }

@@ -18,6 +18,8 @@ public static class Scenes
             new[] { "PromotionConfig" },
             new[] { "RemoteConfigController" },
             new[] { "DiffSegManager" },
+            new[] { "Pine.Unity.AdsManagerController" },
+            new[] { "WWWHandler" },
         },
         ["SceneGameplayNew"] = new[]
         {
@@ -53,6 +55,12 @@ public static class Scenes
             new[] { "ParticalFootManager" },
             new[] { "ParticalFollowChar14" },
             new[] { "ParticalCloudSmokeManager" },
+            new[] { "TextureManager" },
+            new[] { "CloudConfig" },
+            new[] { "SunFollow" },
+            new[] { "RoadPoolManager" },
+            new[] { "QualityManager" },
+            new[] { "SoundBackGroundManager" },
         },
     };
 }

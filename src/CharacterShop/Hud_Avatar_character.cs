@@ -40,14 +40,14 @@ public class HudAvatarCharacter : MonoBehaviour
     {
         for (int i = 0; i < SaveGame._this.dataSaveDetail.listCharacterShop.Count; i++)
         {
-            if (SaveGame._this.dataSaveDetail.listCharacterShop[i].state != S_Character_State.Lock)
+            if (SaveGame._this.dataSaveDetail.listCharacterShop[i].state != SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
                 _sortList.Add(i);
             }
         }
         for (int j = 0; j < SaveGame._this.dataSaveDetail.listCharacterShop.Count; j++)
         {
-            if (SaveGame._this.dataSaveDetail.listCharacterShop[j].state == S_Character_State.Lock)
+            if (SaveGame._this.dataSaveDetail.listCharacterShop[j].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
                 _sortList.Add(j);
             }
@@ -76,7 +76,7 @@ public class HudAvatarCharacter : MonoBehaviour
                 {
                     continue;
                 }
-                if (SaveGame._this.dataSaveDetail.listCharacterShop[_sortList[i]].state == S_Character_State.Lock)
+                if (SaveGame._this.dataSaveDetail.listCharacterShop[_sortList[i]].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
                 {
                     flag = false;
                 }
@@ -210,7 +210,7 @@ public class HudAvatarCharacter : MonoBehaviour
                 _listAvatar[i]._img.sprite = HudDancer.Instance.SetSpriteAvatar(indexChar, skin);
                 SetCursor(i, first);
             }
-            if (SaveGame._this.dataSaveDetail.listCharacterShop[_listAvatar[i]._index].state == S_Character_State.Lock)
+            if (SaveGame._this.dataSaveDetail.listCharacterShop[_listAvatar[i]._index].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
                 _listAvatar[i]._lock.gameObject.SetActive(value: true);
                 _listAvatar[i]._img.material = _grayScale;

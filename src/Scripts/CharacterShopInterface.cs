@@ -66,7 +66,7 @@ public class CharacterShopInterface : MonoBehaviour
         while (true)
         {
             TimeSpan _timeSpanEnd = SaveGame._this.dataSaveDetail._weeklyEvent._timeEnd - System.DateTime.Now;
-            if (SaveGame._this.dataSaveDetail._specialEvent._state != SaveGame.StateEvent.NoBegin)
+            if (SaveGame._this.dataSaveDetail._specialEvent._state != SaveGame.SpecialEvent.Status.START)
             {
                 if (_timeSpanEnd.Hours > 0)
                 {
@@ -133,7 +133,7 @@ public class CharacterShopInterface : MonoBehaviour
                 _rec.sizeDelta = new Vector2(xx - 10, yy - 10);
             }
             _perRelic.fillAmount = 0;
-            if (SaveGame._this.dataSaveDetail.listCharacterShop[indexChar].state == SaveGame.CharacterShop.StateCharacterShop.Lock)
+            if (SaveGame._this.dataSaveDetail.listCharacterShop[indexChar].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
                 _strRelicHeader.gameObject.SetActive(false);
                 s.AppendFormat("You need to unlock this dancer to use the Sacred Gear");
@@ -197,7 +197,7 @@ public class CharacterShopInterface : MonoBehaviour
             }
         }
 
-        if (skin > 0 && SaveGame._this.dataSaveDetail.listCharacterShop[index].state == SaveGame.CharacterShop.StateCharacterShop.Lock)
+        if (skin > 0 && SaveGame._this.dataSaveDetail.listCharacterShop[index].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
         {
             _btBuy.gameObject.SetActive(false);
             _btCollect.gameObject.SetActive(false);

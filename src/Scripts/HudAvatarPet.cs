@@ -37,7 +37,7 @@ public class HudAvatarPet : MonoBehaviour
                 }
                 else
                 {
-                    if (SaveGame._this.dataSaveDetail._listPet[i]._state != Save_State_Pets.Locked)
+                    if (SaveGame._this.dataSaveDetail._listPet[i]._state != SaveGame.Pets.enumPetState.locked)
                     {
                         kt = true;
                     }
@@ -45,7 +45,7 @@ public class HudAvatarPet : MonoBehaviour
                 if (kt)
                 {
                     bool add;
-                    if (SaveGame._this.dataSaveDetail._listPet[i]._state == Save_State_Pets.Locked)
+                    if (SaveGame._this.dataSaveDetail._listPet[i]._state == SaveGame.Pets.enumPetState.locked)
                     {
                         add = false;
                     }
@@ -105,7 +105,7 @@ public class HudAvatarPet : MonoBehaviour
                 avatar.readyImg.gameObject.SetActive(false);
                 avatar.fillprocess.gameObject.SetActive(false);
                 avatar.readyImg.gameObject.SetActive(false);
-                if (SaveGame._this.dataSaveDetail._listPet[HudPetShop.Instance.GetIndexPetByShop(i)]._state != Save_State_Pets.Locked)
+                if (SaveGame._this.dataSaveDetail._listPet[HudPetShop.Instance.GetIndexPetByShop(i)]._state != SaveGame.Pets.enumPetState.locked)
                 {
                     _headerAvailable.gameObject.SetActive(true);
                     _rectAvailable.gameObject.SetActive(true);
@@ -153,7 +153,7 @@ public class HudAvatarPet : MonoBehaviour
 
             }
 
-            if (SaveGame._this.dataSaveDetail._listPet[_listAvatar[i]._index]._state == Save_State_Pets.Locked)
+            if (SaveGame._this.dataSaveDetail._listPet[_listAvatar[i]._index]._state == SaveGame.Pets.enumPetState.locked)
             {
                 _listAvatar[i]._lock.gameObject.SetActive(true);
                 _listAvatar[i]._img.material = _grayScale;

@@ -307,7 +307,7 @@ public class MainTopHud : MonoBehaviour
 
     public void UpdateDailyQuest(double distance)
     {
-        if (HudController.Instance._dailyQuest.DoingDailyQuest && (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.DataSaveDetailNew.DataDailyQuest.StateQuest.None))
+        if (HudController.Instance._dailyQuest.DoingDailyQuest && (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.Doing))
         {
             double dis = HudController.Instance._dailyQuest.GetCurrentMaxDistance() - distance;
             if (dis < 0)

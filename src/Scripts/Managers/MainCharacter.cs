@@ -875,7 +875,7 @@ public class MainCharacter : MonoBehaviour
         SaveGame.DataSaveDetailNew _data = SaveGame._this.dataSaveDetail;
         for (int i = 0; i < _data.listAchivementDetail.Count; i++)
         {
-            if (_data.listAchivementDetail[i].state == SaveGame.AchivementDetail.AchivementProperty.notComplete)
+            if (_data.listAchivementDetail[i].state == SaveGame.enumQuestState.None)
             {
                 float percentComplete = GetAchivementPercentComplete(i);
                 if (percentComplete >= 100)
@@ -4021,7 +4021,7 @@ public class MainCharacter : MonoBehaviour
     public void AddCoinTrickShot(double value)
     {
         _currentCoin += value;
-        SaveGame._this.dataSaveDetail.currentCoin += value;
+        SaveGame._this.dataSaveDetail.currentCoin += (float)value;
         CheckQuestCoin(value);
     }
 

@@ -91,7 +91,7 @@ public class HudEventPlaying : MonoBehaviour
             _name.text = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_Des._propertyDetail[pro.character_id].name.ToUpper();
             _descrip.text = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_Des._propertyDetail[pro.character_id].description;
             HudCharacter3dModel._this.InitModel(pro.character_id);
-            if (SaveGame._this.dataSaveDetail.listCharacterShop[pro.character_id].state == SaveGame.CharacterShopInfo.Stage.LOCKED)
+            if (SaveGame._this.dataSaveDetail.listCharacterShop[pro.character_id].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
                 _statusReward.sprite = _rewardlock;
             }

@@ -1168,7 +1168,7 @@ public class HudOpenReward : MonoBehaviour
 
 	private void GetCharacterLikePage()
 	{
-		if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.CharacterState.Locked)
+		if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
 		{
 			_typeReward = TypeReward._UnlockChar;
 			_indexChar = 14;
@@ -1307,14 +1307,14 @@ public class HudOpenReward : MonoBehaviour
 			if (_indexChar == -1)
 			{
 				_indexChar = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetEvent_Line._propertyDetail[SaveGame._this.dataSaveDetail._specialEvent._week].pet_id;
-				if (SaveGame._this.dataSaveDetail._listPet[_indexChar]._state == SaveGame.Pets.StatePet.Locked)
+				if (SaveGame._this.dataSaveDetail._listPet[_indexChar]._state == SaveGame.Pets.enumPetState.locked)
 				{
 					_typeReward = TypeReward._UnlockPet;
 					_indexSkin = 0;
 					HudCharacter3dModel._this.InitPetModel(_indexChar);
 				}
 			}
-			else if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].state == SaveGame.CharacterShop.CharacterState.Locked)
+			else if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
 			{
 				GameDesign.FileSkyDance_Character.SheetCharacter_shard.PropertyDetail propertyDetail3 = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_shard._propertyDetail[_indexChar];
 				if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].currentShard + _valueReward >= propertyDetail3.shard)
@@ -1421,7 +1421,7 @@ public class HudOpenReward : MonoBehaviour
 			_indexSkin = 0;
 			_valueReward = propertyDetail.shard;
 			GameDesign.FileSkyDance_Character.SheetCharacter_shard.PropertyDetail propertyDetail3 = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_shard._propertyDetail[_indexChar];
-			if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].state != SaveGame.CharacterShop.CharacterState.Locked)
+			if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].state != SaveGame.CharacterShop.enumCharacterShopState.Lock)
 			{
 				_typeReward = TypeReward._ChartoStar;
 				_valueReward = 5f;
@@ -1440,7 +1440,7 @@ public class HudOpenReward : MonoBehaviour
 		case 3:
 			_typeReward = TypeReward._UnlockPet;
 			_indexChar = propertyDetail.value;
-			if (SaveGame._this.dataSaveDetail._listPet[_indexChar]._state != SaveGame.Pets.StatePet.Locked)
+			if (SaveGame._this.dataSaveDetail._listPet[_indexChar]._state != SaveGame.Pets.enumPetState.locked)
 			{
 				_typeReward = TypeReward._PettoStar;
 				_valueReward = 30f;

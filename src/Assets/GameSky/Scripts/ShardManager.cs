@@ -106,7 +106,7 @@ public class ShardManager : MonoBehaviour
 
     bool IsOwnedChar(int _index)
     {
-        if (SaveGame._this.dataSaveDetail.listCharacterShop[_index].state == SaveGame.CharacterState.LOCKED)
+        if (SaveGame._this.dataSaveDetail.listCharacterShop[_index].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
         {
             return false;
         }

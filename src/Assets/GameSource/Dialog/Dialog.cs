@@ -653,14 +653,14 @@ public class Dialog : MonoBehaviour
                     if(type == PromotionConfig.Promotion.Best_Seller)
                     {
                         int value;
-                        value = RewardDesign.GetMainValueRewardPromo(type, 1, ref key);
+                        value = RewardDesign.GetMainValueRewardPromo(type, 1, out key);
                         AddValue(key, value);
-                        value = RewardDesign.GetMainValueRewardPromo(type, 2, ref key);
+                        value = RewardDesign.GetMainValueRewardPromo(type, 2, out key);
                         AddValue(key, value);
-                        value = RewardDesign.GetMainValueRewardPromo(type, 3, ref key);
+                        value = RewardDesign.GetMainValueRewardPromo(type, 3, out key);
                         AddValue(key, value);
 
-                        value = RewardDesign.GetBonusValueRewardPromo(type, 1, ref key);
+                        value = RewardDesign.GetBonusValueRewardPromo(type, 1, out key);
                         SaveGame._this.SetUnlockCharacter(value, 0, true);
                     }
                     else if (type == PromotionConfig.Promotion.Remove_Ads)
@@ -688,9 +688,9 @@ public class Dialog : MonoBehaviour
                     else
                     {
                         int value;
-                        value = RewardDesign.GetMainValueRewardPromo(type, 1, ref key);
+                        value = RewardDesign.GetMainValueRewardPromo(type, 1, out key);
                         AddValue(key, value);
-                        value = RewardDesign.GetBonusValueRewardPromo(type, (_dialog as DialogOffer)._indexBonus, ref key);
+                        value = RewardDesign.GetBonusValueRewardPromo(type, (_dialog as DialogOffer)._indexBonus, out key);
                         AddValue(key, value);
                     }
                 }

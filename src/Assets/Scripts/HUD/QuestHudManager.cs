@@ -144,7 +144,7 @@ public class QuestHudManager : MonoBehaviour
                 if (!isPause)
                 {
                     float percent = GetPercentComplete(type, questDesign.value);
-                    if (saveGame.questState[i] == SaveGame.enumQuestState.Compleing && percent >= 100)
+                    if (saveGame.questState[i] == SaveGame.enumQuestState.NotComplete && percent >= 100)
                     {
                         SaveGame._this.dataSaveDetail.questState[i] = SaveGame.enumQuestState.Complete;
                     }
@@ -192,7 +192,7 @@ public class QuestHudManager : MonoBehaviour
 
                 listQuestHud[i].iconComplete.color = Color.white;
 
-                if (saveGame.questState[i] == SaveGame.enumQuestState.Compleing)
+                if (saveGame.questState[i] == SaveGame.enumQuestState.NotComplete)
                 {                   
                     //Current state: compleing
 
@@ -427,7 +427,7 @@ public class QuestHudManager : MonoBehaviour
 
             listQuestHud[i].iconComplete.color = Color.white;
 
-            if (listQuestStatus[i].state == SaveGame.enumQuestState.Compleing)
+            if (listQuestStatus[i].state == SaveGame.enumQuestState.NotComplete)
             {               
                 //Current state stilll compleing quest
 
@@ -475,7 +475,7 @@ public class QuestHudManager : MonoBehaviour
                 bool IsCompleteAll = true;
                 for (int i = 0; i < listQuestStatus.Length; i++)
                 {
-                    if (listQuestStatus[i].state == SaveGame.enumQuestState.Compleing)
+                    if (listQuestStatus[i].state == SaveGame.enumQuestState.NotComplete)
                     {
                         IsCompleteAll = false;
                     }

@@ -147,7 +147,7 @@ public class HudWeeklySaveOff : MonoBehaviour
         {
             TimeSpan detaltiem = new TimeSpan(0, 0, 1);
             _timeSpan -= detaltiem;
-            if (SaveGame._this.dataSaveDetail._specialEvent._state != SpecialEventState.Completed)
+            if (SaveGame._this.dataSaveDetail._specialEvent._state != SaveGame.SpecialEvent.Status.CLOSE)
             {
                 if (_timeSpan.Hours > 0)
                 {

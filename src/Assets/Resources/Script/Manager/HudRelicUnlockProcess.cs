@@ -21,7 +21,7 @@ public class HudRelicUnlockProcess : MonoBehaviour
             MainCharacter._this._indexRelicQuest != -1 &&
             TutorialControl._this.IsInTutorialState() == false &&
             SaveGame._this.dataSaveDetail._listRelic[MainCharacter._this._indexRelicQuest]._state ==
-            SaveGame.StateRelic._Inactive
+            SaveGame.Relic.StateRelic.Relic_IsON
         )
         {
             _canvasRelicUnlockStatus.gameObject.SetActive (true);

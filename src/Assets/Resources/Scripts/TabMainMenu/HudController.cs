@@ -1955,7 +1955,7 @@ public class HudController : MonoBehaviour
 			}
 			if (SaveGame._this.dataSaveDetail.dailyQuest.CurrentIndex >= 3)
 			{
-				if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.StateCharacter.Lock)
+				if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
 				{
 					if (SaveGame._this.dataSaveDetail._stateLikeFB == 0)
 					{
@@ -2017,7 +2017,7 @@ public class HudController : MonoBehaviour
 			}
 			if (SaveGame._this.dataSaveDetail._stateLikeFB == 1)
 			{
-				if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.StateCharacter.Lock)
+				if (SaveGame._this.dataSaveDetail.listCharacterShop[14].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
 				{
 					LoadLikeFB(false);
 				}

@@ -82,7 +82,7 @@ public class DialogOffer : DialogInterface {
             _bestSeller.gameObject.SetActive(true);
             //row 1
             //value
-            _bestSeller._bestRewardValue_1.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, ref typeReward).ToString("n0");
+            _bestSeller._bestRewardValue_1.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, out typeReward).ToString("n0");
             //icon
             _bestSeller._bestRewardIcon_1.sprite = GetSpriteItem(typeReward);
             //name
@@ -97,7 +97,7 @@ public class DialogOffer : DialogInterface {
             }
 
             //row 2
-            _bestSeller._bestRewardValue_2.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 2, ref typeReward).ToString("n0");
+            _bestSeller._bestRewardValue_2.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 2, out typeReward).ToString("n0");
             //icon
             _bestSeller._bestRewardIcon_2.sprite = GetSpriteItem(typeReward);
             //name
@@ -112,7 +112,7 @@ public class DialogOffer : DialogInterface {
             }
 
             //row 3
-            _bestSeller._bestRewardValue_3.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 3, ref typeReward).ToString("n0");
+            _bestSeller._bestRewardValue_3.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 3, out typeReward).ToString("n0");
             //icon
             _bestSeller._bestRewardIcon_3.sprite = GetSpriteItem(typeReward);
             //name
@@ -127,7 +127,7 @@ public class DialogOffer : DialogInterface {
             }
 
             HudController.Instance._charOffer =
-                RewardDesign.GetBonusValueRewardPromo(_typePromo, 1, ref typeReward);
+                RewardDesign.GetBonusValueRewardPromo(_typePromo, 1, out typeReward);
             HudController.Instance._skinOffer = 0;
             
             _bestSeller._characterName.text = $"Character {GameDesign.Instance._FileSkyDance_Character._SheetCharacter._propertyDetail[HudController.Instance._charOffer].name}";
@@ -146,7 +146,7 @@ public class DialogOffer : DialogInterface {
             
             _collectorPack.gameObject.SetActive(true);
             
-            var value = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, ref typeReward);
+            var value = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, out typeReward);
             
             //name
             _collectorPack._rewardName_1.text = GetNameReward(typeReward);
@@ -154,14 +154,14 @@ public class DialogOffer : DialogInterface {
             _string_1.AppendFormat(GetDesReward(typeReward), "\n");
             _collectorPack._rewardDes_1.text = _string_1.ToString();
 
-            var value_2 = RewardDesign.GetMainValueRewardPromo(_typePromo, 2, ref typeReward);
+            var value_2 = RewardDesign.GetMainValueRewardPromo(_typePromo, 2, out typeReward);
 
             //name
             _collectorPack._rewardName_2.text = GetNameReward(typeReward);
             //des
             _string_2.AppendFormat(GetDesReward(typeReward), "\n");
             _collectorPack._rewardDes_2.text = _string_2.ToString();
-            _collectorPack._bonusValue.text = RewardDesign.GetBonusValueRewardPromo( _typePromo, _indexBonus, ref typeReward).ToString("n0");
+            _collectorPack._bonusValue.text = RewardDesign.GetBonusValueRewardPromo( _typePromo, _indexBonus, out typeReward).ToString("n0");
 
             if (RewardDesign.IsValidRewardPromo((int)typeReward))
             {    
@@ -201,7 +201,7 @@ public class DialogOffer : DialogInterface {
             
             _promotion.gameObject.SetActive(true);
             //value
-            _promotion._rewardValue_1.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, ref typeReward).ToString("n0");
+            _promotion._rewardValue_1.text = RewardDesign.GetMainValueRewardPromo(_typePromo, 1, out typeReward).ToString("n0");
             //icon
             _promotion._rewardIcon_1.sprite = GetSpriteItem(typeReward);
             //name
@@ -236,7 +236,7 @@ public class DialogOffer : DialogInterface {
                     new Vector3(140, _promotion._posDes.localPosition.y);
             }
 
-            _promotion._bonusValue.text = RewardDesign.GetBonusValueRewardPromo( _typePromo, _indexBonus, ref typeReward).ToString("n0");
+            _promotion._bonusValue.text = RewardDesign.GetBonusValueRewardPromo( _typePromo, _indexBonus, out typeReward).ToString("n0");
             if (RewardDesign.IsValidRewardPromo((int)typeReward))
             {
                 _lineBonus.gameObject.SetActive(true);

@@ -79,7 +79,7 @@ public class EffectHudQuestComplete : MonoBehaviour
 
     private void CheckAndPlayCoroutine()
     {
-        if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.DailyQuest.Status.NONE)
+        if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState == SaveGame.enumQuestState.None)
         {
             // Nếu không có nhiệm vụ nào tiếp tục thì out luôn
             return;

@@ -79,7 +79,7 @@ public class HudStartPack : MonoBehaviour
 		else
 		{
 			RewardDesign.RewardPromo type = RewardDesign.RewardPromo.Coin;
-			RewardDesign.GetMainValueRewardPromo(_typePromo, 1, ref type).ToString("n0");
+			RewardDesign.GetMainValueRewardPromo(_typePromo, 1, out type).ToString("n0");
 			_icon.sprite = GetSpriteItem(type);
 			SetPosSize(new Vector3(0f, -6f), new Vector3(0.4f, 0.4f, 0.4f));
 			if (_typePromo == PromotionConfig.Promotion.Coin_Tripler || _typePromo == PromotionConfig.Promotion.Star_Doubler)

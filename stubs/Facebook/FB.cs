@@ -1,0 +1,112 @@
+// Stand-in for the Facebook SDK (Facebook.Unity), written from the game's calls: login is the host's one local user (none: cancelled); the Graph API answers "me" with that user, anything else (friends, scores) with an empty list; callbacks come at the next frame.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+
+    public delegate void HideUnityDelegate(bool isUnityShown);
+
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public enum HttpMethod { GET, POST }
+
+    public interface IResult
+    {
+        string Error { get; }
+        bool Cancelled { get; }
+        string RawResult { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+    }
+
+    public interface ILoginResult : IResult
+    {
+    }
+
+    public interface IGraphResult : IResult
+    {
+    }
+
+    class Result : ILoginResult, IGraphResult
+    {
+        public string Error { get; set; }
+        public bool Cancelled { get; set; }
+        public string RawResult { get; set; }
+        public IDictionary<string, object> ResultDictionary { get; set; }
+
+        public static Result Of(Dictionary<string, object> data) => new Result { ResultDictionary = data, RawResult = JsonConvert.SerializeObject(data) };
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; internal set; }
+
+        internal string UserId;
+    }
+
+    public static class FB
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
+
+        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
+        {
+            IsInitialized = true;
+            Later(() => onInitComplete?.Invoke());
+        }
+
+        public static void ActivateApp()
+        {
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            string id = Engine.LocalUserId;
+            Result result = new Result { Cancelled = true };
+            if (id != null)
+            {
+                AccessToken.CurrentAccessToken = new AccessToken { TokenString = "local-" + id, UserId = id };
+                result = Result.Of(new Dictionary<string, object> { { "user_id", id }, { "access_token", AccessToken.CurrentAccessToken.TokenString } });
+            }
+            Later(() => callback?.Invoke(result));
+        }
+
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+        {
+            AccessToken token = AccessToken.CurrentAccessToken;
+            Result result;
+            if (token == null) result = new Result { Error = "not logged in" };
+            else if (query.Split('?')[0].Trim('/') == "me")
+            {
+                Dictionary<string, object> picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "" } } } };
+                result = Result.Of(new Dictionary<string, object> { { "id", token.UserId }, { "name", Engine.LocalUserName }, { "picture", picture } });
+            }
+            else result = Result.Of(new Dictionary<string, object> { { "data", new List<object>() } });
+            Later(() => callback?.Invoke(result));
+        }
+
+        static void Later(Action action)
+        {
+            Action handler = null;
+            handler = () =>
+            {
+                Engine.OnFrame -= handler;
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            };
+            Engine.OnFrame += handler;
+        }
+    }
+}
