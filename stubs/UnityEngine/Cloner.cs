@@ -222,7 +222,8 @@ namespace UnityEngine
             if (Serial.IsPlain(t))
             {
                 if (filling.Contains(t) || t.IsAbstract) return null;
-                object o = Activator.CreateInstance(t, true);
+                object o = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
                 Fill(o, owner);
                 return o;
             }
