@@ -64,9 +64,11 @@ public static class Game
     // Runs frames until GameManagerConrol's loading ends, then lets the main menu settle.
     public static bool RunUntilLoaded(int maxFrames)
     {
+        string scene = null;
         for (int i = 0; i < maxFrames && !GameManagerConrol.LoadComplete; i++)
         {
             Engine.Frame();
+            if (scene != SceneManager.ActiveSceneName) Console.WriteLine("[host] scene " + (scene = SceneManager.ActiveSceneName) + " at frame " + Engine.FrameCount);
         }
         if (!GameManagerConrol.LoadComplete) return false;
         Frames(60);

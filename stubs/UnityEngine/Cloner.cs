@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             var g = new GameObject(src.name, false)
             {
-                activeSelfFlag = src.activeSelfFlag, isPlaceholder = src.isPlaceholder, tag = src.tag, layer = src.layer
+                activeSelfFlag = src.activeSelfFlag, isPlaceholder = src.isPlaceholder, anyComponent = src.anyComponent, tag = src.tag, layer = src.layer
             };
             map[src] = g;
             var st = (RectTransform)src.transform;
@@ -174,6 +174,12 @@ namespace UnityEngine
 
         Placeholder(bool asset) { this.asset = asset; }
 
+        // Fills a component a placeholder made on demand.
+        internal static void FillMade(Component c) => new Placeholder(c.go.isAsset).Fill(c, c.go);
+
+        // Fills a ScriptableObject read from Resources, as its asset would be.
+        internal static void FillAsset(ScriptableObject so) => new Placeholder(true).Fill(so, null);
+
         // Fills the components of scene roots (asset false) or of a prefab root (asset true).
         internal static void FillAll(IEnumerable<GameObject> roots, bool asset)
         {
@@ -192,7 +198,6 @@ namespace UnityEngine
                 if (!Serial.IsSerialized(f)) continue;
                 object v = f.GetValue(target);
                 if (v != null && !f.FieldType.IsValueType) continue;
-                bool hidden = f.IsDefined(typeof(HideInInspector), false);
                 if (f.FieldType.IsValueType)
                 {
                     if (Serial.IsPlain(f.FieldType)) { Fill(v, owner); f.SetValue(target, v); }
@@ -200,7 +205,7 @@ namespace UnityEngine
                 }
                 try
                 {
-                    object made = Make(f.FieldType, f.Name, owner, hidden);
+                    object made = Make(f.FieldType, f.Name, owner);
                     if (made != null) f.SetValue(target, made);
                 }
                 catch (Exception e) { Engine.PrintException(e); }
@@ -208,13 +213,14 @@ namespace UnityEngine
             filling.Remove(type);
         }
 
-        object Make(Type t, string name, GameObject owner, bool hidden)
+        object Make(Type t, string name, GameObject owner)
         {
             if (t == typeof(string)) return "";
             if (t.IsArray || Serial.IsList(t))
             {
                 Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                object one = e.IsValueType || e == typeof(string) || hidden ? null : Make(e, name, owner, false);
+                // A list starts empty, as Unity deserializes it; an array holds one element.
+                object one = e.IsValueType || e == typeof(string) || !t.IsArray ? null : Make(e, name, owner);
                 IList list = t.IsArray ? Array.CreateInstance(e, one == null ? 0 : 1) : (IList)Activator.CreateInstance(t);
                 if (one != null) { if (t.IsArray) list[0] = one; else list.Add(one); }
                 return list;
@@ -227,7 +233,7 @@ namespace UnityEngine
                 Fill(o, owner);
                 return o;
             }
-            if (hidden || !typeof(Object).IsAssignableFrom(t) || t.IsAbstract) return null;
+            if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract) return null;
             if (t == typeof(GameObject)) return Blank(name, owner);
             if (typeof(Component).IsAssignableFrom(t))
             {
@@ -239,7 +245,8 @@ namespace UnityEngine
                 foreach (var s in scripts) if (t.IsAssignableFrom(s.Key) && s.Value) return s.Value;
                 Object live = Object.FindObjectOfType(t);
                 if (live != null) return live;
-                GameObject sg = Blank(t.Name, asset ? owner : null);
+                // A script no live object carries is a prefab's: an asset, live once instantiated or shown.
+                GameObject sg = Blank(t.Name, asset ? owner : null, true);
                 Component c = sg.AddComponent(t);
                 scripts[t] = c;
                 Fill(c, sg);
@@ -247,6 +254,8 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))
             {
+                ScriptableObject shipped = Resources.LoadShipped(t);
+                if (shipped != null) return shipped;
                 var so = ScriptableObject.CreateInstance(t);
                 so.name = name;
                 if (!Serial.IsEngine(t)) Fill(so, owner);
@@ -258,9 +267,9 @@ namespace UnityEngine
         }
 
         // A blank placeholder object: a child of the owner, or a root of the scene.
-        GameObject Blank(string name, GameObject owner)
+        GameObject Blank(string name, GameObject owner, bool prefab = false)
         {
-            var g = new GameObject(name, asset) { isPlaceholder = true };
+            var g = new GameObject(name, asset || prefab) { isPlaceholder = true };
             if (owner != null) g.transform.SetParent(owner.transform, false);
             Engine.Wake(g);
             return g;

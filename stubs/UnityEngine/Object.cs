@@ -110,7 +110,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfFlag = true, isAsset, isPlaceholder, dontDestroy;
+        internal bool activeSelfFlag = true, isAsset, isPlaceholder, isSceneRoot, anyComponent, dontDestroy;
         readonly RectTransform _transform;
 
         public GameObject() : this("New Game Object") { }
@@ -148,6 +148,11 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (value && isAsset && isPlaceholder && transform.parent == null)
+            {
+                Engine.SetAsset(this, false);
+                activeSelfFlag = false;
+            }
             if (activeSelfFlag == value) return;
             bool was = activeInHierarchy;
             activeSelfFlag = value;
@@ -168,12 +173,14 @@ namespace UnityEngine
             return c;
         }
 
-        // A placeholder answers for an engine component type it lacks with a blank one.
+        // A placeholder or a scene root answers for an engine component type it lacks with a blank one (a blank child, for any type).
         Component OnDemand(Type type)
         {
-            if (!isPlaceholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract
-                || type.Assembly != typeof(GameObject).Assembly) return null;
-            return AddComponent(type);
+            if (!(isPlaceholder || isSceneRoot) || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract
+                || (type.Assembly != typeof(GameObject).Assembly && !anyComponent)) return null;
+            Component c = AddComponent(type);
+            if (type.Assembly != typeof(GameObject).Assembly) Placeholder.FillMade(c);
+            return c;
         }
 
         Component Find(Type type)
@@ -248,7 +255,13 @@ namespace UnityEngine
         public Transform parent { get => parentRef; set => SetParent(value); }
         public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        // A scene root or a placeholder holds the children the scene held: blank ones, made when first asked for.
+        public Transform GetChild(int index)
+        {
+            while (index >= children.Count && (go.isPlaceholder || go.isSceneRoot) && !go.destroyed)
+                new GameObject("child", go.isAsset) { isPlaceholder = true, anyComponent = true }.transform.SetParent(this, false);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 lossyScale => parentRef == null ? _localScale : Vector3.Scale(parentRef.lossyScale, _localScale);

@@ -45,7 +45,7 @@ namespace UnityEngine.SceneManagement
                 var made = new List<GameObject>();
                 foreach (Type[] types in roots)
                 {
-                    var g = new GameObject(types.Length > 0 ? types[0].Name : "GameObject");
+                    var g = new GameObject(types.Length > 0 ? types[0].Name : "GameObject") { isSceneRoot = true };
                     foreach (Type t in types) g.AddComponent(t);
                     made.Add(g);
                 }

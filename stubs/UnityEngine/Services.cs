@@ -178,7 +178,8 @@ namespace UnityEngine
             else if (ext == ".asset" && typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 o = ScriptableObject.CreateInstance(type);
-                JsonConvert.PopulateObject(File.ReadAllText(file), o);
+                JsonConvert.PopulateObject(File.ReadAllText(file), o, new JsonSerializerSettings { Converters = { new AssetPath() } });
+                Placeholder.FillAsset((ScriptableObject)o);
             }
             if (o != null) o.name = name;
             return o;
@@ -207,6 +208,22 @@ namespace UnityEngine
             return t;
         }
 
+        // The asset a scene's field of a ScriptableObject type holds: the one shipped under the name its asset menu gives.
+        internal static ScriptableObject LoadShipped(Type type)
+        {
+            string name = (type.GetCustomAttributes(typeof(CreateAssetMenuAttribute), false).FirstOrDefault() as CreateAssetMenuAttribute)?.fileName ?? type.Name;
+            string file = Directory.Exists(Root) ? Directory.GetFiles(Root, name + ".asset", SearchOption.AllDirectories).FirstOrDefault() : null;
+            return file == null ? null : Load(Path.GetRelativePath(Root, file)[..^6].Replace('\\', '/'), type) as ScriptableObject;
+        }
+
+        // In an .asset file, a field that holds another asset or a prefab is written as its Resources path.
+        class AssetPath : JsonConverter
+        {
+            public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s) => r.Value is string p ? Load(p, t) : null;
+            public override void WriteJson(JsonWriter w, object v, JsonSerializer s) => throw new NotSupportedException();
+        }
+
         public static ResourceRequest LoadAsync(string path) => new ResourceRequest { asset = Load(path) };
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation(true);
     }
@@ -232,8 +249,10 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public T Call<T>(string method, params object[] args) => throw new Exception("Android Java is not available.");
-        public T GetStatic<T>(string field) => throw new Exception("Android Java is not available.");
+        // A device with no other apps: objects answer with blank objects, and no other app's launch intent is found.
+        public T Call<T>(string method, params object[] args) => method == "getLaunchIntentForPackage" ? default : Blank<T>();
+        public T GetStatic<T>(string field) => Blank<T>();
+        static T Blank<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default;
         public void Dispose() { }
     }
 

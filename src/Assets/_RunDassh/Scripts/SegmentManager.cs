@@ -23,11 +23,11 @@ public class SegmentManager : MonoBehaviour
     public RoadModel _roadFirstX15;
     public RoadModel _roadFirstX20;
 
-    [Header("Tutorial")] public string _segTutorialPath;
+    [Header("Tutorial")] public string _segTutorialPath = "Segments/Tutorial";
 
     private DiffSegParams _segTutorial;
 
-    [Header("Event")] public string _segSpecialEventPath;
+    [Header("Event")] public string _segSpecialEventPath = "Segments/SpecialEvent";
 
     private DiffSegParams _segSpecialEvent;
 
@@ -39,11 +39,11 @@ public class SegmentManager : MonoBehaviour
 
     public string _segMarsNormalPath;
     public string _segMarsHardPath;
-    public string _segMarsFirstPath;
+    public string _segMarsFirstPath = "Segments/MarsFirst";
     private DiffSegParams _segMarsFirst;
-    public string _segMarsCoinPath;
+    public string _segMarsCoinPath = "Segments/MarsCoin";
     private SegCoinParams _segMarsCoin;
-    public string _segMarsRunPath;
+    public string _segMarsRunPath = "Segments/MarsRun";
     private DiffSegParams _segMarsRun;
 
     #endregion
@@ -54,11 +54,11 @@ public class SegmentManager : MonoBehaviour
 
     public string _segIceNormalPath;
     public string _segIceHardPath;
-    public string _segIceFirstPath;
+    public string _segIceFirstPath = "Segments/IceFirst";
     private DiffSegParams _segIceFirst;
-    public string _segIceCoinPath;
+    public string _segIceCoinPath = "Segments/IceCoin";
     private SegCoinParams _segIceCoin;
-    public string _segIceRunPath;
+    public string _segIceRunPath = "Segments/IceRun";
     private DiffSegParams _segIceRun;
 
     #endregion
