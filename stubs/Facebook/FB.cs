@@ -51,6 +51,8 @@ namespace Facebook.Unity
 
     public static class FB
     {
+        static FB() => Engine.OnInit += () => { IsInitialized = false; AccessToken.CurrentAccessToken = null; };
+
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;

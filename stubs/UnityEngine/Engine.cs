@@ -14,6 +14,9 @@ namespace UnityEngine
         // Raised once a frame after the scripts' LateUpdate, for tweens and other per-frame work of the stand-ins.
         public static event Action OnFrame;
 
+        // Raised when a new session starts, for the stand-ins that keep a session's state.
+        public static event Action OnInit;
+
         public static void RaiseFrame()
         {
             if (OnFrame == null) return;
@@ -49,6 +52,10 @@ namespace UnityEngine
         {
             Directory.CreateDirectory(dataFolder);
             Application.persistentDataPath = Path.GetFullPath(dataFolder);
+            // The last session's objects are gone, and what waits on them (tweens, callbacks of the next frame) with them.
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+            OnFrame = null;
+            OnInit?.Invoke();
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); asyncOps.Clear(); held.Clear(); holdDepth = 0;
             FrameCount = 0; QuitRequested = false; InternetReachable = false;
