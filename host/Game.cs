@@ -90,6 +90,15 @@ public static class Game
         return t;
     }
 
+    // A touch of the screen: fingers (screen points) down for a frame, then lifted the next.
+    public static void Touch(params Vector2[] fingers)
+    {
+        Input.SimulateTouches(fingers.Select((p, i) => new Touch { fingerId = i, position = p, phase = TouchPhase.Began }).ToArray());
+        Frames(1);
+        Input.SimulateTouches(fingers.Select((p, i) => new Touch { fingerId = i, position = p, phase = TouchPhase.Ended }).ToArray());
+        Frames(1);
+    }
+
     public static Component Find(string component)
     {
         return UnityEngine.Object.FindObjectOfType(FindType(component)) as Component;
@@ -100,16 +109,28 @@ public static class Game
     {
         Component target = Find(component);
         if (target == null) throw new InvalidOperationException("no live " + component);
-        MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-        if (m == null) throw new MissingMethodException(component, method);
-        ParameterInfo[] ps = m.GetParameters();
-        object[] values = new object[ps.Length];
-        for (int i = 0; i < ps.Length; i++)
+        // Of the overloads taking as many arguments, the first the arguments convert to (e.g. an enum name, not a component).
+        Exception failed = new MissingMethodException(component, method);
+        foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(x => x.Name == method && x.GetParameters().Length == args.Length))
         {
-            values[i] = Convert(args[i], ps[i].ParameterType);
+            ParameterInfo[] ps = m.GetParameters();
+            object[] values = new object[ps.Length];
+            try
+            {
+                for (int i = 0; i < ps.Length; i++)
+                {
+                    values[i] = Convert(args[i], ps[i].ParameterType);
+                }
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException)
+            {
+                failed = e;
+                continue;
+            }
+            return m.Invoke(m.IsStatic ? null : target, values);
         }
-        return m.Invoke(m.IsStatic ? null : target, values);
+        throw failed;
     }
 
     static object Convert(string arg, Type type)
@@ -117,6 +138,8 @@ public static class Game
         if (type == typeof(string)) return arg;
         if (type.IsEnum) return Enum.Parse(type, arg);
         if (type == typeof(GameObject)) return ((Component)Find(arg)).gameObject;
+        // A collision message (no physics engine): the collision with the named component's object, by its collider.
+        if (type == typeof(Collision)) return new Collision((Collider)Convert(arg, typeof(Collider)));
         if (typeof(Component).IsAssignableFrom(type))
         {
             Component c = Find(arg);
@@ -148,7 +171,7 @@ public static class Game
         GameManagerConrol.LoadComplete = false;
     }
 
-    // The commands of standard input: tap <Component> <Method> [args], frames N, quit.
+    // The commands of standard input: tap <Component> <Method> [args], frames N, touch x,y [x,y ...], quit.
     public static int Run(string[] args, TextReader input)
     {
         Options o = Parse(args);
@@ -168,6 +191,7 @@ public static class Game
             {
                 if (w[0] == "quit") break;
                 if (w[0] == "frames") Frames(int.Parse(w[1]));
+                else if (w[0] == "touch") Touch(w.Skip(1).Select(p => p.Split(',')).Select(p => new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture))).ToArray());
                 else if (w[0] == "tap" && w.Length >= 3)
                 {
                     object r = Tap(w[1], w[2], w.Skip(3).ToArray());

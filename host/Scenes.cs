@@ -9,9 +9,7 @@ public static class Scenes
         [Game.FirstScene] = new[]
         {
             new[] { "LoadingScript" },
-            new[] { "LoadingControl" },
-            new[] { "GDPRControl" },
-            new[] { "LoadingMini" },
+            new[] { "LoadingControl", "GDPRControl", "LoadingMini" },
             new[] { "Firebase_Data" },
             new[] { "Firebase_Storage" },
             new[] { "Firebase_Analytics" },
@@ -29,7 +27,8 @@ public static class Scenes
             new[] { "HudManager" },
             new[] { "HudMainMenu" },
             new[] { "MainTopHud" },
-            new[] { "MainCharacter", "CharacterSoundPlay", "CoinMagnet" },
+            new[] { "MainCharacter", "CharacterSoundPlay", "CoinMagnet", "TrophyMagnet", "UnityEngine.Rigidbody" },
+            new[] { "BirdFollow" },
             new[] { "SegmentManager", "Tile.TileInterface" },
             new[] { "CoinPool" },
             new[] { "TrophyManager" },
@@ -50,6 +49,13 @@ public static class Scenes
             new[] { "EffectTeleport" },
             new[] { "EffectTrickShot" },
             new[] { "EffectCoinAdd" },
+            new[] { "CoinHitCharacter" },
+            new[] { "CoinEatingEffectManager" },
+            new[] { "ButtonCoolDownManager" },
+            new[] { "FollowCharacter" },
+            new[] { "SkyboxLayerCloud" },
+            new[] { "OptimizeController" },
+            new[] { "MissionManager" },
             new[] { "AnimCharacterConfig" },
             new[] { "AchivementConfig" },
             new[] { "ShardManager" },
@@ -63,6 +69,7 @@ public static class Scenes
             new[] { "RoadPoolManager" },
             new[] { "QualityManager" },
             new[] { "SoundBackGroundManager" },
+            new[] { "VipDay14" },
         },
     };
 }

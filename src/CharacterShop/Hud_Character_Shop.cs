@@ -24,7 +24,7 @@ public class HudCharacterShop : BaseHUDScreen
     [Header("Button")]
     public RectTransform _rectTopButton;
 
-    public ButtonTitle[] _listTag;
+    public ButtonTitle[] _listTag = new ButtonTitle[4];
 
     public Tag_World _tagWorld;
 

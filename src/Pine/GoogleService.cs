@@ -23,7 +23,10 @@ public class GoogleService
     {
         _isAuthenticated = Engine.LocalUserId != null;
         Debug.Log("[GoogleService] sign in " + (_isAuthenticated ? Engine.LocalUserId : "failed: no user"));
-        onComplete?.Invoke(_isAuthenticated);
+        // The service answers later, as a real sign-in does: at the next frame.
+        Action answer = null;
+        answer = () => { Engine.OnFrame -= answer; onComplete?.Invoke(_isAuthenticated); };
+        Engine.OnFrame += answer;
     }
 
     public void SignOut()

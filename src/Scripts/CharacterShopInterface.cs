@@ -8,7 +8,7 @@ using System;
 
 public class CharacterShopInterface : MonoBehaviour
 {
-    public Skin[] _listSkin;
+    public Skin[] _listSkin = new Skin[4];
     public Button _btBuy, _btCollect;
     public Text _strUnlock, _strName, _strDecrip, _strPrice, _strPurchase;
     public VerticalLayoutGroup _verticalLayout;

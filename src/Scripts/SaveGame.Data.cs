@@ -478,8 +478,9 @@ public partial class SaveGame
         public int _numDoubleScore;
         public int _numTimeShift;
         public int _numActiveCoin;
-        public int _autoHeadStart;
-        public int _autoDoubleScore;
+        // 1 a boost is used at the next run, 2 it is off (HudActivePower toggles between them)
+        public int _autoHeadStart = 2;
+        public int _autoDoubleScore = 2;
         public bool _hadUseHeadStart;
         public bool isDoubleCoin;
         public bool _isDoubleStar;

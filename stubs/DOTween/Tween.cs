@@ -124,6 +124,8 @@ namespace DG.Tweening
         internal Tweener()
         {
             ease = Easing.OutQuad;
+            // The game's DOTween settings: time-scale independent (its dialogs and countdowns tween while Time.timeScale is 0, none calls SetUpdate).
+            unscaled = true;
         }
 
         public Tweener SetEase(Ease ease)

@@ -1,7 +1,9 @@
-// Stand-in for the Facebook SDK (Facebook.Unity), written from the game's calls: login is the host's one local user (none: cancelled); the Graph API answers "me" with that user, anything else (friends, scores) with an empty list; callbacks come at the next frame.
+// Stand-in for the Facebook SDK (Facebook.Unity), written from the game's calls: login is the host's one local user (none: cancelled); the Graph API answers "me" with that user, "me/friends" with the friends who play (the other players the cloud database stand-in holds), anything else (scores) with an empty list; callbacks come at the next frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -89,8 +91,20 @@ namespace Facebook.Unity
                 Dictionary<string, object> picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "" } } } };
                 result = Result.Of(new Dictionary<string, object> { { "id", token.UserId }, { "name", Engine.LocalUserName }, { "picture", picture } });
             }
+            else if (query.Split('?')[0].Trim('/') == "me/friends") result = Result.Of(new Dictionary<string, object> { { "data", Friends(token.UserId) } });
             else result = Result.Of(new Dictionary<string, object> { { "data", new List<object>() } });
             Later(() => callback?.Invoke(result));
+        }
+
+        // Facebook lists the friends who use the app: here, the other players who signed in with Facebook into the same cloud.
+        static List<object> Friends(string me)
+        {
+            JObject users = Firebase.Database.FirebaseDatabase.Load()["users"] as JObject;
+            return (users?.Properties().Select(p => p.Value as JObject) ?? Enumerable.Empty<JObject>())
+                .Where(u => u != null && (string)u["_FB_ID"] != null && (string)u["_FB_ID"] != "null" && (string)u["_FB_ID"] != me)
+                .Select(u => (object)new Dictionary<string, object> { { "id", (string)u["_FB_ID"] }, { "name", (string)u["_Name"] },
+                    { "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", (string)u["_AvatarURL"] ?? "" } } } } } })
+                .ToList();
         }
 
         static void Later(Action action)

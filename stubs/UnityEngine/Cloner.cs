@@ -195,8 +195,14 @@ namespace UnityEngine
             if (!filling.Add(type)) return;
             foreach (FieldInfo f in Serial.Fields(type))
             {
-                if (!Serial.IsSerialized(f)) continue;
+                // A [HideInInspector] field of a script type holds what the code makes at run time (a screen it instantiates): the scene none.
+                if (!Serial.IsSerialized(f) || f.IsDefined(typeof(HideInInspector), false) && typeof(Component).IsAssignableFrom(f.FieldType) && !Serial.IsEngine(f.FieldType)) continue;
                 object v = f.GetValue(target);
+                // An array the code sized (as long as the scene's) holds placeholders in its empty slots, each its own object;
+                // an asset's plain elements get them in the fields it left unassigned.
+                if (v is Array a && !a.GetType().GetElementType().IsValueType)
+                    for (int i = 0; i < a.Length; i++) if (a.GetValue(i) == null) { scripts.Remove(a.GetType().GetElementType()); a.SetValue(Make(a.GetType().GetElementType(), f.Name, owner), i); }
+                        else if (Serial.IsPlain(a.GetType().GetElementType())) Fill(a.GetValue(i), owner);
                 if (v != null && !f.FieldType.IsValueType) continue;
                 if (f.FieldType.IsValueType)
                 {
@@ -239,14 +245,25 @@ namespace UnityEngine
             {
                 if (Serial.IsEngine(t))
                 {
+                    // A component the object itself carries (listed with it, not a Transform) is the one the scene wired.
+                    Component own = owner?.components.FirstOrDefault(c => t.IsInstanceOfType(c) && !(c is Transform));
+                    if (own != null) return own;
                     GameObject g = Blank(name, owner);
                     return typeof(Transform).IsAssignableFrom(t) ? g.transform : g.AddComponent(t);
                 }
-                foreach (var s in scripts) if (t.IsAssignableFrom(s.Key) && s.Value) return s.Value;
-                Object live = Object.FindObjectOfType(t);
+                // Inside a prefab each field holds its own placeholder (the prefab's own components and a cycle aside), never a scene's object.
+                bool inPrefab = asset || owner != null && owner.isAsset;
+                // A scene's field holds the scene's live object first (not a placeholder made inside a prefab earlier).
+                // A scene can't reference another scene's objects: not those an earlier load kept (DontDestroyOnLoad).
+                Object live = inPrefab ? null : Engine.LiveObjects.Where(g => g.activeInHierarchy && !g.transform.root.gameObject.dontDestroy)
+                    .SelectMany(g => g.components).FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x));
                 if (live != null) return live;
-                // A script no live object carries is a prefab's: an asset, live once instantiated or shown.
-                GameObject sg = Blank(t.Name, asset ? owner : null, true);
+                foreach (var s in scripts) if (t.IsAssignableFrom(s.Key) && s.Value && !(inPrefab && s.Value.go.isPlaceholder && !filling.Contains(s.Key))) return s.Value;
+                // A script no live object carries is a prefab's: an asset, live once instantiated or shown
+                // (one a prefab-like placeholder holds is inside that prefab: its child, copied with it;
+                // not one in a field the game names prefab…, which is a prefab of its own that the code instantiates).
+                bool part = (asset || owner != null && owner.isAsset) && !name.StartsWith("prefab", StringComparison.OrdinalIgnoreCase);
+                GameObject sg = Blank(t.Name, part ? owner : null, true);
                 Component c = sg.AddComponent(t);
                 scripts[t] = c;
                 Fill(c, sg);

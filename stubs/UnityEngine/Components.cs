@@ -114,7 +114,8 @@ namespace UnityEngine
         }
     }
 
-    public class Skybox : Behaviour { public Material material { get; set; } }
+    // A skybox shows a (blank) material, as a renderer does.
+    public class Skybox : Behaviour { public Material material { get; set; } = new Material(); }
     public class Projector : Behaviour { }
 
     public class Renderer : Component

@@ -47,25 +47,28 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // The host's input lasts one frame: SimulateMouse/SimulateKey before Engine.Frame() act in that frame only.
+    // The host's input lasts one frame: SimulateMouse/SimulateKey/SimulateTouches before Engine.Frame() act in that frame only.
     public static class Input
     {
         static bool? pendingMouse, frameMouse;
         static KeyCode pendingKey, frameKey;
+        static Touch[] pendingTouches = new Touch[0], frameTouches = new Touch[0];
         public static Vector3 mousePosition { get; private set; }
-        public static bool touchSupported => false;
-        public static Touch[] touches => new Touch[0];
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        // The game runs as on a phone: a touch screen, touched only when the host simulates touches.
+        public static bool touchSupported => true;
+        public static Touch[] touches => frameTouches.ToArray();
+        public static Touch GetTouch(int index) => index >= 0 && index < frameTouches.Length ? frameTouches[index] : throw new ArgumentException("Index out of bounds.");
         public static bool GetMouseButtonDown(int button) => button == 0 && frameMouse == true;
         public static bool GetMouseButtonUp(int button) => button == 0 && frameMouse == false;
         public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && frameKey == key;
 
         public static void SimulateMouse(bool down, Vector3 position) { pendingMouse = down; mousePosition = position; }
         public static void SimulateKey(KeyCode key) => pendingKey = key;
+        public static void SimulateTouches(params Touch[] t) => pendingTouches = t;
 
-        internal static void BeginFrame() { frameMouse = pendingMouse; frameKey = pendingKey; pendingMouse = null; pendingKey = KeyCode.None; }
-        internal static void EndFrame() { frameMouse = null; frameKey = KeyCode.None; }
-        internal static void Reset() { EndFrame(); pendingMouse = null; pendingKey = KeyCode.None; mousePosition = Vector3.zero; }
+        internal static void BeginFrame() { frameMouse = pendingMouse; frameKey = pendingKey; frameTouches = pendingTouches; pendingMouse = null; pendingKey = KeyCode.None; pendingTouches = new Touch[0]; }
+        internal static void EndFrame() { frameMouse = null; frameKey = KeyCode.None; frameTouches = new Touch[0]; }
+        internal static void Reset() { EndFrame(); pendingMouse = null; pendingKey = KeyCode.None; pendingTouches = new Touch[0]; mousePosition = Vector3.zero; }
     }
 
     public static class Screen
@@ -141,7 +144,8 @@ namespace UnityEngine
     }
 
     // Resources: <output>/Assets/Resources/<path>.* ; .bytes/.txt are TextAssets, .prefab a list of component type names
-    // (one a line, the root's components), .asset the JSON of a ScriptableObject whose type is the T asked for.
+    // (one a line, the root's components; "tag: T" and "Type.field: json" lines for the root's tag and a field's value),
+    // .asset the JSON of a ScriptableObject whose type is the T asked for.
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -188,13 +192,26 @@ namespace UnityEngine
         static GameObject LoadPrefab(string file, string name)
         {
             var g = new GameObject(name, true);
+            var values = new List<string>();
             foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("//")))
             {
+                // "tag: T" is the root's tag; "Type.field: json" a serialized field's value, set once the placeholders are filled.
+                if (line.StartsWith("tag:")) { g.tag = line.Substring(4).Trim(); continue; }
+                if (line.Contains(':')) { values.Add(line); continue; }
                 Type t = FindType(line);
                 if (t == null) Debug.LogError($"Prefab {name}: no component type named {line}");
                 else g.AddComponent(t);
             }
             Placeholder.FillAll(new[] { g }, true);
+            foreach (string line in values)
+            {
+                int colon = line.IndexOf(':'), dot = line.LastIndexOf('.', colon);
+                Type t = FindType(line.Substring(0, dot));
+                // The prefab's component of that type: the root's, else the child the placeholders made for it.
+                Component c = g.GetComponentsInChildren<Component>(true).First(x => t.IsInstanceOfType(x));
+                var f = t.GetField(line.Substring(dot + 1, colon - dot - 1).Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                f.SetValue(c, JsonConvert.DeserializeObject(line.Substring(colon + 1), f.FieldType, new JsonSerializerSettings { Converters = { new AssetPath() } }));
+            }
             return g;
         }
 

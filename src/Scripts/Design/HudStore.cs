@@ -8,7 +8,7 @@ public class HudStore : MonoBehaviour {
 	public static HudStore Instance;
 
 	public RectTransform[] _listPage;
-	public ItemShopInterface[] _listItem;
+	public ItemShopInterface[] _listItem = new ItemShopInterface[13];
 	public PageListControl _pageList;
 
 	private int _currentPage;
@@ -17,6 +17,9 @@ public class HudStore : MonoBehaviour {
 	void Awake()
 	{
 		Instance = this;
+		// The scene's items sell the IAP sheet's rows in order.
+		for (int i = 0; i < this._listItem.Length; i++)
+			this._listItem [i]._storeID = GameDesign.Instance._FileSkyDance_Shop._SheetIAP._propertyDetail [i].Store_ID;
 	}
 
 	void Start()

@@ -6,7 +6,7 @@ using DG.Tweening;
 public class HudMainMenu : MonoBehaviour
 {
     public static HudMainMenu Instance;
-    public MainButtonInterface[] _listButton;
+    public MainButtonInterface[] _listButton = new MainButtonInterface[5];
     public bool _playingEffect;
     [HideInInspector]
     public TypeButton _currentButton = TypeButton.BT_None;
@@ -17,6 +17,8 @@ public class HudMainMenu : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        // The scene's buttons, in the order OnButtonClick(TypeButton) indexes them: each of its type.
+        for (int i = 0; i < _listButton.Length; i++) _listButton[i]._type = (TypeButton)i;
     }
     private void Start()
     {

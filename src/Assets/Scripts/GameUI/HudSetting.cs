@@ -275,6 +275,7 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.isSoundOn = !SaveGame._this.dataSaveDetail.isSoundOn;
         CharacterSoundPlay._this.SetSoundStatus(SaveGame._this.dataSaveDetail.isSoundOn);
+        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
         SegmentManager._this.ConfigSoundForDecord();
     }
@@ -283,6 +284,7 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.isMusicOn = !SaveGame._this.dataSaveDetail.isMusicOn;
         SoundBackGroundManager._this.SetMusicStatus(SaveGame._this.dataSaveDetail.isMusicOn);
+        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
 
@@ -290,12 +292,14 @@ public class HudSetting : BaseHUDScreen
     {
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.enabledNotify = !SaveGame._this.dataSaveDetail.enabledNotify;
+        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
     public void OnButtonTopFriend()
     {
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail._isTopFriend = !SaveGame._this.dataSaveDetail._isTopFriend;
+        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
     
@@ -304,6 +308,7 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail._isShadow = !SaveGame._this.dataSaveDetail._isShadow;
         MainCharacter._this.UpdateShadow(SaveGame._this.dataSaveDetail._isShadow);
+        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
 

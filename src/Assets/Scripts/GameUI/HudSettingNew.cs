@@ -6,7 +6,7 @@ using DG.Tweening;
 
 public class HudSettingNew : BaseHUDScreen
 {    
-    public ButtonTitle[] _listTag;
+    public ButtonTitle[] _listTag = new ButtonTitle[3];
     public RectTransform _rectButton;
     public Tag_Challenge _tagChallenge;
     public Tag_TopRun _tagTopRun;

@@ -19,7 +19,7 @@ public class HudShopNew : BaseHUDScreen
 
     private Tag _tag;
 
-	public ButtonTitle[] _listTag;
+	public ButtonTitle[] _listTag = new ButtonTitle[2];
 	public RectTransform _tagStore;
 	public RectTransform _tagPromos;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,7 +13,7 @@ public class EffectFriendChallenge : EffectInstant
 
 	public Sprite _icon;
 
-	public Sprite[] _auth_avatars;
+	public Sprite[] _auth_avatars = Enumerable.Range(1, 20).Select(i => new Sprite { name = "friend_" + i }).ToArray();
 
 	private Dictionary<string, Sprite> _dictImage;
 

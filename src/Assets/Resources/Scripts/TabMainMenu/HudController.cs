@@ -190,7 +190,7 @@ public class HudController : MonoBehaviour
 	[HideInInspector]
 	public HudShopNew _hudShop;
 
-	public HudShopNew prefabHUDShop;
+	public HudShopNew prefabHUDShop = Resources.Load<HudShopNew>("Hud/HudShop");
 
 	[HideInInspector]
 	public DailyRewardView _hudDailyInfo;

@@ -10,7 +10,7 @@ public class HudTopRun : BaseHUDScreen {
 
 	public RectTransform _rectButton;
 
-	public ButtonTitle[] _listTag;
+	public ButtonTitle[] _listTag = new ButtonTitle[2];
 	private Tag _tag;
 
 	public HudFriendList _tagFriendList;

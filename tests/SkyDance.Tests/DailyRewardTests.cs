@@ -1,0 +1,136 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Daily reward (30-day sheet, count-down to the reset hour) and VIP 14 days, from the main menu.
+public class DailyRewardTests
+{
+    static HudController Hud => HudController.Instance;
+    static SaveGame.DataSaveDetailNew Data => SaveGame._this.dataSaveDetail;
+    static SaveGame.DailyReward Daily => SaveGame._this.dataSaveDetail._dailyReward;
+
+    // A player past the tutorial (the daily reward shows only then); `set` changes the saved progress before the start.
+    static Game.Options Start(Game.Options o = null, Action set = null)
+    {
+        o = Play.ToMenu(o);
+        Data.StateTutorial = SaveGame.StateTutorial.Complete;
+        set?.Invoke();
+        SaveGame._this.DataSave();
+        return Play.ToMenu(o);
+    }
+
+    // The reward screen's tap to continue, then its coin count-up and close.
+    static void Continue()
+    {
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Game.Frames(150);
+    }
+
+    [Fact]
+    public void First_start_collects_day_1_a_start_before_the_reset_grants_nothing_a_start_after_it_collects_day_2()
+    {
+        Game.Options o = Start();
+        Assert.Equal(HudController.ScreenStatus._VIEW_DAILY_REWARD, Hud.GetLastScreenStatus()); // opened after loading
+        Assert.Equal("Day 1", Hud._hudDailyRewardCollect._textDay.text);
+        Game.Tap("DailyRewardView", "OnButtonExit");
+        Game.Frames(60);
+        Assert.Equal(HudController.ScreenStatus._MAINMENU, Hud.GetLastScreenStatus());
+        Game.Tap("HudDailyRewardCollect", "OnButtonOpen");
+        Game.Frames(60);
+        Game.Tap("DayReward", "OnButtonClame", "0");
+        Continue();
+        Assert.Equal(500f, Data.currentCoin); // design day 1: coins 500
+        Assert.Equal(1, Daily._day);
+        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._state);
+        Assert.True(Daily._nextTime > DateTime.Now);
+        Assert.Null(Hud._hudDailyInfo);
+        Assert.Equal("Day 2", Hud._hudDailyRewardCollect._textDay.text);
+        SaveGame._this.DataSave(); // the game writes its save file at other moments; the claim is in dataSaveDetail
+
+        Play.ToMenu(o); // before the reset hour: the count-down, and the day can't be claimed
+        Assert.Equal(HudController.ScreenStatus._MAINMENU, Hud.GetLastScreenStatus());
+        Game.Frames(40);
+        Assert.True(Hud._hudDailyRewardCollect.timeInfo.gameObject.activeSelf);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", Hud._hudDailyRewardCollect.timeInfo.text);
+        Game.Tap("HudDailyRewardCollect", "OnButtonOpen");
+        Game.Frames(60);
+        Game.Tap("DayReward", "OnButtonClame", "1");
+        Game.Frames(60);
+        Assert.Null(Hud._hudOpenReward);
+        Assert.Equal(500f, Data.currentCoin);
+        Assert.Equal(1, Daily._day);
+
+        Daily._nextTime = DateTime.Now.AddSeconds(-1); // the reset hour has passed
+        SaveGame._this.DataSave();
+        Play.ToMenu(o);
+        Assert.Equal(HudController.ScreenStatus._VIEW_DAILY_REWARD, Hud.GetLastScreenStatus());
+        Game.Tap("DayReward", "OnButtonClame", "1");
+        Continue();
+        Assert.Equal(5f, Data._star); // design day 2: stars 5
+        Assert.Equal(500f, Data.currentCoin);
+        Assert.Equal(2, Daily._day);
+        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._state);
+    }
+
+    [Fact]
+    public void Timers_turn_the_daily_reward_and_the_VIP_active_when_their_time_comes()
+    {
+        Start(set: () => { Daily.SetNextTimeReset(); Daily.SetNextTimeVip14(); });
+        Game.Frames(40);
+        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._stateVip14);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", Hud._vip14._time.text);
+        Game.Tap("VipDay14", "OnButton"); // still counting down: no reward
+        Game.Frames(30);
+        Assert.Null(Hud._hudOpenReward);
+
+        Daily._nextTime = Daily._nextTimeVip = DateTime.Now.AddSeconds(-1);
+        Game.Frames(40);
+        Assert.Equal(SaveGame.DailyReward.State._ACTIVE, Daily._state);
+        Assert.Equal(SaveGame.DailyReward.State._ACTIVE, Daily._stateVip14);
+        Assert.False(Hud._hudDailyRewardCollect.timeInfo.gameObject.activeSelf);
+        Assert.True(Hud._vip14._button.GetComponent<UnityEngine.UI.Button>().interactable);
+    }
+
+    [Fact]
+    public void VIP_gives_a_day_share_of_the_design_totals_and_its_last_day_ends_it()
+    {
+        // Bought VIP (nothing in this code sells it): active on its first day.
+        Start(set: () => { Daily.SetNextTimeReset(); Daily._stateVip14 = SaveGame.DailyReward.State._ACTIVE; });
+        GameDesignParam p = GameDesignParam.Instance;
+        Assert.True(Hud._vip14._button.gameObject.activeSelf);
+        Game.Tap("VipDay14", "OnButton");
+        Continue();
+        Assert.Equal(p.vip_max_coin / p.vip_max_day, (int)Data.currentCoin); // 50000 / 14
+        Assert.Equal(p.vip_max_star / p.vip_max_day, (int)Data._star); // 100 / 14
+        Assert.True(p.vip_max_day * Data.currentCoin <= p.vip_max_coin && p.vip_max_day * Data._star <= p.vip_max_star);
+        Assert.Equal(1, Daily._dayVip);
+        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._stateVip14);
+
+        Daily._dayVip = p.vip_max_day; // the last day
+        Daily._nextTimeVip = DateTime.Now.AddSeconds(-1);
+        Game.Frames(40);
+        Game.Tap("VipDay14", "OnButton");
+        Continue();
+        Assert.Equal(SaveGame.DailyReward.State._COMPLETE, Daily._stateVip14);
+        Assert.False(Hud._vip14._button.gameObject.activeSelf);
+        Assert.False(Daily.IsEnableVip());
+    }
+
+    [Fact]
+    public void The_last_day_of_the_sheet_ends_the_daily_reward()
+    {
+        Game.Options o = Start(set: () => Daily._day = GameDesign.Instance._FileSkyDance_30DayReward._SheetDay.totalData - 1);
+        Game.Tap("DayReward", "OnButtonClame", "0");
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonLater"); // day 28: the shards complete dancer 19 (Rosa)
+        Game.Frames(60);
+        Assert.Equal(SaveGame.DailyReward.State._COMPLETE, Daily._state);
+        Assert.NotEqual(SaveGame.CharacterShop.enumCharacterShopState.Lock, Data.listCharacterShop[19].state);
+        SaveGame._this.DataSave();
+
+        Play.ToMenu(o);
+        Assert.Equal(HudController.ScreenStatus._MAINMENU, Hud.GetLastScreenStatus());
+        Assert.Null(Hud._hudDailyRewardCollect);
+    }
+}

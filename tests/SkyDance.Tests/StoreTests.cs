@@ -1,0 +1,96 @@
+using Newtonsoft.Json.Linq;
+using UnityEngine.Purchasing;
+using Xunit;
+
+// The store and promotions (HudShopNew, HudStore, HudPromos, DialogOffer) and purchases through IAPPurchasing.
+public class StoreTests
+{
+    // The saved progress, but for the time counter toward the next ad, which runs with the frames.
+    static string Progress()
+    {
+        JObject j = JObject.FromObject(SaveGame._this.dataSaveDetail);
+        j.Remove("_timeShowAds");
+        return j.ToString();
+    }
+
+    // Only the test's own call makes the store answer paid.
+    static void TapPaid(Action tap)
+    {
+        PurchasingStandIn.Paid = true;
+        try { tap(); Game.Frames(60); }
+        finally { PurchasingStandIn.Paid = false; }
+    }
+
+    [Fact]
+    public void TheStoreListsItsPacksRefusesAnUnpaidPurchaseAndAPaidPackGrantsItsCoins()
+    {
+        Play.ToMenu();
+        Game.Tap("HudController", "LoadShop");
+        Game.Frames(30);
+        ItemShopInterface[] items = HudStore.Instance._listItem;
+        Assert.False(items[0].gameObject.activeSelf); // restore
+        Assert.Equal(new[] { "Coin Pouch", "5,000", "$0.99" }, new[] { items[1]._strName.text, items[1]._strValue.text, items[1]._strPrice.text });
+        Assert.Equal(new[] { "Star Vault", "800" }, new[] { items[8]._strName.text, items[8]._strValue.text });
+        Assert.Equal("Purchase", items[12]._strPurchase.text); // remove ads
+
+        string before = Progress();
+        Game.Tap("ItemShopInterface", "OnClickButton"); // the first pack shown: Coin Pouch
+        Game.Frames(60);
+        Assert.Equal(before, Progress());
+        Assert.False(LoadingMini.Instance._isLoading);
+
+        TapPaid(() => Game.Tap("ItemShopInterface", "OnClickButton"));
+        Assert.Equal(5000, SaveGame._this.dataSaveDetail.currentCoin);
+    }
+
+    [Fact]
+    public void APaidCollectorPackIsGrantedOnceAndShowsPurchased()
+    {
+        Play.ToMenu();
+        Game.Tap("HudController", "LoadShop");
+        Game.Frames(30);
+        ItemShopInterface collector = HudStore.Instance._listItem[11];
+        TapPaid(collector.OnClickButton);
+        var d = SaveGame._this.dataSaveDetail;
+        Assert.True(d._isCollector && d.isDoubleCoin && d._isDoubleStar);
+        Assert.Equal("Purchased", collector._strPurchase.text);
+        Assert.False(collector._strPrice.gameObject.activeSelf);
+        Assert.False(d.isPremium);
+    }
+
+    [Fact]
+    public void TheRetentionOfferShowsInPromosAndIsGrantedOnlyWhenPaid()
+    {
+        Game.Options o = Play.ToMenu();
+        SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
+        SaveGame._this.dataSaveDetail._retentionFlow.SetRetensionFlow();
+        SaveGame._this.DataSave();
+        Play.ToMenu(o);
+        var d = SaveGame._this.dataSaveDetail;
+
+        Game.Tap("HudController", "LoadShop"); // an offer running opens the Promos tab
+        Game.Frames(30);
+        ItemPromos offer = Assert.Single(HudPromos.Instance._listPromo);
+        Assert.IsType<PromosBestSeller>(offer);
+        Assert.Equal(new[] { "Best Seller Pack", "$0.99", "($3.00)" }, new[] { offer._namePack.text, offer._txtPrice.text, offer._txtWorth.text });
+        Assert.NotEqual("00:00:00", $"{offer._h.text}:{offer._m.text}:{offer._s.text}"); // the offer's countdown runs
+
+        offer.OnButtonBuy(); // the listed offer (Game.Tap would find the shop's item template first)
+        Game.Frames(30);
+        var dialog = (DialogOffer)HudController.Instance._dialog.GetDialog();
+        Assert.Equal(PromotionConfig.Promotion.Best_Seller, dialog._typePromo);
+        string before = Progress();
+        Game.Tap("Dialog", "OnButtonYes");
+        Game.Frames(60);
+        Assert.Equal(before, Progress());
+        Assert.False(HudController.Instance._dialog.gameObject.activeSelf);
+
+        offer.OnButtonBuy();
+        Game.Frames(30);
+        TapPaid(() => Game.Tap("Dialog", "OnButtonYes"));
+        Assert.Equal(new[] { 100000f, 300f }, new[] { d.currentCoin, d._star });
+        Assert.Equal(10, d._numTimeShift);
+        Assert.True(d.isPayingUser);
+        Assert.Equal(SaveGame.CharacterShop.enumCharacterShopState.bough, d.listCharacterShop[12].state); // the bonus dancer
+    }
+}
