@@ -205,6 +205,7 @@ public static class Game
                 Console.WriteLine("[host] " + line + " failed: " + (e.InnerException ?? e));
             }
         }
+        Engine.Quit();
         return 0;
     }
 }

@@ -527,6 +527,10 @@ public class HudManager : MonoBehaviour
 		{
 			HudController.Instance.LoadFriendChallenge(0f);
 		}
+		else if (HudController.Instance._dailyQuest.CheckGetReward())
+		{
+			HudController.Instance.LoadOpenReward(HudController.TypeOpenChest._Daily_Quest, 0f);
+		}
 		else
 		{
 			CheckShowRelic();

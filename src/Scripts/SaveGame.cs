@@ -65,6 +65,14 @@ public partial class SaveGame
             dataSaveDetail = data;
         }
         ConfigCurrentMultiScore();
+        Application.quitting -= SaveOnQuit;
+        Application.quitting += SaveOnQuit;
+    }
+
+    // The progress is written when the player leaves the game.
+    static void SaveOnQuit()
+    {
+        _this.DataSave();
     }
 
     public string DataSave()

@@ -55,6 +55,7 @@ namespace UnityEngine
             // The last session's objects are gone, and what waits on them (tweens, callbacks of the next frame) with them.
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             OnFrame = null;
+            Application.Quitting(false);
             OnInit?.Invoke();
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); asyncOps.Clear(); held.Clear(); holdDepth = 0;
@@ -69,6 +70,13 @@ namespace UnityEngine
             Resources.Reset();
             SceneManager.Reset();
             PlayerPrefs.Load();
+        }
+
+        // The player leaves the game: OnApplicationQuit to the live scripts, then Application.quitting.
+        public static void Quit()
+        {
+            SendAll("OnApplicationQuit");
+            Application.Quitting(true);
         }
 
         // One frame of the player loop.

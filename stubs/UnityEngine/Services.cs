@@ -18,6 +18,10 @@ namespace UnityEngine
             => Engine.InternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
         public static void Quit() => Engine.QuitRequested = true;
+
+        // Raised when the player leaves the game (the host's quit).
+        public static event Action quitting;
+        internal static void Quitting(bool raise) { if (raise) quitting?.Invoke(); else quitting = null; }
     }
 
     public interface ILogger
@@ -144,7 +148,8 @@ namespace UnityEngine
     }
 
     // Resources: <output>/Assets/Resources/<path>.* ; .bytes/.txt are TextAssets, .prefab a list of component type names
-    // (one a line, the root's components; "tag: T" and "Type.field: json" lines for the root's tag and a field's value),
+    // (one a line, the root's components; "tag: T" and "Type.field: json" lines for the root's tag and a field's value;
+    // "child: path" a child that is the prefab at that Resources path, as a nested prefab),
     // .asset the JSON of a ScriptableObject whose type is the T asked for.
     public static class Resources
     {
@@ -197,6 +202,7 @@ namespace UnityEngine
             {
                 // "tag: T" is the root's tag; "Type.field: json" a serialized field's value, set once the placeholders are filled.
                 if (line.StartsWith("tag:")) { g.tag = line.Substring(4).Trim(); continue; }
+                if (line.StartsWith("child:")) { Object.Instantiate(Load<GameObject>(line.Substring(6).Trim()), g.transform); continue; }
                 if (line.Contains(':')) { values.Add(line); continue; }
                 Type t = FindType(line);
                 if (t == null) Debug.LogError($"Prefab {name}: no component type named {line}");

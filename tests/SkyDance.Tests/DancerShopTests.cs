@@ -21,6 +21,8 @@ public class DancerShopTests
     public void A_dancer_bought_with_coins_is_unlocked_chosen_and_runs_next()
     {
         OpenDancer(1);
+        Game.Tap("CharacterShopInterface", "OnButtonClickViewFullDescp");
+        Assert.Equal("A street dancer with fast feet and a big smile.", HudDancer.Instance._item._strDecrip.text);
         Data.currentCoin = 6000;
         Game.Tap("HudDancer", "OnClickButtonBuy");
         Game.Frames(30);
@@ -104,6 +106,10 @@ public class DancerShopTests
         Game.Tap("HudMainMenu", "OnButtonClick", "BT_Dancers");
         Game.Frames(60);
         Game.Tap("HudCharacterShop", "OnClickButtonFelix");
+        Game.Frames(60);
+        Game.Tap("HudPetShop", "OnClickButtonPetSkill");
+        Game.Frames(60);
+        Game.Tap("HudPetShop", "OnClickButtonPet");
         Game.Frames(60);
         // A swipe to the left shows the next pet, the Fox (100 stars).
         Input.SimulateMouse(true, new Vector3(500, 400));

@@ -1,90 +1,147 @@
+using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// Free gift, events and offers of the main menu, as a returning player (past the tutorial, today's daily reward claimed) meets them.
 public class FreeGiftTests
 {
-    readonly ITestOutputHelper log;
-    public FreeGiftTests(ITestOutputHelper log) { this.log = log; }
+    static SaveGame.DataSaveDetailNew Data => SaveGame._this.dataSaveDetail;
 
-    [Fact]
-    public void Explore3()
+    static void ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
     {
         Game.Options o = Play.ToMenu();
-        var d = SaveGame._this.dataSaveDetail;
-        d.StateTutorial = SaveGame.StateTutorial.Complete;
-        d._stateLikeFB = 1;
-        d._dailyReward.SetNextTimeReset();
+        Data.StateTutorial = SaveGame.StateTutorial.Complete;
+        Data._dailyReward.SetNextTimeReset();
+        progress(Data);
         SaveGame._this.DataSave();
         Play.ToMenu(o);
-        Game.Frames(60);
-        var h = HudController.Instance;
-        d = SaveGame._this.dataSaveDetail;
-        log.WriteLine($"likefb {h._hudLikeFB} char14 {d.listCharacterShop[14].state}");
-        Game.Tap("HudLikeFB", "OnButtonOpen");
-        Game.Frames(30);
-        log.WriteLine($"dialog {h._dialog} screen {h.GetLastScreenStatus()}");
-        Game.Tap("Dialog", "OnButtonYes");
-        Game.Frames(120);
-        log.WriteLine($"open {h._hudOpenReward} screen {h.GetLastScreenStatus()} type {h._typeOpenChest}");
-        Game.Tap("HudOpenReward", "OnButtonLater");
-        Game.Frames(120);
-        log.WriteLine($"open {h._hudOpenReward} likefb {h._hudLikeFB} state {d._stateLikeFB} char14 {d.listCharacterShop[14].state} screen {h.GetLastScreenStatus()}");
     }
 
     [Fact]
-    public void Explore2()
+    public void Free_gift_opened_with_a_watched_ad_grants_its_coins_then_a_tap_in_the_cool_down_grants_nothing()
     {
-        Game.Options o = Play.ToMenu();
-        var d = SaveGame._this.dataSaveDetail;
-        d.StateTutorial = SaveGame.StateTutorial.Complete;
-        d._listWorld[0]._unlockArea[0] = true;
-        d._retentionFlow.SetRetensionFlow();
-        d._dailyFlow.SetDailyFlow();
-        d._dailyReward.SetNextTimeReset();
-        SaveGame._this.DataSave();
-        Play.ToMenu(o);
-        Game.Frames(60);
-        var h = HudController.Instance;
-        d = SaveGame._this.dataSaveDetail;
-        log.WriteLine($"event {d._specialEvent._state} free {d._specialEvent._stateFree} week {d._specialEvent._week} end {d._specialEvent._timeEnd} hud {h._hudWeeklyEvent}");
-        if (h._hudWeeklyEvent) log.WriteLine($"  name {h._hudWeeklyEvent._charName.text} time {h._hudWeeklyEvent._strTimeEnd.text} open {h._hudWeeklyEvent._open.gameObject.activeSelf} btn {h._hudWeeklyEvent._button.interactable}");
-        log.WriteLine($"retention {d._retentionFlow._state} {d._retentionFlow._typePromo} {d._retentionFlow._timeEnd} hud {h._hudRetentionFlow}");
-        if (h._hudRetentionFlow) log.WriteLine($"  {h._hudRetentionFlow._title.text} {h._hudRetentionFlow._txtOff.text} {h._hudRetentionFlow._timeEnd.text}");
-        log.WriteLine($"daily {d._dailyFlow._state} {d._dailyFlow._typePromo} {d._dailyFlow._timeEnd} hud {h._hudDailyFlow}");
-        if (h._hudDailyFlow) log.WriteLine($"  {h._hudDailyFlow._title.text} {h._hudDailyFlow._txtOff.text} {h._hudDailyFlow._timeEnd.text}");
-        Game.Frames(60);
-        if (h._hudDailyFlow) log.WriteLine($"  {h._hudDailyFlow._title.text} {h._hudDailyFlow._txtOff.text} {h._hudDailyFlow._timeEnd.text}");
-        log.WriteLine($"saveoff {d._weeklyEvent.IsEnable()} hud {h._hudWeeklySaveOff}");
+        ReturningPlayer(d => d._freeGift._timeNext = DateTime.Now.AddSeconds(-1)); // the first gift's 5 minutes are over
+        HudFreeGift gift = HudController.Instance._hudFreeGift;
+        Assert.Equal(SaveGame.FreeGift.Status.COLLECT, Data._freeGift._state);
+        Assert.True(gift._rectOpenNow.gameObject.activeSelf);
+
+        Game.Tap("HudFreeGift", "OnButtonOpen"); // the rewarded ad is shown and watched, the gift opens
+        Game.Frames(100);
+        Assert.NotNull(HudController.Instance._hudOpenReward);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Game.Frames(200);
+
+        Assert.Null(HudController.Instance._hudOpenReward);
+        Assert.Equal(100, Data.currentCoin);
+        Assert.Equal(SaveGame.FreeGift.Status.COOL_DOWN, Data._freeGift._state);
+        Assert.Equal(1, Data._freeGift._count);
+        Assert.InRange((Data._freeGift._timeNext - DateTime.Now).TotalMinutes, 14, 15); // the second gift in 15 minutes
+        Assert.True(gift._rectBackIn.gameObject.activeSelf);
+        Assert.StartsWith("00:14:", gift._timeBack.text);
+
+        Game.Tap("HudFreeGift", "OnButtonOpen");
+        Game.Frames(100);
+        Assert.Null(HudController.Instance._hudOpenReward);
+        Assert.Equal(100, Data.currentCoin);
+        Assert.Equal(1, Data._freeGift._count);
+    }
+
+    [Fact]
+    public void Last_free_gift_of_the_day_opens_without_an_ad_for_a_premium_player_and_ends_the_gifts_until_tomorrow()
+    {
+        ReturningPlayer(d =>
+        {
+            d.isPremium = true;
+            d._freeGift._count = 4; // the fifth gift: 500 coins
+            d._freeGift._timeNext = DateTime.Now.AddSeconds(-1);
+        });
+        Game.Tap("HudFreeGift", "OnButtonOpen");
+        Game.Frames(100);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Game.Frames(200);
+
+        Assert.Equal(500, Data.currentCoin);
+        Assert.Equal(SaveGame.FreeGift.Status.DONE, Data._freeGift._state);
+        Assert.Equal(DateTime.Today.AddDays(1), Data._freeGift._timeNext);
+        Assert.Null(HudController.Instance._hudFreeGift);
+        Assert.False(Data._freeGift.IsEnable());
+    }
+
+    [Fact]
+    public void Weekly_event_and_start_packs_show_their_offers_and_times_and_the_event_opens_on_a_free_play()
+    {
+        ReturningPlayer(d =>
+        {
+            d._listWorld[0]._unlockArea[0] = true; // the Mars intermediate area opens the treasure hunt
+            d._retentionFlow.SetRetensionFlow();
+            d._dailyFlow.SetDailyFlow();
+        });
+        HudController h = HudController.Instance;
+        Assert.Equal(SaveGame.SpecialEvent.Status.ACTIVE, Data._specialEvent._state);
+        Assert.True(h._hudWeeklyEvent._open.gameObject.activeSelf);
+        Assert.False(string.IsNullOrEmpty(h._hudWeeklyEvent._charName.text));
+        Assert.StartsWith("Ends in: ", h._hudWeeklyEvent._strTimeEnd.text);
+        Assert.Equal("Best Seller Pack", h._hudRetentionFlow._title.text);
+        Assert.EndsWith("% OFF", h._hudRetentionFlow._txtOff.text);
+        Assert.StartsWith("End in ", h._hudRetentionFlow._timeEnd.text);
+        Assert.False(string.IsNullOrEmpty(h._hudDailyFlow._title.text));
+        Assert.StartsWith("End in ", h._hudDailyFlow._timeEnd.text);
+
         Game.Tap("HudWeeklyEven", "OnButtonClick");
         Game.Frames(60);
-        log.WriteLine($"screen {h.GetLastScreenStatus()} playing {h._hudEventPlaying}");
-        if (h._hudEventPlaying) log.WriteLine($"  {h._hudEventPlaying._name.text} / {h._hudEventPlaying._descrip.text} / {h._hudEventPlaying._txtBottom.text} free {h._hudEventPlaying._rectFree.gameObject.activeSelf}");
+        Assert.Equal(HudController.ScreenStatus._SCREEN_EVENT, h.GetLastScreenStatus());
+        Assert.Equal(h._hudWeeklyEvent._charName.text.ToUpper(), h._hudEventPlaying._name.text);
+        Assert.True(h._hudEventPlaying._rectFree.gameObject.activeSelf);
+
         Game.Tap("HudEventPlaying", "OnButtonPlay", "0");
         Game.Frames(200);
-        log.WriteLine($"screen {h.GetLastScreenStatus()} playing {h._hudEventPlaying} play {h._isPlayGame} num {d._specialEvent._numPlay} free {d._specialEvent._stateFree} reset {d._specialEvent._timeResetDay} event {SegmentManager._this._isSpecialEvent}");
+        Assert.True(SegmentManager._this._isSpecialEvent);
+        Assert.True(h._isPlayGame);
+        Assert.Equal(1, Data._specialEvent._numPlay);
+        Assert.Equal(SaveGame.SpecialEvent.Status.CLOSE, Data._specialEvent._stateFree);
+        Assert.InRange((Data._specialEvent._timeResetDay - DateTime.Now).TotalHours, 7.9, 8); // 3 free plays a day
     }
 
     [Fact]
-    public void Explore()
+    public void Event_play_after_the_free_one_needs_stars_and_without_them_asks_to_buy()
     {
-        Game.Options o = Play.ToMenu();
-        SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
-        SaveGame._this.dataSaveDetail._freeGift._timeNext = System.DateTime.Now.AddSeconds(-1);
-        SaveGame._this.DataSave();
-        Play.ToMenu(o);
+        ReturningPlayer(d =>
+        {
+            d._listWorld[0]._unlockArea[0] = true;
+            d._specialEvent.IsEnable();
+            d._specialEvent.SetNextPlayFree();
+            d._specialEvent._numPlay = 1;
+        });
+        if (Data._specialEvent._stateFree == SaveGame.SpecialEvent.Status.FREEE) return; // Sunday: every play is free
+        Game.Tap("HudWeeklyEven", "OnButtonClick");
         Game.Frames(60);
-        Game.Tap("DailyRewardView", "OnButtonExit");
-        Game.Frames(60);
-        var h = HudController.Instance;
-        var d = SaveGame._this.dataSaveDetail;
-        log.WriteLine("gift " + (h._hudFreeGift == null ? "null" : h._hudFreeGift.gameObject.activeInHierarchy + " parent " + h._hudFreeGift.transform.parent?.name + " " + h._mainLeftHud.gameObject.activeInHierarchy));
-        log.WriteLine($"state {d._freeGift._state} coin {d.currentCoin} star {d._star} count {d._freeGift._count} value {d._freeGift._value} appear {h.CheckDoneEffecctMainMenu(true)}");
-        Game.Tap("HudFreeGift", "OnButtonOpen");
-        Game.Frames(300);
-        log.WriteLine($"state {d._freeGift._state} coin {d.currentCoin} star {d._star} count {d._freeGift._count} next {d._freeGift._timeNext} open {h._hudOpenReward}");
-        Game.Tap("HudOpenReward", "OnButtonContinue");
-        Game.Frames(300);
-        log.WriteLine($"state {d._freeGift._state} coin {d.currentCoin} star {d._star} count {d._freeGift._count} next {d._freeGift._timeNext} open {h._hudOpenReward}");
+        HudController h = HudController.Instance;
+        Assert.True(h._hudEventPlaying._rectStar.gameObject.activeSelf);
+        Assert.Equal("07", h._hudEventPlaying._strH.text); // the next free play, ticked by GameManagerConrol
+
+        Game.Tap("HudEventPlaying", "OnButtonPlay", "0");
+        Game.Frames(30);
+        Assert.Equal(HudController.ScreenStatus._DIALOG, h.GetLastScreenStatus());
+        Assert.Equal(Dialog.TypeDialog.Buy_More_Star, h._dialog._type);
+        Assert.False(h._isPlayGame);
+        Assert.Equal(1, Data._specialEvent._numPlay);
+    }
+
+    [Fact]
+    public void Like_page_reward_unlocks_its_dancer_in_the_saved_progress()
+    {
+        ReturningPlayer(d => d._stateLikeFB = 1); // offered after the third daily quest
+        Assert.NotNull(HudController.Instance._hudLikeFB);
+        Game.Tap("HudLikeFB", "OnButtonOpen");
+        Game.Frames(30);
+        Game.Tap("Dialog", "OnButtonYes"); // offline: the reward is given at once
+        Game.Frames(120);
+        Assert.NotNull(HudController.Instance._hudOpenReward);
+        Game.Tap("HudOpenReward", "OnButtonLater");
+        Game.Frames(120);
+
+        Assert.Equal(SaveGame.CharacterShop.enumCharacterShopState.bough, Data.listCharacterShop[14].state);
+        Assert.Equal(2, Data._stateLikeFB);
+        Assert.Null(HudController.Instance._hudLikeFB);
     }
 }

@@ -1,69 +1,189 @@
+using System;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// Challenges (groups of three quests from the design), the daily challenge and achievements, met in runs started from the menu.
 public class QuestTests
 {
-    readonly ITestOutputHelper log;
-    public QuestTests(ITestOutputHelper log) { this.log = log; }
-    void P(string s) { log.WriteLine(s); System.Console.WriteLine("### " + s); }
+    static readonly Vector2 Left = new Vector2(200, 800), Right = new Vector2(880, 800);
     static SaveGame.DataSaveDetailNew Data => SaveGame._this.dataSaveDetail;
+    static HudChallenges Challenges => HudController.Instance._hudChallenge;
+    static MainCharacter Dancer => MainCharacter._this;
+    const SaveGame.enumQuestState Open = SaveGame.enumQuestState.NotComplete, Done = SaveGame.enumQuestState.Complete;
 
-    void S(string what)
+    // A player past the tutorial, signed in to Google; `set` changes the saved progress before the start.
+    static Game.Options Start(Action set = null, Game.Options o = null)
     {
-        MainCharacter mc = MainCharacter._this;
-        P(what + ": screen " + HudController.Instance.GetLastScreenStatus() + " state " + mc._characterState + " dist " + mc._currentDistance + " coin " + mc._currentCoin
-          + " quests " + string.Join(",", Data.questState) + " live " + string.Join(",", (mc.listQuestStatus ?? new MainCharacter.varQuestStatus[0]).Select(q => q.state + ":" + q.PercentComplete))
-          + " group " + Data.currentQuestGroup + " chall " + (HudController.Instance._hudChallenge ? HudController.Instance._hudChallenge.gameObject.activeSelf.ToString() : "-")
-          + " effects " + string.Join(",", EffectInstantGame.Instance._listEffect.Select(e => e._type + "/" + e._text)));
+        o = Play.ToMenu(o ?? new Game.Options { DataFolder = Play.NewFolder(), CloudFolder = Play.NewFolder(), UserId = "player", Online = true });
+        Data.StateTutorial = SaveGame.StateTutorial.Complete;
+        set?.Invoke();
+        SaveGame._this.DataSave();
+        return Play.ToMenu(o);
     }
 
-    [Fact]
-    public void Explore()
+    // The play button and the dancer's BeginRun event; then road after road: a landing (the collision) and the
+    // road's coins (their triggers), until the run has `coins` coins and `distance` ft.
+    static void Run(int coins, double distance = 0)
     {
-        Game.Options o = Play.ToMenu();
-        Data.StateTutorial = SaveGame.StateTutorial.Complete;
-        SaveGame._this.DataSave();
-        Play.ToMenu(o);
-        S("menu");
         Game.Tap("HudController", "OnButtonStartClick");
         Game.Frames(30);
         Game.Tap("CharacterTriggerAnim", "BeginRun");
-        Game.Frames(30);
-        S("running");
-        for (int i = 0; i < 40 && MainCharacter._this._currentCoin < 50; i++)
+        Game.Frames(70);
+        for (int i = 0; i < 60 && (Dancer.GetCurrentCoin() < coins || Dancer.GetCurrentDistance() < distance); i++)
         {
-            foreach (CoinObstacle c in CoinPool._this.CoinListActive.ToList()) c.OnCoinMagnus();
-            Game.Frames(10);
+            RoadModel road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>())
+                .Where(r => r._indexSpawn_1 > (Dancer.CurrentRoad ? Dancer.CurrentRoad._indexSpawn_1 : -1) && r.GetComponent<PathModel>() != null).OrderBy(r => r._indexSpawn_1).First();
+            typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Dancer, new object[] { new Collision(road.GetComponent<Collider>()) });
+            while (Dancer.GetCurrentCoin() < coins && CoinPool._this.CoinListActive.Any(c => c.gameObject.activeInHierarchy))
+            {
+                Game.Tap("CoinObstacle", "OnCoinMagnus");
+                Game.Frames(8);
+            }
+            Game.Frames(20);
         }
-        S("coins");
-        {
-            MainCharacter mc = MainCharacter._this;
-            var fq = typeof(MainCharacter).GetField("_varQuestCheck", BindingFlags.Instance | BindingFlags.NonPublic);
-            object qc = fq.GetValue(mc);
-            var fc = qc.GetType().GetField("_varQuestCollectCoin", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            object cc = fc.GetValue(qc);
-            cc.GetType().GetField("totalInOneRun").SetValue(cc, 50.0);
-            fc.SetValue(qc, cc); fq.SetValue(mc, qc);
-            P("same qhm " + (HudQuestInGame.Instance._questHudManger == HudController.Instance.prefabHUDChallenge.QuestHudManagerChallenge));
-        }
-        Game.Frames(5);
-        S("hack");
+    }
+
+    // A jump (both halves of the screen touched) past the next platform: the dancer falls.
+    static void JumpToDeath()
+    {
+        Game.Touch(Left, Right);
+        Game.Frames(125);
+        Assert.True(Dancer.IsDie());
+    }
+
+    static bool FramesUntil(Func<bool> done, int max = 900)
+    {
+        for (int i = 0; i < max && !done(); i++) Game.Frames(1);
+        return done();
+    }
+
+    static bool InMenu() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame;
+
+    static string[] Rows(Func<QuestHud, object> f) => Challenges.QuestHudManagerChallenge.listQuestHud.Select(r => f(r).ToString()).ToArray();
+
+    [Fact]
+    public void A_run_with_50_coins_completes_the_coin_challenge_the_challenge_screen_shows_it_and_it_is_saved_the_others_stay_open()
+    {
+        Game.Options o = Start();
+        Run(coins: 50);
+        Assert.Equal(new[] { Open, Done, Open }, Data.questState); // land_01, coin_01 (50), jump_01
+        Assert.Equal("Collect 50 coins in one run", EffectInstantGame.Instance._effQuestComplete._txtUnlock.text);
+
+        JumpToDeath();
+        Assert.True(FramesUntil(() => Challenges && Challenges.gameObject.activeSelf && Challenges.ChallengeHudButtonTapToContinue.gameObject.activeSelf));
+        Game.Frames(60);
+        Assert.Equal(new[] { "Make a perfect landing", "Collect 50 coins in one run", "Make a perfect jump" }, Rows(r => r.text.text));
+        Assert.Equal(new[] { "False", "True", "False" }, Rows(r => r.iconComplete.gameObject.activeSelf));
+        Assert.Equal("1", Challenges.ChallengeHudGroupQuestLevel.text);
+        Assert.Equal("2", Challenges.ChallengeHudScoreMulti.text);
+
+        Game.Tap("HudChallenges", "OnButtonChallengeTapToContinue");
+        Assert.True(FramesUntil(InMenu));
+        JObject saved = JObject.Parse(File.ReadAllText(Path.Combine(o.DataFolder, "savegame.json")));
+        Assert.Equal(new[] { (int)Open, (int)Done, (int)Open }, saved["questState"].Select(s => (int)s));
+        Assert.Equal(0, (int)saved["currentQuestGroup"]);
+        Assert.Equal(50, (double)saved["achivementCoinCollect"]);
+
+        // Achievements: the run's counts reported to Google Play; an hour of play (time_01) is far from done.
+        Assert.Contains("ach_coin_01=0.05", GoogleService._this._reports);
+        Assert.DoesNotContain("ach_time_01=100", GoogleService._this._reports);
+        Assert.Equal(SaveGame.enumQuestState.None, Data.listAchivementDetail[0].state);
+    }
+
+    [Fact]
+    public void The_last_open_quest_of_a_group_moves_on_to_the_next_group_and_its_multiplier_the_last_group_stays()
+    {
+        Game.Options o = Start(() => { Data.questState[0] = Done; Data.questState[2] = Done; });
+        Run(coins: 50);
+        JumpToDeath();
+        Assert.True(FramesUntil(() => Challenges && Challenges.ChallengeHudGroupQuestLevel.text == "2" && Challenges._canvasGroupChallengeHud.interactable));
+        Assert.Equal(1, Data.currentQuestGroup);
+        Assert.Equal(new[] { Open, Open, Open }, Data.questState);
+        Assert.Equal(new[] { "Score 2000 points in one run", "Make a perfect grind", "Collect a trophy" }, Rows(r => r.text.text));
+        Assert.Equal("3", Challenges.ChallengeHudScoreMulti.text);
+        Assert.Equal(2f, SaveGame._this.GetCurrentMultiScore());
+        Game.Tap("HudChallenges", "OnButtonChallengeTapToContinue");
+        Assert.True(FramesUntil(InMenu));
+
+        // The design's last group (10), done: no group after it; the pause screen says so.
+        Start(() => { Data.currentQuestGroup = 9; for (int i = 0; i < 3; i++) Data.questState[i] = Done; }, o);
+        Assert.Equal(11f, SaveGame._this.GetCurrentMultiScore());
+        Run(coins: 0);
         Game.Tap("HudController", "OnButtonPauseClick");
         Game.Frames(30);
-        S("paused");
-        HudChallenges h = HudController.Instance._hudChallenge;
-        P("texts " + string.Join(" | ", h.QuestHudManagerChallenge.listQuestHud.Select(q => q.text.text + "/" + q.iconComplete.gameObject.activeSelf)) + " multi " + h.ChallengeHudScoreMulti.text + " level " + h.ChallengeHudGroupQuestLevel.text + " tap " + h.ChallengeHudButtonTapToContinue.gameObject.activeSelf + " resume " + h._txtTapToResume.gameObject.activeSelf);
-        Game.Tap("HudChallenges", "OnButtonChallengeTapToContinue");
+        Assert.Equal(9, Data.currentQuestGroup);
+        Assert.Equal(new[] { "False", "True", "False" }, Rows(r => r.canvasGroup.gameObject.activeSelf));
+        Assert.Equal("more challenges are coming soon", Challenges.QuestHudManagerChallenge.listQuestHud[1].text.text);
+        Assert.Equal("11", Challenges.ChallengeHudGroupQuestLevel.text);
+    }
+
+    [Fact]
+    public void Pausing_shows_the_challenges_with_the_runs_progress_and_tapping_resumes_the_run_a_quest_not_met_stays_open()
+    {
+        Start();
+        Run(coins: 24);
+        Game.Tap("HudController", "OnButtonPauseClick");
         Game.Frames(30);
-        S("resumed"); P("timescale " + Time.timeScale + " paused " + HudController.Instance._isPauseGame + " touchPause " + HudController.Instance._touchPause);
-        Game.Frames(120);
-        S("resumed2"); P("timescale " + Time.timeScale + " paused " + HudController.Instance._isPauseGame + " touchPause " + HudController.Instance._touchPause);
-        Game.Tap("MainCharacter", "OnDie", "MissThePlatform");
-        for (int i = 0; i < 12; i++) { Game.Frames(30); S("die+" + i); if (HudController.Instance._hudChallenge && HudController.Instance._hudChallenge.gameObject.activeSelf) { HudChallenges h = HudController.Instance._hudChallenge;
-        P("texts " + string.Join(" | ", h.QuestHudManagerChallenge.listQuestHud.Select(q => q.text.text + "/" + q.iconComplete.gameObject.activeSelf)) + " multi " + h.ChallengeHudScoreMulti.text + " level " + h.ChallengeHudGroupQuestLevel.text + " tap " + h.ChallengeHudButtonTapToContinue.gameObject.activeSelf + " resume " + h._txtTapToResume.gameObject.activeSelf + " alpha " + h._canvasGroupChallengeHud.alpha + " " + h.GetComponent<CanvasGroup>().alpha);} }
-        P("result " + (HudController.Instance._hudResult ? "shown" : "none"));
+        Assert.Equal(new[] { "Make a perfect landing", "Collect 50 coins in one run (48%)", "Make a perfect jump" }, Rows(r => r.text.text));
+        Assert.True(Challenges._txtTapToResume.gameObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        Game.Tap("HudChallenges", "OnButtonChallengeTapToContinue");
+        Game.Frames(150); // the screen out, then the 3-2-1 count-down
+        Assert.False(Challenges.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        float z = Dancer.transform.position.z;
+        Game.Frames(10);
+        Assert.True(Dancer.transform.position.z > z);
+
+        JumpToDeath();
+        Assert.True(FramesUntil(InMenu)); // no challenge screen: straight to the result, then the menu
+        Assert.Equal(new[] { Open, Open, Open }, Data.questState);
+    }
+
+    [Fact]
+    public void The_daily_challenge_run_opens_its_chest_once_a_day_the_next_day_asks_a_longer_run()
+    {
+        Game.Options o = Start();
+        Assert.Equal(300, HudController.Instance._dailyQuest.GetCurrentMaxDistance()); // design group 1, day 1
+        Run(coins: 0, distance: 300);
+        Assert.Equal(SaveGame.enumQuestState.PreCompete, Data.dailyQuest.QuestState);
+        Game.Frames(30); // the day's challenge notice goes, the unlock notice comes
+        Assert.Equal("Daily reward unlocked!", EffectInstantGame.Instance._effUnlock._txtUnlock.text);
+
+        JumpToDeath();
+        Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward != null && HudController.Instance._typeOpenChest == HudController.TypeOpenChest._Daily_Quest));
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonOpen");
+        Game.Frames(30);
+        Game.Tap("HudOpenReward", "EnablePartical"); // the chest animation's events
+        Game.Frames(30);
+        Game.Tap("HudOpenReward", "EndOpen");
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Assert.True(FramesUntil(InMenu));
+        Assert.Equal(SaveGame.enumQuestState.Complete, Data.dailyQuest.QuestState);
+        Assert.True(Data.currentCoin == 500 && Data._star == 0 || Data.currentCoin == 0 && Data._star == 5); // design: 500 coins (70%) or 5 stars
+
+        // The same day, a run opens no chest.
+        double coins = Data.currentCoin, stars = Data._star;
+        Run(coins: 0, distance: 300);
+        JumpToDeath();
+        Assert.True(FramesUntil(InMenu));
+        Assert.Null(HudController.Instance._hudOpenReward);
+        Assert.Equal(SaveGame.enumQuestState.Complete, Data.dailyQuest.QuestState);
+        Assert.Equal((coins, stars), (Data.currentCoin, Data._star));
+
+        // The next day: day 2 asks 400 ft, and 300 ft don't do it.
+        Start(() => Data.dailyQuest.TimeToReset = DateTime.Now.AddSeconds(-1), o);
+        Assert.Equal(1, Data.dailyQuest.CurrentIndex);
+        Assert.Equal(400, HudController.Instance._dailyQuest.GetCurrentMaxDistance());
+        Run(coins: 0, distance: 300);
+        JumpToDeath();
+        Assert.True(FramesUntil(InMenu));
+        Assert.Equal(SaveGame.enumQuestState.Doing, Data.dailyQuest.QuestState);
     }
 }

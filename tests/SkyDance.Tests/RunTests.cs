@@ -1,74 +1,164 @@
-using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Xunit;
-using Xunit.Abstractions;
 
+// A run: started from the menu, a jump (a two-finger touch), coins, a death, the revive offer, the result, the record and replay.
 public class RunTests
 {
-    readonly ITestOutputHelper log;
-    public RunTests(ITestOutputHelper log) { this.log = log; }
+    static readonly Vector2 Left = new Vector2(200, 800), Right = new Vector2(880, 800);
 
-    void P(string s) { log.WriteLine(s); System.Console.WriteLine("### " + s); }
-
-    static void Send(Component target, string message, object arg)
-        => target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, new[] { arg });
-
-    static void Touch(TouchPhase phase)
-    {
-        Input.SimulateTouches(new Touch { fingerId = 0, position = new Vector2(200, 800), phase = phase },
-                              new Touch { fingerId = 1, position = new Vector2(880, 800), phase = phase });
-        Game.Frames(1);
-    }
-
-    void S(string what)
-    {
-        MainCharacter mc = MainCharacter._this;
-        P(what + ": screen " + HudController.Instance.GetLastScreenStatus() + " state " + mc._characterState + " pos " + mc.transform.position
-          + " score " + mc._currentScore + " dist " + mc._currentDistance + " coin " + mc._currentCoin + " saved coin " + SaveGame._this.dataSaveDetail.currentCoin
-          + " hs " + SaveGame._this.dataSaveDetail.highScore + " star " + SaveGame._this.dataSaveDetail._star + " road " + (mc.CurrentRoad ? mc.CurrentRoad.name : "-"));
-    }
-
-    [Fact]
-    public void Explore()
+    // A returning player: the first start's save past the tutorial (the tutorial's own end state), the game started again.
+    static Game.Options ToMenuPastTutorial()
     {
         Game.Options o = Play.ToMenu();
         SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
         SaveGame._this.DataSave();
-        Play.ToMenu(o);
-        MainCharacter mc = MainCharacter._this;
-        var live = Object.FindObjectOfType<ButtonCoolDownManager>();
-        P("cd live " + (live ? live.name : "none") + " same " + (live == HudManager._this._buttonCoolDown) + " hm " + HudManager._this._buttonCoolDown.GetInstanceID() + " " + HudManager._this._buttonCoolDown.gameObject.activeInHierarchy);
-        S("menu");
+        return Play.ToMenu(o);
+    }
+
+    // The play button, then the dancer's start animation reaching its BeginRun event, then the speed-up.
+    static void StartRun()
+    {
         Game.Tap("HudController", "OnButtonStartClick");
         Game.Frames(30);
-        S("started");
         Game.Tap("CharacterTriggerAnim", "BeginRun");
-        Game.Frames(90);
-        S("running");
-        P("roads " + string.Join(",", Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>()).Select(r => r.name + "#" + r._indexSpawn_1 + (r.gameObject.activeInHierarchy ? "" : "(off)"))));
-        P("coins " + CoinPool._this.CoinListActive.Count + " trophies " + Engine.LiveObjects.SelectMany(g => g.GetComponents<Trophy>()).Count());
-        RoadModel road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>()).First(r => r.GetComponent<PathModel>() != null && r.gameObject.activeInHierarchy);
-        Send(mc, "OnCollisionEnter", new Collision(road.GetComponent<Collider>()));
-        Game.Frames(1);
-        S("landed");
-        foreach (CoinObstacle c in CoinPool._this.CoinListActive.Take(3).ToList()) c.OnCoinMagnus();
-        Game.Frames(10);
-        S("coins");
-        Game.Frames(300);
-        S("ran");
-        Touch(TouchPhase.Began);
-        S("touch");
-        Touch(TouchPhase.Ended);
-        S("jump");
-        Game.Frames(150);
-        S("died");
-        Game.Frames(150);
-        S("later");
-        P("gameover2 " + HudManager._this.GameOver2Hud.gameObject.activeSelf + " cd " + HudManager._this._buttonCoolDown.name + " live " + Engine.LiveObjects.Contains(HudManager._this._buttonCoolDown.gameObject) + " complete " + HudManager._this._buttonCoolDown.IsComplete());
-        for (int i = 0; i < 10; i++) { Game.Frames(30); S("t" + i + " dlg " + (HudController.Instance._dialog ? HudController.Instance._dialog._type.ToString() : "-") + " result " + (HudController.Instance._hudResult ? "yes" : "no")); }
-        S("end");
-        P("result " + (HudController.Instance._hudResult ? "shown" : "none"));
+        Game.Frames(70);
+    }
+
+    // The dancer lands on the next platform (the next road spawned after the one it stands on).
+    static void LandOnNextRoad()
+    {
+        int last = MainCharacter._this.CurrentRoad ? MainCharacter._this.CurrentRoad._indexSpawn_1 : -1;
+        RoadModel road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>())
+            .Where(r => r._indexSpawn_1 > last && r.GetComponent<PathModel>() != null).OrderBy(r => r._indexSpawn_1).First();
+        typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { new Collision(road.GetComponent<Collider>()) });
+        Assert.Equal(road, MainCharacter._this.CurrentRoad);
+    }
+
+    // A jump (both halves of the screen touched), then the dancer misses the next platform: 4 s in the air.
+    static void JumpToDeath()
+    {
+        Game.Touch(Left, Right);
+        Assert.Equal(MainCharacter.enumCharacterState.CHARACTER_STATE_ON_AIR, MainCharacter._this._characterState);
+        Game.Frames(125);
+        Assert.True(MainCharacter._this.IsDie());
+    }
+
+    static bool FramesUntil(System.Func<bool> done, int max = 900)
+    {
+        for (int i = 0; i < max && !done(); i++) Game.Frames(1);
+        return done();
+    }
+
+    [Fact]
+    public void A_run_with_a_jump_and_coins_ends_on_the_result_and_saves_coins_and_high_score()
+    {
+        Game.Options o = ToMenuPastTutorial();
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        Assert.Equal(HudController.ScreenStatus._PLAYGAME, HudController.Instance.GetLastScreenStatus());
+        Assert.True(dancer.transform.position.z > 10f);
+
+        Game.Tap("MainCharacter", "OnCollisionEnter", "PathModel");
+        Assert.NotNull(dancer.CurrentRoad);
+        for (int i = 0; i < 3; i++)
+        {
+            Game.Tap("CoinObstacle", "OnCoinMagnus");
+            Game.Frames(8);
+        }
+        Assert.Equal(3, dancer.GetCurrentCoin());
+        Assert.Equal("3", MainTopHud.Instance._strCoin.text);
+        Assert.Equal(dancer.GetCurrentScore().ToString("n0"), MainTopHud.Instance._strScore.text);
+
+        JumpToDeath();
+        double score = dancer.GetCurrentScore();
+        Assert.True(score > 0);
+        Assert.True(FramesUntil(() => HudController.Instance._hudResult != null && HudController.Instance._hudResult._strCoin.text == "3"));
+        Assert.Equal(score.ToString("n0"), HudController.Instance._hudResult._score.text);
+        Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
+
+        JObject saved = JObject.Parse(File.ReadAllText(Path.Combine(o.DataFolder, "savegame.json")));
+        Assert.Equal(3, (double)saved["currentCoin"]);
+        Assert.Equal(score, (double)saved["highScore"], 3);
+        Assert.Equal(1, (int)saved["countPlayGame"]);
+        Assert.Equal(1, (int)saved["_countPlay"]);
+        Assert.True((double)saved["bestDistance"] > 0);
+    }
+
+    [Fact]
+    public void A_revive_costs_stars_and_continues_the_run_and_the_next_one_costs_more()
+    {
+        ToMenuPastTutorial();
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        Game.Tap("Trophy", "OnTakeTrophy");
+        Game.Frames(15);
+        Assert.Equal(1, SaveGame._this.dataSaveDetail._star);
+        for (int i = 0; i < 4; i++)
+        {
+            LandOnNextRoad();
+            Game.Frames(85);
+        }
+        JumpToDeath();
+
+        // The revive offer (its price shown) comes after the game-over screen, for a run of 100 ft and more; one star revives.
+        Assert.True(FramesUntil(() => HudManager._this.starRevive.text == "1"));
+        double score = dancer.GetCurrentScore();
+        Game.Tap("HudManager", "OnButtonReviveCoin");
+        Assert.True(FramesUntil(() => !dancer.IsDie() && !HudManager._this.GameOver2Hud.gameObject.activeSelf, 60));
+        Assert.Equal(0, SaveGame._this.dataSaveDetail._star);
+        Assert.Equal(1, dancer.GetReviveTimes());
+        float z = dancer.transform.position.z;
+        Game.Frames(30);
+        Assert.True(dancer.transform.position.z > z);
+        Assert.True(dancer.GetCurrentScore() > score);
+
+        // The second revive costs two stars: with none, the buy-stars dialog, and the dancer stays down.
+        JumpToDeath();
+        Assert.True(FramesUntil(() => HudManager._this.starRevive.text == "2"));
+        Game.Tap("HudManager", "OnButtonReviveCoin");
+        Game.Frames(5);
+        Assert.Equal(Dialog.TypeDialog.Buy_More_Star, HudController.Instance._dialog._type);
+        Assert.True(dancer.IsDie());
+        Assert.Equal(1, dancer.GetReviveTimes());
+    }
+
+    [Fact]
+    public void A_recorded_run_is_saved_and_played_back()
+    {
+        // The developer's tool writes its record into the project's folder, the editor's working folder.
+        string project = Play.NewFolder(), was = Directory.GetCurrentDirectory();
+        Directory.CreateDirectory(Path.Combine(project, "Assets/GamePlay/Resources/Design"));
+        Directory.SetCurrentDirectory(project);
+        try
+        {
+            ToMenuPastTutorial();
+            MainCharacter dancer = MainCharacter._this;
+            StartRun();
+            Game.Tap("AutoPlayAction", "StartRecord");
+            Game.Frames(30);
+            Game.Touch(Left);
+            Assert.False(dancer._isMoveLeft);
+            JumpToDeath();
+
+            var recorded = (List<AutoPlayAction.AutoPlayPositionStore>)new BinaryFormatter().Deserialize(File.OpenRead("Assets/GamePlay/Resources/Design/recordPlay.txt"));
+            Assert.True(recorded.Count > 100);
+            Assert.Contains(recorded, r => r.Action == AutoPlayAction.enumAutoPlayAction.left);
+            Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
+
+            // Played back on the next run: the dancer goes through the recorded places and touches.
+            StartRun();
+            Game.Tap("AutoPlayAction", "StartPlayRecord");
+            Assert.True(AutoPlayAction._this.IsPlayingRecord());
+            Assert.True(FramesUntil(() => dancer._isMoveLeft, 120));
+            Assert.Contains(recorded, r => r.Position.GetVector3() == dancer.transform.position);
+            Assert.True(FramesUntil(() => !AutoPlayAction._this.IsPlayingRecord()));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(was);
+        }
     }
 }

@@ -1,5 +1,9 @@
+using System.Linq;
+using System.Reflection;
+using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
+using State = SaveGame.StateTutorial;
 
 public class SettingsTests
 {
@@ -10,6 +14,41 @@ public class SettingsTests
         Game.Tap("HudMainMenu", "OnButtonClick", "BT_Setting");
         Game.Frames(60);
         Assert.Equal(HudController.ScreenStatus._SETTING, HudController.Instance.GetLastScreenStatus());
+    }
+
+    static void BackKey()
+    {
+        Input.SimulateKey(KeyCode.Escape);
+        Game.Frames(60);
+    }
+
+    // Fingers on the left (x 200) and/or right (x 880) half of the screen; both at once is a jump.
+    static void Touch(TouchPhase phase, params float[] xs)
+    {
+        Input.SimulateTouches(xs.Select((x, i) => new Touch { fingerId = i, position = new Vector2(x, 800), phase = phase }).ToArray());
+        Game.Frames(20);
+    }
+
+    // The engine messages the stand-in can't compute: the character passing a trigger, landing on a road.
+    static void Send(string message, object other)
+    {
+        typeof(MainCharacter).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { other });
+        Game.Frames(20);
+    }
+
+    static int Clouds() => new[] { CloudConfig.Instance._cloudMars, CloudConfig.Instance._cloudIce, CloudConfig.Instance._cloudJungle }.Count(c => c.activeSelf);
+
+    static void Pass(State step) => Send("OnTriggerEnter", Engine.LiveObjects.SelectMany(g => g.GetComponents<TutorialEvent>()).First(t => t.StateTutorial == step).GetComponent<Collider>());
+
+    static void Land() => Send("OnCollisionEnter", new Collision(Engine.LiveObjects.SelectMany(g => g.GetComponents<PathModel>()).First(p => p.gameObject.activeInHierarchy).GetComponent<Collider>()));
+
+    static void Jump(State next)
+    {
+        Touch(TouchPhase.Began, 200, 880);
+        Assert.Equal(next, Saved.StateTutorial);
+        Assert.Equal(1f, Time.timeScale);
+        Touch(TouchPhase.Ended, 200, 880);
+        Land();
     }
 
     [Fact]
@@ -25,11 +64,57 @@ public class SettingsTests
         Assert.True(CharacterSoundPlay._this.Jump.mute);
         Assert.Equal("OFF", ((HudSetting)Game.Find("HudSetting"))._txtMusic_ON_OFF.text);
 
+        Engine.Quit();
         Play.ToMenu(o);
         Assert.False(Saved.isMusicOn);
         Assert.False(Saved.isSoundOn);
         Assert.True(SoundBackGroundManager._this._audioSource.mute);
         Assert.True(CharacterSoundPlay._this.Button.mute);
+    }
+
+    [Fact]
+    public void A_new_players_first_run_walks_the_tutorial_to_complete_and_the_next_start_knows_it()
+    {
+        Game.Options o = Play.ToMenu();
+        int events = Firebase.Analytics.FirebaseAnalytics.Events.Count;
+        Game.Tap("HudController", "OnButtonStartClick");
+        Game.Frames(30);
+        Game.Tap("CharacterTriggerAnim", "BeginRun");
+        Game.Frames(150);
+
+        Pass(State.Jump1);
+        Assert.Equal(0f, Time.timeScale);
+        Touch(TouchPhase.Began, 880);
+        Touch(TouchPhase.Ended, 880);
+        Assert.Equal(State.Jump1, Saved.StateTutorial);
+        Jump(State.Jump2);
+        Pass(State.Jump2);
+        Jump(State.MoveRight);
+        Pass(State.MoveRight);
+        Touch(TouchPhase.Began, 880);
+        Pass(State.MoveRightEnd);
+        Touch(TouchPhase.Ended, 880);
+        Pass(State.TurnLeftAtPlatform);
+        Touch(TouchPhase.Began, 200);
+        Touch(TouchPhase.Ended, 200);
+        Pass(State.TurnRightAtPlatform);
+        Touch(TouchPhase.Began, 880);
+        Touch(TouchPhase.Ended, 880);
+        Pass(State.Jump3);
+        Jump(State.TrophyText);
+        Pass(State.TrophyText);
+        Pass(State.Complete);
+        Game.Frames(200);
+        Assert.Equal(State.Complete, Saved.StateTutorial);
+        Assert.Equal(Enumerable.Range(1, 8).Select(i => "Step_Tutorial Step=" + i), Firebase.Analytics.FirebaseAnalytics.Events.Skip(events).Where(e => e.StartsWith("Step_Tutorial")));
+
+        Play.ToMenu(o);
+        Assert.Equal(State.Complete, Saved.StateTutorial);
+        Assert.False(TutorialControl._this.IsInTutorialState());
+        Assert.True(CrossPromotionPopup._this.gameObject.activeSelf);
+        Assert.StartsWith("CROSS_PROMOTION_OPEN", Firebase.Analytics.FirebaseAnalytics.Events.Last());
+        BackKey();
+        Assert.False(CrossPromotionPopup._this.gameObject.activeSelf);
     }
 
     [Fact]
@@ -55,10 +140,30 @@ public class SettingsTests
         Assert.False(hud._hudSetting.gameObject.activeSelf);
     }
 
-    static void BackKey()
+    [Fact]
+    public void Quality_toggles_low_and_high_difficulty_stays_within_the_unlocked_modes_and_reminders_are_sent_only_when_on()
     {
-        Input.SimulateKey(KeyCode.Escape);
-        Game.Frames(60);
+        Play.ToMenu();
+        OpenSettings();
+        HudSetting setting = (HudSetting)Game.Find("HudSetting");
+        Game.Tap("HudSetting", "OnQualityChange");
+        Game.Frames(30);
+        Assert.Equal(3, Saved.currentQualitySetting);
+        Assert.Equal("LOW", setting._txtQualityLevel.text);
+        Assert.Equal(0, Clouds());
+        Game.Tap("HudSetting", "OnQualityChange");
+        Game.Frames(30);
+        Assert.Equal(5, QualitySettings.GetQualityLevel());
+        Assert.Equal(1, Clouds());
+
+        Game.Tap("HudSetting", "OnDifficultyChange");
+        Assert.Equal(SaveGame.TypeDifficult.Normal, Saved._typeCurrentPlay);
+
+        Game.Tap("HudController", "OnApplicationPause", "true");
+        Assert.Empty(NotificationManager.Scheduled);
+        Game.Tap("HudSetting", "OnButtonReminder");
+        Game.Tap("HudController", "OnApplicationPause", "true");
+        Assert.NotEmpty(NotificationManager.Scheduled);
     }
 
     [Fact]

@@ -4,12 +4,12 @@ using Xunit;
 // Sign-in, friends, top runs and cloud save: each player's device is a data folder; one cloud folder is shared.
 public class SocialTests
 {
-    static Game.Options Device(string cloud, string user, string name, bool online = true)
+    static Game.Options Device(string cloud, string user, string name)
     {
         Game.Options o = Play.Options(null, cloud);
         o.UserId = user;
         o.UserName = name;
-        o.Online = online;
+        o.Online = true;
         return o;
     }
 
@@ -54,7 +54,8 @@ public class SocialTests
             SignIn();
         }
 
-        // Alice's first device: progress from earlier play, a run, then she signs in: her save goes up to the cloud.
+        // Alice's first device: progress from earlier play, a run; the top runs screen asks her to log in, she does:
+        // her save goes up to the cloud.
         Game.Options a = Play.ToMenu(Device(cloud, "u1", "Alice"));
         SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
         SaveGame._this.dataSaveDetail.currentCoin = 500;
@@ -64,7 +65,10 @@ public class SocialTests
         RunEnds(1234);
         Assert.Contains("SD_01=1234", Pine.Unity.IOSGameCenter._this._reports);
         Assert.Contains("YOUR_GOOGLE_PLAY_LEADERBOARD_ID=1234", GoogleService._this._reports);
-        SignIn();
+        Assert.Empty(TopRuns());
+        Assert.Equal(Dialog.TypeDialog.Login_FB, HudController.Instance._dialog._type);
+        Game.Tap("Dialog", "OnButtonYes");
+        Game.Frames(60);
         Assert.True(SaveGame._this.dataSaveDetail._isLoginFB);
         Assert.Equal("u1", SaveGame._this.dataSaveDetail._Auth_ID);
         JObject users = (JObject)Database(cloud)["users"];
@@ -109,16 +113,13 @@ public class SocialTests
     [Fact]
     public void Without_a_user_or_a_network_nobody_is_signed_in()
     {
-        // No local user: the login is cancelled, the player stays signed out and the top runs screen asks to log in.
+        // No local user: the login is cancelled and the player stays signed out.
         string cloud = Play.NewFolder();
         Game.Options o = Play.ToMenu(Device(cloud, null, null));
         SignIn();
         Assert.Equal(SocialController.StateLogin.CANCEL, FBController.Instance._stateLogin);
         Assert.False(SaveGame._this.dataSaveDetail._isLoginFB);
         Assert.False(File.Exists(Path.Combine(cloud, "database.json")));
-        Assert.Empty(TopRuns());
-        Assert.Equal(Dialog.TypeDialog.Login_FB, HudController.Instance._dialog._type);
-        Assert.True(HudController.Instance._dialog.gameObject.activeSelf);
 
         // A player who signed in before: offline, loading skips sign-in; online without the user, Facebook's refusal ends it.
         SaveGame._this.dataSaveDetail._isLoginFB = true;

@@ -26,7 +26,11 @@ public class StoreTests
     {
         Play.ToMenu();
         Game.Tap("HudController", "LoadShop");
+        Game.Tap("HudShopNew", "OnClickButtonPromos");
         Game.Frames(30);
+        Game.Tap("HudShopNew", "OnClickButtonStore");
+        Game.Frames(60);
+        Assert.True(HudShopNew.Instance._tagStore.gameObject.activeSelf && !HudShopNew.Instance._tagPromos.gameObject.activeSelf);
         ItemShopInterface[] items = HudStore.Instance._listItem;
         Assert.False(items[0].gameObject.activeSelf); // restore
         Assert.Equal(new[] { "Coin Pouch", "5,000", "$0.99" }, new[] { items[1]._strName.text, items[1]._strValue.text, items[1]._strPrice.text });
@@ -44,7 +48,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void APaidCollectorPackIsGrantedOnceAndShowsPurchased()
+    public void APaidCollectorPackGrantsTheDoublersAndShowsPurchased()
     {
         Play.ToMenu();
         Game.Tap("HudController", "LoadShop");

@@ -231,6 +231,7 @@ public class MainTopHud : MonoBehaviour
                 if (tmpMeter != oldMet)
                 {
                     oldMet = tmpMeter;
+                    UpdateDailyQuest(tmpMeter);
                 }
                 switch (stateHighScore)
                 {

@@ -275,7 +275,6 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.isSoundOn = !SaveGame._this.dataSaveDetail.isSoundOn;
         CharacterSoundPlay._this.SetSoundStatus(SaveGame._this.dataSaveDetail.isSoundOn);
-        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
         SegmentManager._this.ConfigSoundForDecord();
     }
@@ -284,7 +283,6 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.isMusicOn = !SaveGame._this.dataSaveDetail.isMusicOn;
         SoundBackGroundManager._this.SetMusicStatus(SaveGame._this.dataSaveDetail.isMusicOn);
-        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
 
@@ -292,14 +290,12 @@ public class HudSetting : BaseHUDScreen
     {
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail.enabledNotify = !SaveGame._this.dataSaveDetail.enabledNotify;
-        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
     public void OnButtonTopFriend()
     {
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail._isTopFriend = !SaveGame._this.dataSaveDetail._isTopFriend;
-        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
     
@@ -308,7 +304,6 @@ public class HudSetting : BaseHUDScreen
         CharacterSoundPlay._this.PlaySoundButton();
         SaveGame._this.dataSaveDetail._isShadow = !SaveGame._this.dataSaveDetail._isShadow;
         MainCharacter._this.UpdateShadow(SaveGame._this.dataSaveDetail._isShadow);
-        SaveGame._this.DataSave();
         ConfigButtonSoundMusic();
     }
 

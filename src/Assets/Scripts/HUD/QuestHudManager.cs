@@ -9,7 +9,7 @@ public class QuestHudManager : MonoBehaviour
     public Color completeText;
     public Color notCompelteText;
 
-    public QuestHud[] listQuestHud;
+    public QuestHud[] listQuestHud = new QuestHud[3];
 
     public enum enumTypeQuest
     {

@@ -13,7 +13,7 @@ public class HudPetShop : BaseHUDScreen
     public static HudPetShop Instance;
 
     private Tag _tag;
-    public ButtonTitle[] _listTag;
+    public ButtonTitle[] _listTag = new ButtonTitle[2];
     public RectTransform _tagFelix;
     public RectTransform _tagSkill;
 

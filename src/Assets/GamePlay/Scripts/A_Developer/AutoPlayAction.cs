@@ -51,7 +51,7 @@ public class AutoPlayAction : MonoBehaviour
     public static AutoPlayAction _this;
 
     public List<AutoPlayPositionStore> ListAutoPlayPosition;
-    private CanvasGroup[] ListIntroText;
+    [SerializeField] private CanvasGroup[] ListIntroText = new CanvasGroup[9];
     public enumDesignMode DesignMode;
 
     private int State;

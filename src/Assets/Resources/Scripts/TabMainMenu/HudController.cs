@@ -200,7 +200,7 @@ public class HudController : MonoBehaviour
 	[HideInInspector]
 	public HudChallenges _hudChallenge;
 
-	public HudChallenges prefabHUDChallenge;
+	public HudChallenges prefabHUDChallenge = Resources.Load<HudChallenges>("Hud/HudChallenges");
 
 	public Sprite _iconGG;
 

@@ -111,6 +111,16 @@ public class EffectInstantGame : MonoBehaviour
 
     public void AddDailyChallenge(int day, bool isNew)
     {
+        if (!HudController.Instance._dailyQuest.DoingDailyQuest || SaveGame._this.dataSaveDetail.dailyQuest.QuestState != SaveGame.enumQuestState.Doing)
+            return;
+
+        Effect eff = new Effect();
+        eff._type = TypeEffectInstant._DailyChallenge;
+        if (isNew)
+            _effDailyChallenge.Init(day);
+        _listEffect.Add(eff);
+
+        StartIn(_effDailyChallenge, eff._type, false);
     }
 
     public void UpdateDailyChallengeValue(double dist, float val)

@@ -95,7 +95,7 @@ public class AchivementConfig : MonoBehaviour
                     switch (type)
                     {
                         case enumTypeAchivement.time_01:
-                            percentComplete = Mathf.InverseLerp(0, (float)data.quest_ios_value, SaveGame._this.dataSaveDetail.achivementSecondPlay * 3600);
+                            percentComplete = Mathf.InverseLerp(0, (float)data.quest_ios_value, SaveGame._this.dataSaveDetail.achivementSecondPlay / 3600);
                             break;
                         case enumTypeAchivement.score_01:
                             percentComplete = Mathf.InverseLerp(0, (float)data.quest_ios_value, (float)SaveGame._this.dataSaveDetail.highScore);
