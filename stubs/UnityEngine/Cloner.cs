@@ -259,6 +259,8 @@ namespace UnityEngine
                     .SelectMany(g => g.components).FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x));
                 if (live != null) return live;
                 foreach (var s in scripts) if (t.IsAssignableFrom(s.Key) && s.Value && !(inPrefab && s.Value.go.isPlaceholder && !filling.Contains(s.Key))) return s.Value;
+                // A field the game names prefab… holds the prefab shipped under Resources in the script's name, if there is one.
+                if (name.StartsWith("prefab", StringComparison.OrdinalIgnoreCase) && Resources.LoadShipped(t, ".prefab") is Component shipped) return shipped;
                 // A script no live object carries is a prefab's: an asset, live once instantiated or shown
                 // (one a prefab-like placeholder holds is inside that prefab: its child, copied with it;
                 // not one in a field the game names prefab…, which is a prefab of its own that the code instantiates).
@@ -271,7 +273,7 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))
             {
-                ScriptableObject shipped = Resources.LoadShipped(t);
+                var shipped = (ScriptableObject)Resources.LoadShipped(t);
                 if (shipped != null) return shipped;
                 var so = ScriptableObject.CreateInstance(t);
                 so.name = name;

@@ -232,11 +232,12 @@ namespace UnityEngine
         }
 
         // The asset a scene's field of a ScriptableObject type holds: the one shipped under the name its asset menu gives.
-        internal static ScriptableObject LoadShipped(Type type)
+        // (or, for a script, the prefab in its name).
+        internal static Object LoadShipped(Type type, string ext = ".asset")
         {
             string name = (type.GetCustomAttributes(typeof(CreateAssetMenuAttribute), false).FirstOrDefault() as CreateAssetMenuAttribute)?.fileName ?? type.Name;
-            string file = Directory.Exists(Root) ? Directory.GetFiles(Root, name + ".asset", SearchOption.AllDirectories).FirstOrDefault() : null;
-            return file == null ? null : Load(Path.GetRelativePath(Root, file)[..^6].Replace('\\', '/'), type) as ScriptableObject;
+            string file = Directory.Exists(Root) ? Directory.GetFiles(Root, name + ext, SearchOption.AllDirectories).FirstOrDefault() : null;
+            return file == null ? null : Load(Path.GetRelativePath(Root, file)[..^ext.Length].Replace('\\', '/'), type);
         }
 
         // In an .asset file, a field that holds another asset or a prefab is written as its Resources path.

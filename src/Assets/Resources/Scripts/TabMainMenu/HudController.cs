@@ -190,7 +190,7 @@ public class HudController : MonoBehaviour
 	[HideInInspector]
 	public HudShopNew _hudShop;
 
-	public HudShopNew prefabHUDShop = Resources.Load<HudShopNew>("Hud/HudShop");
+	public HudShopNew prefabHUDShop;
 
 	[HideInInspector]
 	public DailyRewardView _hudDailyInfo;
