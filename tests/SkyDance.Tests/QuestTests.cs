@@ -70,7 +70,7 @@ public class QuestTests
         Game.Options o = Start();
         Run(coins: 50);
         Assert.Equal(new[] { Open, Done, Open }, Data.questState); // land_01, coin_01 (50), jump_01
-        Assert.Equal("Collect 50 coins in one run", EffectInstantGame.Instance._effQuestComplete._txtUnlock.text);
+        Assert.Contains(EffectInstantGame.Instance._listEffect, e => e._type == EffectInstantGame.TypeEffectInstant._QuestComplete && e._text == "Collect 50 coins in one run");
 
         JumpToDeath();
         Assert.True(FramesUntil(() => Challenges && Challenges.gameObject.activeSelf && Challenges.ChallengeHudButtonTapToContinue.gameObject.activeSelf));
@@ -151,8 +151,8 @@ public class QuestTests
         Assert.Equal(300, HudController.Instance._dailyQuest.GetCurrentMaxDistance()); // design group 1, day 1
         Run(coins: 0, distance: 300);
         Assert.Equal(SaveGame.enumQuestState.PreCompete, Data.dailyQuest.QuestState);
-        Game.Frames(30); // the day's challenge notice goes, the unlock notice comes
-        Assert.Equal("Daily reward unlocked!", EffectInstantGame.Instance._effUnlock._txtUnlock.text);
+        Assert.Equal("run 0ft to unlock Today's Chest", EffectInstantGame.Instance._effDailyChallenge._txtUnlock.text);
+        Assert.Contains(EffectInstantGame.Instance._listEffect, e => e._type == EffectInstantGame.TypeEffectInstant._UnlockDaily && e._text == "Daily reward unlocked!");
 
         JumpToDeath();
         Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward != null && HudController.Instance._typeOpenChest == HudController.TypeOpenChest._Daily_Quest));

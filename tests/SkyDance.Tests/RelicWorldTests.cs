@@ -36,14 +36,19 @@ public class RelicWorldTests
         return done();
     }
 
-    // The play button, the start animation's BeginRun event, the speed-up; the run's roads in their order.
-    static PathModel[] StartRun()
+    // The play button, the start animation's BeginRun event, the speed-up; the run's first road.
+    static PathModel StartRun()
     {
         Tap("HudController", "OnButtonStartClick");
         Game.Tap("CharacterTriggerAnim", "BeginRun");
         Game.Frames(70);
-        return SegmentManager._this.GetComponentsInChildren<PathModel>();
+        return NextRoad(null);
     }
+
+    // The road after the given one, in the order the run spawned them.
+    static PathModel NextRoad(PathModel from) => SegmentManager._this.GetComponentsInChildren<PathModel>()
+        .Where(p => from == null || p.GetComponent<RoadModel>()._indexSpawn_1 > from.GetComponent<RoadModel>()._indexSpawn_1)
+        .OrderBy(p => p.GetComponent<RoadModel>()._indexSpawn_1).First();
 
     // Engine messages the stand-in has no physics for, delivered as the engine would.
     static void Send(string message, object arg)
@@ -54,14 +59,16 @@ public class RelicWorldTests
     static void Land(PathModel road) => Send("OnCollisionEnter", new Collision(road.GetComponent<Collider>()));
 
     // A jump made in the jump zone at a road's end (a long jump), landing on the next road.
-    static void JumpOverTheChasm(PathModel from, PathModel to)
+    static PathModel JumpOverTheChasm(PathModel from)
     {
+        PathModel to = NextRoad(from);
         Collider zone = from.GetComponentsInChildren<Collider>().First(c => c.CompareTag("highJumpObstacle"));
         Send("OnTriggerEnter", zone);
         Game.Touch(Left, Right);
         Send("OnTriggerExit", zone);
         Game.Frames(20);
         Land(to);
+        return to;
     }
 
     // A coin touched while the dancer is in the air (a hop), then the landing.
@@ -90,25 +97,25 @@ public class RelicWorldTests
     {
         // Ava's relic, the Wind Gloves: 48 of the 50 landings made in earlier runs.
         Game.Options o = ReturningPlayer(d => d._listRelic[0]._currentValue = 48);
-        PathModel[] roads = StartRun();
+        PathModel road = StartRun();
         Assert.Equal(0.96f, HudRelicUnlockProcess.Instance._relicUnlockFill.fillAmount);
-        Land(roads[0]);
-        CoinInTheAir(roads[0]);
+        Land(road);
+        CoinInTheAir(road);
         Assert.Equal(1, Dancer.GetCurrentCoin());
-        JumpOverTheChasm(roads[0], roads[1]);
+        road = JumpOverTheChasm(road);
         Assert.Equal(49, WindGloves._currentValue);
-        JumpOverTheChasm(roads[1], roads[2]);
+        JumpOverTheChasm(road);
         Assert.Equal(SaveGame.Relic.StateRelic.Relic_Complete, WindGloves._state);
 
         // After the run the relic is shown unlocked and switched on.
         FallAndBackToMenu();
         HudOpenReward shown = null;
         Assert.True(FramesUntil(() => (shown = HudController.Instance._hudOpenReward) != null && shown._rewardRelic.gameObject.activeSelf));
-        Game.Frames(60);
+        Game.Frames(60); // the reveal, before the screen takes a tap
         Assert.Equal(("You Unlocked", "+1 coin per obstacle touched in the air"), (shown._txtTitle.text, shown._strRelicValue.text));
         Assert.Equal(SaveGame.Relic.StateRelic.Relic_Active, WindGloves._state);
         Tap("HudOpenReward", "OnButtonContinue");
-        Assert.True(FramesUntil(() => !HudController.Instance._isPlayGame && HudController.Instance._hudOpenReward == null));
+        Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward == null && HudController.Instance.CheckDoneEffecctMainMenu()));
         JToken saved = Saved(o)["_listRelic"][0];
         Assert.Equal(((int)SaveGame.Relic.StateRelic.Relic_Active, 50.0), ((int)saved["_state"], (double)saved["_currentValue"]));
         Tap("HudMainMenu", "OnButtonClick", "BT_Dancers");
@@ -116,26 +123,26 @@ public class RelicWorldTests
         Assert.Equal("+1 coin per obstacle touched in the air", HudDancer.Instance._item._strQuest.text);
 
         // The next run: a coin taken running is one coin, a coin touched in the air two.
-        roads = StartRun();
-        Land(roads[0]);
+        road = StartRun();
+        Land(road);
         Game.Tap("CoinObstacle", "OnCoinMagnus");
         Game.Frames(8);
         Assert.Equal(1, Dancer.GetCurrentCoin());
-        CoinInTheAir(roads[0]);
+        CoinInTheAir(road);
         Assert.Equal(3, Dancer.GetCurrentCoin());
-        Assert.Equal("3", MainTopHud.Instance._strCoin.text);
+        Assert.Equal("4", MainTopHud.Instance._strCoin.text); // the purse: the first run's coin and these three
     }
 
     [Fact]
     public void Only_a_landing_after_a_jump_over_a_chasm_counts_for_the_relic_quest()
     {
         ReturningPlayer(d => d._listRelic[0]._currentValue = 10);
-        PathModel[] roads = StartRun();
-        Land(roads[0]);
+        PathModel road = StartRun();
+        Land(road);
         Game.Touch(Left, Right);
-        Land(roads[1]);
+        Land(road = NextRoad(road));
         Assert.Equal(10, WindGloves._currentValue);
-        JumpOverTheChasm(roads[1], roads[2]);
+        JumpOverTheChasm(road);
         Assert.Equal(11, WindGloves._currentValue);
         Assert.Equal(SaveGame.Relic.StateRelic.Relic_IsON, WindGloves._state);
     }
@@ -191,5 +198,23 @@ public class RelicWorldTests
         Tap("Dialog", "OnButtonNo");
         Assert.Equal((299, false, 0), (Data._star, Data._listWorld[1]._unlock, Data._typeMapPlay));
         Assert.Same(SegmentManager._this.SegMarsRun, SegmentManager._this._segRun);
+    }
+
+    [Fact]
+    public void Reaching_the_Professional_area_of_Mars_in_a_run_unlocks_Ice()
+    {
+        ReturningPlayer(d => { });
+        PathModel road = StartRun();
+        Land(road);
+        while (road.GetComponent<RoadModel>()._indexArea < 8) road = JumpOverTheChasm(road); // the roads of the Mars areas in turn
+        Assert.Equal(new[] { true, true, false, false, false }, Data._listWorld[0]._unlockArea);
+        Assert.Equal(SaveGame.TypeDifficult.Hard, Data._typeCurrentUnlock);
+        Assert.Equal("Intermediate area! Hard mode unlocked", EffectInstantGame.Instance._effModeUnlock._txtUnlock.text);
+        Assert.False(Data._listWorld[1]._unlock);
+
+        while (road.GetComponent<RoadModel>()._indexArea < 9) road = JumpOverTheChasm(road);
+        Assert.True(Data._listWorld[0]._unlockArea[2]);
+        Assert.True(Data._listWorld[1]._unlock);
+        Assert.True(EffectInstantGame.Instance._effUnlockMap.gameObject.activeSelf);
     }
 }

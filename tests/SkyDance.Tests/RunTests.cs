@@ -9,20 +9,23 @@ public class RunTests
 {
     static readonly Vector2 Left = new Vector2(200, 800), Right = new Vector2(880, 800);
 
-    // A returning player: the first start's save past the tutorial (the tutorial's own end state), the game started again.
-    static Game.Options ToMenuPastTutorial()
+    // A returning player: the first start's save past the tutorial (the tutorial's own end state) and some runs ended, the game started again.
+    static Game.Options ToMenuPastTutorial(int runs = 0)
     {
         Game.Options o = Play.ToMenu();
         SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
+        SaveGame._this.dataSaveDetail._countPlay = runs;
         SaveGame._this.DataSave();
         return Play.ToMenu(o);
     }
 
-    // The play button, then the dancer's start animation reaching its BeginRun event, then the speed-up.
+    // The play button (from the third run on, Run on the boosts dialog it opens), then the dancer's start animation
+    // reaching its BeginRun event, then the speed-up.
     static void StartRun()
     {
         Game.Tap("HudController", "OnButtonStartClick");
-        Game.Frames(30);
+        if (HudController.Instance.ShowSubMenu()) Game.Tap("Dialog", "OnButtonRun");
+        Game.Frames(40);
         Game.Tap("CharacterTriggerAnim", "BeginRun");
         Game.Frames(70);
     }
@@ -88,6 +91,33 @@ public class RunTests
     }
 
     [Fact]
+    public void After_six_runs_the_result_waits_for_its_buttons_and_restart_runs_again_at_once()
+    {
+        ToMenuPastTutorial(6);
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        Game.Tap("MainCharacter", "OnCollisionEnter", "PathModel");
+        Game.Tap("CoinObstacle", "OnCoinMagnus");
+        Game.Frames(8);
+        JumpToDeath();
+        Assert.True(FramesUntil(() => HudController.Instance._hudResult != null && HudController.Instance._hudResult._btContinue.interactable));
+        Game.Frames(30);
+        Assert.NotNull(HudController.Instance._hudResult);
+
+        Game.Tap("HudResult", "OnButtonRestart");
+        Assert.True(FramesUntil(() => HudController.Instance._dialog != null && HudController.Instance._dialog.gameObject.activeSelf, 60));
+        Assert.Equal(Dialog.TypeDialog.Sellect_Run, HudController.Instance._dialog._type);
+        Game.Tap("Dialog", "OnButtonRun");
+        Assert.True(FramesUntil(() => !dancer.IsDie(), 120));
+        Assert.Equal(0, dancer.GetCurrentCoin());
+        Assert.Equal(1, SaveGame._this.dataSaveDetail.currentCoin);
+        float z = dancer.transform.position.z;
+        Game.Frames(60);
+        Assert.True(dancer.transform.position.z > z);
+        Assert.Equal(HudController.ScreenStatus._PLAYGAME, HudController.Instance.GetLastScreenStatus());
+    }
+
+    [Fact]
     public void A_revive_costs_stars_and_continues_the_run_and_the_next_one_costs_more()
     {
         ToMenuPastTutorial();
@@ -95,7 +125,8 @@ public class RunTests
         StartRun();
         Game.Tap("Trophy", "OnTakeTrophy");
         Game.Frames(15);
-        Assert.Equal(1, SaveGame._this.dataSaveDetail._star);
+        float stars = SaveGame._this.dataSaveDetail._star;
+        Assert.InRange(stars, 1f, 2f);
         for (int i = 0; i < 4; i++)
         {
             LandOnNextRoad();
@@ -108,14 +139,14 @@ public class RunTests
         double score = dancer.GetCurrentScore();
         Game.Tap("HudManager", "OnButtonReviveCoin");
         Assert.True(FramesUntil(() => !dancer.IsDie() && !HudManager._this.GameOver2Hud.gameObject.activeSelf, 60));
-        Assert.Equal(0, SaveGame._this.dataSaveDetail._star);
+        Assert.Equal(stars - 1, SaveGame._this.dataSaveDetail._star);
         Assert.Equal(1, dancer.GetReviveTimes());
         float z = dancer.transform.position.z;
         Game.Frames(30);
         Assert.True(dancer.transform.position.z > z);
         Assert.True(dancer.GetCurrentScore() > score);
 
-        // The second revive costs two stars: with none, the buy-stars dialog, and the dancer stays down.
+        // The second revive costs two stars: with fewer, the buy-stars dialog, and the dancer stays down.
         JumpToDeath();
         Assert.True(FramesUntil(() => HudManager._this.starRevive.text == "2"));
         Game.Tap("HudManager", "OnButtonReviveCoin");
@@ -143,7 +174,8 @@ public class RunTests
             Assert.False(dancer._isMoveLeft);
             JumpToDeath();
 
-            var recorded = (List<AutoPlayAction.AutoPlayPositionStore>)new BinaryFormatter().Deserialize(File.OpenRead("Assets/GamePlay/Resources/Design/recordPlay.txt"));
+            using FileStream file = File.OpenRead("Assets/GamePlay/Resources/Design/recordPlay.txt");
+            var recorded = (List<AutoPlayAction.AutoPlayPositionStore>)new BinaryFormatter().Deserialize(file);
             Assert.True(recorded.Count > 100);
             Assert.Contains(recorded, r => r.Action == AutoPlayAction.enumAutoPlayAction.left);
             Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));

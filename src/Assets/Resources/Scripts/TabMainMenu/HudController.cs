@@ -200,7 +200,7 @@ public class HudController : MonoBehaviour
 	[HideInInspector]
 	public HudChallenges _hudChallenge;
 
-	public HudChallenges prefabHUDChallenge = Resources.Load<HudChallenges>("Hud/HudChallenges");
+	public HudChallenges prefabHUDChallenge;
 
 	public Sprite _iconGG;
 
