@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +9,57 @@ public class FreeGiftTests
 {
     static SaveGame.DataSaveDetailNew Data => SaveGame._this.dataSaveDetail;
 
-    static void ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
+    static Game.Options ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
     {
         Game.Options o = Play.ToMenu();
         Data.StateTutorial = SaveGame.StateTutorial.Complete;
         Data._dailyReward.SetNextTimeReset();
         progress(Data);
         SaveGame._this.DataSave();
-        Play.ToMenu(o);
+        return Play.ToMenu(o);
     }
+
+    static bool FramesUntil(Func<bool> done, int max = 900)
+    {
+        for (int i = 0; i < max && !done(); i++) Game.Frames(1);
+        return done();
+    }
+
+    // The third run since the last chest: the first chest of the day spawns on segment 3; the dancer lands from road to
+    // road (the engine's collision), runs through the chest (its trigger), then jumps into the void; the chest is offered.
+    static Game.Options RunToTheDaysFirstChest()
+    {
+        Game.Options o = ReturningPlayer(d =>
+        {
+            d._numRunCollectChest = 2;
+            d.dailyQuest.QuestState = SaveGame.enumQuestState.Complete; // today's challenge done: no quest chest first
+            d.dailyQuest.SetNextTimeReset();
+        });
+        Game.Tap("HudController", "OnButtonStartClick");
+        Game.Frames(30);
+        Game.Tap("CharacterTriggerAnim", "BeginRun");
+        Game.Frames(70);
+        Trophy chest = null;
+        for (int i = 0; i < 30 && chest == null; i++)
+        {
+            int last = MainCharacter._this.CurrentRoad ? MainCharacter._this.CurrentRoad._indexSpawn_1 : -1;
+            RoadModel road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>())
+                .Where(r => r._indexSpawn_1 > last && r.GetComponent<PathModel>() != null).OrderBy(r => r._indexSpawn_1).First();
+            typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { new Collision(road.GetComponent<Collider>()) });
+            Game.Frames(85);
+            chest = TrophyManager._this.ListTrophy.FirstOrDefault(t => t.gameObject.activeSelf && t._items._typeItem == ItemConfig.TypeItem._Chest);
+        }
+        chest.OnTakeTrophy();
+        Game.Frames(30);
+        Game.Touch(new Vector2(200, 800), new Vector2(880, 800));
+        Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward != null));
+        Assert.Equal(HudController.TypeOpenChest._Chest_In_Game, HudController.Instance._typeOpenChest);
+        return o;
+    }
+
+    // Coins, stars and boosts the first chest of the day gives, in units of its table (200 coins, 2 stars, one boost).
+    static double ChestRewards(JObject d) => (double)d["currentCoin"] / 200 + (double)d["_star"] / 2 + (int)d["_numTimeShift"]
+        + (int)d["_numActiveCoin"] + (int)d["_numHeadStart"] + (int)d["_numDoubleScore"];
 
     [Fact]
     public void Free_gift_opened_with_a_watched_ad_grants_its_coins_then_a_tap_in_the_cool_down_grants_nothing()
@@ -65,6 +109,36 @@ public class FreeGiftTests
         Assert.Equal(DateTime.Today.AddDays(1), Data._freeGift._timeNext);
         Assert.Null(HudController.Instance._hudFreeGift);
         Assert.False(Data._freeGift.IsEnable());
+    }
+
+    [Fact]
+    public void Chest_taken_in_a_run_opens_with_a_watched_ad_and_its_reward_is_saved()
+    {
+        Game.Options o = RunToTheDaysFirstChest();
+        HudOpenReward reward = HudController.Instance._hudOpenReward;
+        Game.Frames(30);
+        Game.Tap("HudOpenReward", "OnButtonOpenViewAds");
+        Assert.True(FramesUntil(() => reward._animChest.lastPlayed == "open"));
+        Game.Tap("EventOpenChest", "EnablePartical"); // the chest's open animation events
+        Game.Frames(10);
+        Game.Tap("EventOpenChest", "EndOpen");
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
+
+        JObject saved = JObject.Parse(File.ReadAllText(Path.Combine(o.DataFolder, "savegame.json")));
+        Assert.Equal(1, ChestRewards(saved));
+        Assert.Equal(1, (int)saved["_chestCollectInDay"]);
+        Assert.Equal(0, (int)saved["_numRunCollectChest"]);
+    }
+
+    [Fact]
+    public void Chest_left_unopened_until_its_ad_offer_runs_out_is_lost()
+    {
+        RunToTheDaysFirstChest();
+        Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward == null, 300));
+        Assert.Equal(1, Data._chestCollectInDay);
+        Assert.Equal(0, ChestRewards(JObject.FromObject(Data)));
     }
 
     [Fact]
