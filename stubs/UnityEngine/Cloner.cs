@@ -243,6 +243,8 @@ namespace UnityEngine
             if (t == typeof(GameObject)) return Blank(name, owner);
             if (typeof(Component).IsAssignableFrom(t))
             {
+                // A prefab shipped under Resources in the field's name is the one the field held.
+                if (Resources.LoadShipped(t, ".prefab", name.TrimStart('_')) is Component named) return named;
                 if (Serial.IsEngine(t))
                 {
                     // A component the object itself carries (listed with it, not a Transform) is the one the scene wired.

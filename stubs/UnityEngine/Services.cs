@@ -157,6 +157,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         static string Root => Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
+        static string[] shipped;
         internal static void Reset() => cache.Clear();
 
         public static Object Load(string path) => Load(path, typeof(Object));
@@ -233,10 +234,11 @@ namespace UnityEngine
 
         // The asset a scene's field of a ScriptableObject type holds: the one shipped under the name its asset menu gives.
         // (or, for a script, the prefab in its name).
-        internal static Object LoadShipped(Type type, string ext = ".asset")
+        internal static Object LoadShipped(Type type, string ext = ".asset", string name = null)
         {
-            string name = (type.GetCustomAttributes(typeof(CreateAssetMenuAttribute), false).FirstOrDefault() as CreateAssetMenuAttribute)?.fileName ?? type.Name;
-            string file = Directory.Exists(Root) ? Directory.GetFiles(Root, name + ext, SearchOption.AllDirectories).FirstOrDefault() : null;
+            name ??= (type.GetCustomAttributes(typeof(CreateAssetMenuAttribute), false).FirstOrDefault() as CreateAssetMenuAttribute)?.fileName ?? type.Name;
+            shipped ??= Directory.Exists(Root) ? Directory.GetFiles(Root, "*", SearchOption.AllDirectories) : new string[0];
+            string file = shipped.FirstOrDefault(f => Path.GetFileName(f) == name + ext);
             return file == null ? null : Load(Path.GetRelativePath(Root, file)[..^ext.Length].Replace('\\', '/'), type);
         }
 

@@ -62,7 +62,7 @@ public class HudOpenReward : MonoBehaviour
 	[Header("Chest Data")]
 	public GameObject _parentTranform;
 
-	public Animator _ChestNormal = Resources.Load<Animator>("Hud/ChestNormal");
+	public Animator _ChestNormal;
 
 	public Animator _ChestEventNormal;
 
