@@ -22,7 +22,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheStoreListsItsPacksRefusesAnUnpaidPurchaseAndAPaidPackGrantsItsCoins()
+    public void The_store_lists_its_packs_refuses_an_unpaid_purchase_and_a_paid_pack_grants_its_coins()
     {
         Play.ToMenu();
         Game.Tap("HudController", "LoadShop");
@@ -48,7 +48,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void APaidCollectorPackGrantsTheDoublersAndShowsPurchased()
+    public void A_paid_collector_pack_grants_the_doublers_and_shows_purchased()
     {
         Play.ToMenu();
         Game.Tap("HudController", "LoadShop");
@@ -63,7 +63,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheRetentionOfferShowsInPromosAndIsGrantedOnlyWhenPaid()
+    public void The_retention_offer_shows_in_promos_and_is_granted_only_when_paid()
     {
         Game.Options o = Play.ToMenu();
         SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;

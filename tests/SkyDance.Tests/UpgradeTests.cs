@@ -35,7 +35,7 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void UpgradeLevelIsPaidWithCoins()
+    public void An_upgrade_level_is_paid_with_coins()
     {
         Play.ToMenu();
         Data.currentCoin = 1500;
@@ -52,7 +52,7 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void HeadStartBoughtBeforeARunIsUsedAtItsStart()
+    public void A_head_start_bought_before_a_run_is_used_at_its_start()
     {
         ReturningPlayer(d => d._star = 20);
         Tap("HudController", "OnButtonStartClick");
@@ -80,7 +80,7 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void TooFewCoinsOrStarsChangeNothingAndOfferToBuyMore()
+    public void Too_few_coins_or_stars_change_nothing_and_offer_to_buy_more()
     {
         ReturningPlayer(d => d._star = 3);
         OpenUpgrades();
@@ -101,7 +101,7 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void ShopBoostIsPaidWithStarsAndSayingNoToTheRunTurnsItOff()
+    public void A_shop_boost_is_paid_with_stars_and_saying_no_to_the_run_turns_it_off()
     {
         ReturningPlayer(d => d._star = 5);
         Tap("HudController", "LoadCharacterShop", "Boost");
