@@ -11,12 +11,7 @@ public class FreeGiftTests
 
     static Game.Options ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
     {
-        Game.Options o = Play.ToMenu();
-        Data.StateTutorial = SaveGame.StateTutorial.Complete;
-        Data._dailyReward.SetNextTimeReset();
-        progress(Data);
-        SaveGame._this.DataSave();
-        return Play.ToMenu(o);
+        return Play.ReturningPlayer(d => { d._dailyReward.SetNextTimeReset(); progress(d); });
     }
 
     static bool FramesUntil(Func<bool> done, int max = 900)

@@ -25,4 +25,14 @@ public static class Play
         Assert.True(Game.RunUntilLoaded(o.Frames), "loading did not complete");
         return o;
     }
+
+    // A player past the tutorial comes back: the first start's save, changed by `progress`, then the game started again.
+    public static Game.Options ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress = null, Game.Options o = null)
+    {
+        o = ToMenu(o);
+        SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
+        progress?.Invoke(SaveGame._this.dataSaveDetail);
+        SaveGame._this.DataSave();
+        return ToMenu(o);
+    }
 }

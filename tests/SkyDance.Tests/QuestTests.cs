@@ -17,11 +17,7 @@ public class QuestTests
     // A player past the tutorial, signed in to Google; `set` changes the saved progress before the start.
     static Game.Options Start(Action set = null, Game.Options o = null)
     {
-        o = Play.ToMenu(o ?? new Game.Options { DataFolder = Play.NewFolder(), CloudFolder = Play.NewFolder(), UserId = "player", Online = true });
-        Data.StateTutorial = SaveGame.StateTutorial.Complete;
-        set?.Invoke();
-        SaveGame._this.DataSave();
-        return Play.ToMenu(o);
+        return Play.ReturningPlayer(d => set?.Invoke(), o ?? new Game.Options { DataFolder = Play.NewFolder(), CloudFolder = Play.NewFolder(), UserId = "player", Online = true });
     }
 
     // The play button and the dancer's BeginRun event; then road after road: a landing (the collision) and the

@@ -16,12 +16,7 @@ public class RelicWorldTests
     // A player past the tutorial, today's daily reward claimed, comes back to a save with some progress.
     static Game.Options ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
     {
-        Game.Options o = Play.ToMenu();
-        Data.StateTutorial = SaveGame.StateTutorial.Complete;
-        Data._dailyReward.SetNextTimeReset();
-        progress(Data);
-        SaveGame._this.DataSave();
-        return Play.ToMenu(o);
+        return Play.ReturningPlayer(d => { d._dailyReward.SetNextTimeReset(); progress(d); });
     }
 
     static void Tap(string component, string method, params string[] args)

@@ -12,11 +12,7 @@ public class RunTests
     // A returning player: the first start's save past the tutorial (the tutorial's own end state) and some runs ended, the game started again.
     static Game.Options ToMenuPastTutorial(int runs = 0)
     {
-        Game.Options o = Play.ToMenu();
-        SaveGame._this.dataSaveDetail.StateTutorial = SaveGame.StateTutorial.Complete;
-        SaveGame._this.dataSaveDetail._countPlay = runs;
-        SaveGame._this.DataSave();
-        return Play.ToMenu(o);
+        return Play.ReturningPlayer(d => d._countPlay = runs);
     }
 
     // The play button (from the third run on, Run on the boosts dialog it opens), then the dancer's start animation

@@ -9,12 +9,7 @@ public class UpgradeTests
     // A player who has finished the tutorial and played a few runs comes back: the game starts on that save.
     static void ReturningPlayer(Action<SaveGame.DataSaveDetailNew> progress)
     {
-        Game.Options o = Play.ToMenu();
-        Data.StateTutorial = SaveGame.StateTutorial.Complete;
-        Data._countPlay = 3;
-        progress(Data);
-        SaveGame._this.DataSave();
-        Play.ToMenu(o);
+        Play.ReturningPlayer(d => { d._countPlay = 3; progress(d); });
         Game.Tap("DailyRewardView", "OnButtonExit");
         Game.Frames(30);
     }
