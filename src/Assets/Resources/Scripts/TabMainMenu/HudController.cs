@@ -1146,6 +1146,7 @@ public class HudController : MonoBehaviour
 
 	public void LoadWeldenexAds(bool loadAsync)
 	{
+		StartCoroutine(PlayLoadWeldenexAds(loadAsync));
 	}
 
 	private IEnumerator PlayLoadWeldenexAds(bool loadAsync)
