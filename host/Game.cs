@@ -65,10 +65,13 @@ public static class Game
     public static bool RunUntilLoaded(int maxFrames)
     {
         string scene = null;
+        int percent = 0;
         for (int i = 0; i < maxFrames && !GameManagerConrol.LoadComplete; i++)
         {
             Engine.Frame();
             if (scene != SceneManager.ActiveSceneName) Console.WriteLine("[host] scene " + (scene = SceneManager.ActiveSceneName) + " at frame " + Engine.FrameCount);
+            int shown = LoadingControl.Instance ? (int)(LoadingControl.Instance._imgProcess.fillAmount * 10) * 10 : 0;
+            if (shown > percent) Console.WriteLine("[host] loading " + (percent = shown) + "%");
         }
         if (!GameManagerConrol.LoadComplete) return false;
         Frames(60);
