@@ -196,6 +196,69 @@ public class FreeGiftTests
         Assert.Equal(1, Data._specialEvent._numPlay);
     }
 
+    // The event's last road (SegmentManager._roadEndSpecial) ends the run at its EndSpecial trigger: the big coins met
+    // on the road are paid, then the chests reached (all three) open one by one, doubled by a watched ad or taken plain.
+    [Fact]
+    public void Event_run_ends_on_its_last_road_and_its_chests_pay_doubled_by_an_ad_or_plain()
+    {
+        Game.Options o = ReturningPlayer(d =>
+        {
+            d._listWorld[0]._unlockArea[0] = true;
+            d._specialEvent.IsEnable();
+            var prize = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetEvent_Line._propertyDetail[d._specialEvent._week];
+            if (prize.character_id == -1) d._listPet[prize.pet_id]._state = SaveGame.Pets.enumPetState.bough; // the week's prize owned:
+            else d.listCharacterShop[prize.character_id].state = SaveGame.CharacterShop.enumCharacterShopState.bough; // chests pay from their tables
+        });
+        Game.Tap("HudWeeklyEven", "OnButtonClick");
+        Game.Frames(60);
+        Game.Tap("HudEventPlaying", "OnButtonPlay", "0");
+        Game.Frames(30);
+        Game.Tap("CharacterTriggerAnim", "BeginRun");
+        Game.Frames(70);
+        RoadModel road = null;
+        while (!road || road.name != "roadEndSpecial(Clone)")
+        {
+            road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>()).Where(r => r._indexSpawn_1 > (road ? road._indexSpawn_1 : 0)
+                && r.GetComponent<PathModel>() != null).OrderBy(r => r._indexSpawn_1).First();
+            typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { new Collision(road.GetComponent<Collider>()) });
+            Game.Frames(85);
+        }
+        Collider end = road.GetComponentsInChildren<Collider>().First(c => c.CompareTag("EndSpecial"));
+        typeof(MainCharacter).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { end });
+        Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward != null));
+        HudOpenReward reward = HudController.Instance._hudOpenReward;
+        Assert.Equal(HudController.TypeOpenChest._Big_coin, HudController.Instance._typeOpenChest);
+        int bigCoins = MainCharacter._this._numBigCoin;
+        Assert.InRange(bigCoins, 1, 7);
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Assert.Equal(100 * bigCoins, Data.currentCoin);
+
+        object Get(string field) => typeof(HudOpenReward).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
+        foreach (string take in new[] { "OnButtonDouble", "OnButtonNoThanks", "OnButtonDouble" }) // the normal, hard and insane chests
+        {
+            Assert.True(FramesUntil(() => reward._btOpen.interactable));
+            Game.Tap("HudOpenReward", "OnButtonOpen");
+            Assert.True(FramesUntil(() => reward._animChest.lastPlayed == "open"));
+            Game.Tap("EventOpenChest", "EnablePartical");
+            Game.Frames(10);
+            Game.Tap("EventOpenChest", "EndOpen");
+            Assert.True(FramesUntil(() => reward._rectButtonDouble.GetComponent<CanvasGroup>().interactable)); // the double offer
+            var type = (HudOpenReward.TypeReward)Get("_typeReward");
+            Func<double> saved = () => JObject.FromObject(Data)[type switch { HudOpenReward.TypeReward._Coin => "currentCoin", HudOpenReward.TypeReward._Star => "_star",
+                HudOpenReward.TypeReward._Slow => "_numTimeShift", HudOpenReward.TypeReward._CoinMagnet => "_numActiveCoin", _ => "_numHeadStart" }].Value<double>();
+            double before = saved(), value = (float)Get("_valueReward") * (take == "OnButtonDouble" ? 2 : 1);
+            Game.Tap("HudOpenReward", take); // the ad is shown and watched, the reward doubled / no thanks: taken as it is
+            Game.Frames(60);
+            if (take == "OnButtonDouble") Game.Tap("HudOpenReward", "OnButtonContinue");
+            Assert.True(FramesUntil(() => saved() != before));
+            Assert.Equal(before + value, saved());
+        }
+        Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
+        Assert.Null(HudController.Instance._hudOpenReward);
+        Assert.Equal(Data.currentCoin, (double)JObject.Parse(File.ReadAllText(Path.Combine(o.DataFolder, "savegame.json")))["currentCoin"]);
+    }
+
     [Fact]
     public void Like_page_reward_unlocks_its_dancer_in_the_saved_progress()
     {
