@@ -116,13 +116,10 @@ public class RunTests
     [Fact]
     public void A_revive_costs_stars_and_continues_the_run_and_the_next_one_costs_more()
     {
-        ToMenuPastTutorial();
+        Play.ReturningPlayer(d => d._star = 1);
         MainCharacter dancer = MainCharacter._this;
         StartRun();
-        Game.Tap("Trophy", "OnTakeTrophy");
-        Game.Frames(15);
         float stars = SaveGame._this.dataSaveDetail._star;
-        Assert.InRange(stars, 1f, 2f);
         for (int i = 0; i < 4; i++)
         {
             LandOnNextRoad();
