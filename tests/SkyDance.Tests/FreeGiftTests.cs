@@ -168,7 +168,7 @@ public class FreeGiftTests
         Assert.True(h._isPlayGame);
         Assert.Equal(1, Data._specialEvent._numPlay);
         Assert.Equal(SaveGame.SpecialEvent.Status.CLOSE, Data._specialEvent._stateFree);
-        Assert.InRange((Data._specialEvent._timeResetDay - DateTime.Now).TotalHours, 7.9, 8); // 3 free plays a day
+        Assert.InRange((Data._specialEvent._timeResetDay - DateTime.Now).TotalHours, 3.9, 4); // 6 free plays a day: "once every 4 hours"
     }
 
     [Fact]
@@ -186,7 +186,7 @@ public class FreeGiftTests
         Game.Frames(60);
         HudController h = HudController.Instance;
         Assert.True(h._hudEventPlaying._rectStar.gameObject.activeSelf);
-        Assert.Equal("07", h._hudEventPlaying._strH.text); // the next free play, ticked by GameManagerConrol
+        Assert.Equal("03", h._hudEventPlaying._strH.text); // the next free play, ticked by GameManagerConrol
 
         Game.Tap("HudEventPlaying", "OnButtonPlay", "0");
         Game.Frames(30);
