@@ -102,9 +102,14 @@ public static class Game
         Frames(1);
     }
 
+    // "Type" is the first live object carrying the component, "Type#N" the N-th (from 1), in the order they were made.
     public static Component Find(string component)
     {
-        return UnityEngine.Object.FindObjectOfType(FindType(component)) as Component;
+        string[] part = component.Split('#');
+        if (part.Length == 1) return UnityEngine.Object.FindObjectOfType(FindType(component)) as Component;
+        Type type = FindType(part[0]);
+        return Engine.LiveObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).Where(type.IsInstanceOfType)
+            .Skip(int.Parse(part[1]) - 1).FirstOrDefault();
     }
 
     // Calls a method on the live scene object carrying the component, as a button's listener would.
