@@ -150,6 +150,27 @@ public class RunTests
     }
 
     [Fact]
+    public void Running_into_an_obstacle_kills_the_dancer_and_ends_the_run_on_the_result()
+    {
+        ToMenuPastTutorial();
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        // Landed on the roads ahead up to one whose obstacle's model is spawned, the dancer runs into it.
+        do { LandOnNextRoad(); Game.Frames(5); } while (!dancer.CurrentRoad.GetComponentInChildren<Obstacle>());
+        Collider rock = dancer.CurrentRoad.GetComponentInChildren<Obstacle>().GetComponent<Collider>();
+        Assert.True(rock.enabled && !dancer.IsDie());
+        typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dancer, new object[] { new Collision(rock) });
+        Assert.True(dancer.IsDie());
+        Assert.Equal(MainCharacter.enumTypeDie.HitObstacleWhenRun, dancer.LastTypeDie);
+
+        // The result, then the camera's obstacle death (the dancer's model hidden), then the menu.
+        Assert.True(FramesUntil(() => HudController.Instance._hudResult != null));
+        Assert.True(FramesUntil(() => !dancer._currentCharacterModel.gameObject.activeSelf));
+        Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
+        Assert.Equal(1, SaveGame._this.dataSaveDetail._countPlay);
+    }
+
+    [Fact]
     public void A_recorded_run_is_saved_and_played_back()
     {
         // The developer's tool writes its record into the project's folder, the editor's working folder.
