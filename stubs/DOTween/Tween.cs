@@ -80,13 +80,14 @@ namespace DG.Tweening
                 return;
             }
             float dt = unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
+            // The update a tween starts on (its delay over) sets its start values; time counts from the next.
             if (!started)
             {
                 delay -= dt;
                 if (delay > 0f) return;
-                dt = -delay;
                 started = true;
                 startup();
+                dt = 0f;
             }
             position += dt;
             int loop = duration > 0f ? (int)(position / duration) : int.MaxValue;

@@ -11,7 +11,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        // Raised once a frame after the scripts' LateUpdate, for tweens and other per-frame work of the stand-ins.
+        // Raised once a frame after the scripts' Update, before Invoke and coroutines (tweens update in Unity's Update pass),
+        // for tweens and other per-frame work of the stand-ins.
         public static event Action OnFrame;
 
         // Raised when a new session starts, for the stand-ins that keep a session's state.
@@ -101,10 +102,10 @@ namespace UnityEngine
                 Time.inFixedStep = false;
             }
             SendAll("Update");
+            RaiseFrame();
             RunInvokes();
             RunCoroutines(false);
             SendAll("LateUpdate");
-            RaiseFrame();
             RunCoroutines(true);
             foreach (var d in destroyQueue.Where(d => d.due <= Time.time).ToList())
             {

@@ -72,6 +72,7 @@ public class FreeGiftTests
 
         Assert.Null(HudController.Instance._hudOpenReward);
         Assert.Equal(100, Data.currentCoin);
+        Assert.Equal("100", MainTopHud.Instance._strCoin.text); // the top bar's count-up ends on the saved coins
         Assert.Equal(SaveGame.FreeGift.Status.COOL_DOWN, Data._freeGift._state);
         Assert.Equal(1, Data._freeGift._count);
         Assert.InRange((Data._freeGift._timeNext - DateTime.Now).TotalMinutes, 14, 15); // the second gift in 15 minutes
