@@ -45,6 +45,17 @@ public class RunTests
         Assert.True(MainCharacter._this.IsDie());
     }
 
+    // Four roads landed on, then a fall: a run long enough for the revive offer (100 ft and more).
+    static void DieAfterFourRoads()
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            LandOnNextRoad();
+            Game.Frames(85);
+        }
+        JumpToDeath();
+    }
+
     static bool FramesUntil(System.Func<bool> done, int max = 900)
     {
         for (int i = 0; i < max && !done(); i++) Game.Frames(1);
@@ -120,12 +131,7 @@ public class RunTests
         MainCharacter dancer = MainCharacter._this;
         StartRun();
         float stars = SaveGame._this.dataSaveDetail._star;
-        for (int i = 0; i < 4; i++)
-        {
-            LandOnNextRoad();
-            Game.Frames(85);
-        }
-        JumpToDeath();
+        DieAfterFourRoads();
 
         // The revive offer (its price shown) comes after the game-over screen, for a run of 100 ft and more; one star revives.
         Assert.True(FramesUntil(() => HudManager._this.starRevive.text == "1"));
@@ -147,6 +153,26 @@ public class RunTests
         Assert.Equal(Dialog.TypeDialog.Buy_More_Star, HudController.Instance._dialog._type);
         Assert.True(dancer.IsDie());
         Assert.Equal(1, dancer.GetReviveTimes());
+    }
+
+    [Fact]
+    public void A_revive_by_a_watched_ad_continues_the_run_and_costs_no_stars()
+    {
+        Play.ReturningPlayer(d => d._star = 1);
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        DieAfterFourRoads();
+
+        Assert.True(FramesUntil(() => HudManager._this.GameOver2Hud.gameObject.activeSelf && HudManager._this.starRevive.text == "1"));
+        Game.Tap("HudController", "OnButtonReviceAds");
+        Assert.True(FramesUntil(() => !dancer.IsDie() && !HudManager._this.GameOver2Hud.gameObject.activeSelf, 120));
+        Assert.Equal(1, SaveGame._this.dataSaveDetail._star);
+        Assert.Equal(1, dancer.GetReviveTimes());
+        // After an ad the run goes on from a 3, 2, 1 count-down.
+        Assert.True(FramesUntil(() => dancer._isCanControl, 150));
+        float z = dancer.transform.position.z;
+        Game.Frames(30);
+        Assert.True(dancer.transform.position.z > z);
     }
 
     [Fact]

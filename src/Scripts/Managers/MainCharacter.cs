@@ -1167,8 +1167,8 @@ public class MainCharacter : MonoBehaviour
     IEnumerator WaiteSlowMotion()
     {
         float time = 0;
-        time = GameDesign.Instance._FileSkyDance_Shop._SheetCoin_Magnet._propertyDetail[SaveGame._this.dataSaveDetail._listPowerUp[2]._level].value;
-        GameDesignParam.Instance._timeSlowMotion = GameDesign.Instance._FileSkyDance_Shop._SheetCoin_Magnet._propertyDetail[SaveGame._this.dataSaveDetail._listPowerUp[2]._level].value;
+        time = GameDesign.Instance._FileSkyDance_Shop._SheetTimeshift._propertyDetail[SaveGame._this.dataSaveDetail._listPowerUp[2]._level].value;
+        GameDesignParam.Instance._timeSlowMotion = GameDesign.Instance._FileSkyDance_Shop._SheetTimeshift._propertyDetail[SaveGame._this.dataSaveDetail._listPowerUp[2]._level].value;
         yield return new WaitForSecondsRealtime(GameDesignParam.Instance._timeSlowMotion);
         EndSlow(0.25f);
     }

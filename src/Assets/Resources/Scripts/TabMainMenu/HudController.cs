@@ -2092,6 +2092,9 @@ public class HudController : MonoBehaviour
 
 	public void OnButtonReviceAds()
 	{
+		HudManager._this._buttonCoolDown.Stop();
+		HudManager._this._isReviveAds = true;
+		ShowVideoAds(TypeAds.Revive);
 	}
 
 	public void OnButtonSkipRevice()
