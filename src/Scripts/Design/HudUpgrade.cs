@@ -3,12 +3,18 @@ using System.Collections;
 
 public class HudUpgrade : BaseHUDScreen {
 
-	public UpgradeInterface[] _listSkill;
+	public UpgradeInterface[] _listSkill = new UpgradeInterface[4];
 	public RectTransform[] _listPage;
 	public PageListControl _pageList;
 
 	private int _currentPage;
 	private bool _isPlayEffect;
+
+	void Awake()
+	{
+		// The scene's rows, one per upgradable power-up: each of its type.
+		for (int i = 0; i < _listSkill.Length; i++) _listSkill[i]._type = (SaveGame.PowerUp.enumPowerUp)i;
+	}
 
 	public override void InitIn()
 	{

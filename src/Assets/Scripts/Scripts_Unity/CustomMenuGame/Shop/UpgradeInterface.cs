@@ -9,10 +9,16 @@ public class UpgradeInterface : MonoBehaviour {
 
 	public SaveGame.PowerUp.enumPowerUp _type;
 
-	public SkillLvlInterface[] _listSkill;
+	public SkillLvlInterface[] _listSkill = new SkillLvlInterface[10];
 
 	[HideInInspector]
 	public int _lvlUpgrade;
+
+	void Awake()
+	{
+		// The prefab's level buttons, one per level of the design sheet (0..9): each of its level.
+		for (int i = 0; i < _listSkill.Length; i++) _listSkill[i]._level = i;
+	}
 
 	public void OnClickButtonLevel(SkillLvlInterface lvl)
 	{
