@@ -7,9 +7,15 @@ public class HudSingleUse : MonoBehaviour {
 	public RectTransform[] _listPage;
 	public PageListControl _pageList;
 
-	public SingleUseInterface[] _listBoost;
+	public SingleUseInterface[] _listBoost = new SingleUseInterface[4];
 	private int _currentPage;
 	private bool _isPlayEffect;
+
+	void Awake()
+	{
+		// The scene's rows, one per boost the shop sells (Slo-Mo, Coin Magnet, Double Score, Head Start): each of its type.
+		for (int i = 0; i < _listBoost.Length; i++) _listBoost[i]._type = SingleUseInterface.TypeSingleUse.Timeshifft + i;
+	}
 
 	public void InitIn()
 	{
