@@ -20,30 +20,31 @@ public class UpgradeTests
         Game.Frames(30);
     }
 
-    // The coin magnet row's level-1 button, numbered as the prefab numbers its buttons (the stand-in holds one button a row).
-    static UpgradeInterface OpenUpgrades()
-    {
-        Tap("HudController", "LoadUpgrade");
-        UpgradeInterface row = (UpgradeInterface)Game.Find("UpgradeInterface");
-        row._listSkill[0]._level = 1;
-        return row;
-    }
-
+    // The main menu's Upgrade button: one row per power-up, the coin magnet's first; its level buttons numbered 1 (level 0) to 10.
     [Fact]
-    public void An_upgrade_level_is_paid_with_coins()
+    public void Each_power_up_has_its_row_and_its_levels_are_paid_with_coins()
     {
         Play.ToMenu();
-        Data.currentCoin = 1500;
-        UpgradeInterface coinMagnet = OpenUpgrades();
-        Assert.Equal("Pulls coins to you for 10 seconds.", coinMagnet._strDescrip.text);
+        Data.currentCoin = 4500;
+        Tap("HudMainMenu", "OnButtonClick", "BT_Upgrade");
+        Assert.Equal(new[] { "Coin Magnet", "Trophy Magnet", "Slo-Mo", "Head Start" },
+            Enumerable.Range(1, 4).Select(i => ((UpgradeInterface)Game.Find("UpgradeInterface#" + i))._strName.text));
+        UpgradeInterface coinMagnet = (UpgradeInterface)Game.Find("UpgradeInterface");
 
-        Tap("UpgradeInterface", "OnClickButtonLevel", "SkillLvlInterface");
+        Tap("UpgradeInterface", "OnClickButtonLevel", "SkillLvlInterface#2");
         Assert.Equal(Dialog.TypeDialog.Upgrade_Power_Up, Shown._type);
         Tap("Dialog", "OnButtonYes");
+        Assert.Equal((3500f, 1), (Data.currentCoin, Data._listPowerUp[(int)SaveGame.PowerUp.enumPowerUp.Coin_Magnet]._level));
+        Tap("UpgradeInterface", "OnClickButtonLevel", "SkillLvlInterface#3");
+        Tap("Dialog", "OnButtonYes");
+        Assert.Equal((1500f, 2), (Data.currentCoin, Data._listPowerUp[(int)SaveGame.PowerUp.enumPowerUp.Coin_Magnet]._level));
+        Assert.Equal("Pulls coins to you for 12 seconds.", coinMagnet._strDescrip.text);
 
-        Assert.Equal(500, Data.currentCoin);
-        Assert.Equal(1, Data._listPowerUp[(int)SaveGame.PowerUp.enumPowerUp.Coin_Magnet]._level);
-        Assert.Equal("Pulls coins to you for 11 seconds.", coinMagnet._strDescrip.text);
+        Tap("UpgradeInterface", "OnClickButtonLevel", "SkillLvlInterface#4");
+        Assert.Equal(Dialog.TypeDialog.Buy_More_Coin, Shown._type);
+        Assert.Equal("You need 2,500 more coins. Buy 5,000 for $0.99 ?", Shown.GetDialog()._strDesc.text);
+        Tap("Dialog", "OnButtonNo");
+        Assert.Equal((1500f, 2), (Data.currentCoin, Data._listPowerUp[(int)SaveGame.PowerUp.enumPowerUp.Coin_Magnet]._level));
     }
 
     [Fact]
@@ -75,16 +76,9 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void Too_few_coins_or_stars_change_nothing_and_offer_to_buy_more()
+    public void Too_few_stars_for_a_boost_before_a_run_change_nothing_and_offer_to_buy_more()
     {
         ReturningPlayer(d => d._star = 3);
-        OpenUpgrades();
-        Tap("UpgradeInterface", "OnClickButtonLevel", "SkillLvlInterface");
-        Assert.Equal(Dialog.TypeDialog.Buy_More_Coin, Shown._type);
-        Assert.Equal("You need 1,000 more coins. Buy 5,000 for $0.99 ?", Shown.GetDialog()._strDesc.text);
-        Tap("Dialog", "OnButtonNo");
-        Assert.Equal(0, Data._listPowerUp[(int)SaveGame.PowerUp.enumPowerUp.Coin_Magnet]._level);
-
         Tap("HudController", "OnButtonStartClick");
         Tap("HudActivePower", "OnButtonDoubleScore");
         Tap("Dialog", "OnButtonYes");
@@ -95,19 +89,32 @@ public class UpgradeTests
         Assert.False(HudController.Instance._isPlayGame);
     }
 
+    // The Dancers button, then the shop's Boost tab: its rows Slo-Mo, Coin Magnet, Double Score, Head Start.
     [Fact]
-    public void A_shop_boost_is_paid_with_stars_and_saying_no_to_the_run_turns_it_off()
+    public void The_boost_tab_sells_a_coin_magnet_and_a_slo_mo_for_stars()
     {
-        ReturningPlayer(d => d._star = 5);
-        Tap("HudController", "LoadCharacterShop", "Boost");
-        SingleUseInterface headStart = (SingleUseInterface)Game.Find("SingleUseInterface");
-        headStart._type = SingleUseInterface.TypeSingleUse.HeadStart; // the shop's Head Start row (the stand-in holds one row)
-        Tap("SingleUseInterface", "OnClickButton");
+        Play.ToMenu();
+        Data._star = 12;
+        Tap("HudMainMenu", "OnButtonClick", "BT_Dancers");
+        Tap("HudCharacterShop", "OnClickButtonBoots");
+        Tap("SingleUseInterface#2", "OnClickButton");
         Assert.Equal(Dialog.TypeDialog.Single_Use, Shown._type);
         Tap("Dialog", "OnButtonYes");
-        Assert.Equal(0, Data._star);
-        Assert.Equal("YOU HAVE: 1", headStart._strValue.text);
+        Tap("SingleUseInterface", "OnClickButton");
+        Tap("Dialog", "OnButtonYes");
+        Assert.Equal((2f, 1, 1), (Data._star, Data._numActiveCoin, Data._numTimeShift));
+        Assert.Equal("YOU HAVE: 1", ((SingleUseInterface)Game.Find("SingleUseInterface#2"))._strValue.text);
 
+        Tap("SingleUseInterface#3", "OnClickButton");
+        Assert.Equal(Dialog.TypeDialog.Buy_More_Star, Shown._type);
+        Tap("Dialog", "OnButtonNo");
+        Assert.Equal((2f, 0), (Data._star, Data._numDoubleScore));
+    }
+
+    [Fact]
+    public void Saying_no_to_the_run_turns_a_head_start_off()
+    {
+        ReturningPlayer(d => d._numHeadStart = 1);
         Tap("HudController", "OnButtonStartClick");
         Tap("HudActivePower", "OnButtonHeadStart");
         Assert.Equal(1, Data._autoHeadStart);
