@@ -55,7 +55,7 @@ public class DailyRewardTests
         Assert.Matches(@"^\d\d:\d\d:\d\d$", Hud._hudDailyRewardCollect.timeInfo.text);
         Game.Tap("HudDailyRewardCollect", "OnButtonOpen");
         Game.Frames(60);
-        Game.Tap("DayReward", "OnButtonClame", "1");
+        Game.Tap("DayReward#2", "OnButtonClame", "1");
         Game.Frames(60);
         Assert.Null(Hud._hudOpenReward);
         Assert.Equal(500f, Data.currentCoin);
@@ -65,7 +65,12 @@ public class DailyRewardTests
         SaveGame._this.DataSave();
         Play.ToMenu(o);
         Assert.Equal(HudController.ScreenStatus._VIEW_DAILY_REWARD, Hud.GetLastScreenStatus());
-        Game.Tap("DayReward", "OnButtonClame", "1");
+        DayReward[] days = Hud._hudDailyInfo._listDaily; // the sheet's 28 days: day 1 checked, day 2's claim button shown
+        Assert.Equal(GameDesign.Instance._FileSkyDance_30DayReward._SheetDay.totalData, days.Length);
+        Assert.True(days[0]._check.gameObject.activeSelf && !days[0]._btClame.gameObject.activeSelf);
+        Assert.True(days[1]._btClame.gameObject.activeSelf);
+        Assert.Equal("5", days[1]._value.text);
+        Game.Tap("DayReward#2", "OnButtonClame", "1");
         Continue();
         Assert.Equal(5f, Data._star); // design day 2: stars 5
         Assert.Equal(500f, Data.currentCoin);

@@ -6,7 +6,7 @@ public class DailyRewardView : MonoBehaviour {
 	
 	public CanvasGroup _canvasGroup; 
 	public RectTransform _board; 
-	public DayReward [] _listDaily;
+	public DayReward [] _listDaily = new DayReward[28];
 	public Sprite _basePass;
 	public Sprite _baseActive;
 	public Sprite _coin;
