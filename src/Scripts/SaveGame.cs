@@ -142,6 +142,8 @@ public partial class SaveGame
         data.StateTutorial = StateTutorial.Jump1;
         data._specialEvent._state = SpecialEvent.Status.START;
         data._dailyReward._state = DailyReward.State._ACTIVE;
+        data._dailyReward._stateVip14 = DailyReward.State._ACTIVE;
+        data._dailyReward._dayVip = 1;
         data.dailyBonus.stateBonus = DailyBonus.enumStateBonus.Bonus_Active;
         data._freeGift.SetNextCollect(true);
         data.isNewUserApr2017 = true;

@@ -98,28 +98,31 @@ public class DailyRewardTests
     }
 
     [Fact]
-    public void VIP_gives_a_day_share_of_the_design_totals_and_its_last_day_ends_it()
+    public void A_new_players_VIP_pays_a_day_share_once_a_day_and_its_last_day_ends_it()
     {
-        // Bought VIP (nothing in this code sells it): active on its first day.
-        Start(set: () => { Daily.SetNextTimeReset(); Daily._stateVip14 = SaveGame.DailyReward.State._ACTIVE; });
+        Start();
         GameDesignParam p = GameDesignParam.Instance;
         Assert.True(Hud._vip14._button.gameObject.activeSelf);
-        Game.Tap("VipDay14", "OnButton");
-        Continue();
-        Assert.Equal(p.vip_max_coin / p.vip_max_day, (int)Data.currentCoin); // 50000 / 14
-        Assert.Equal(p.vip_max_star / p.vip_max_day, (int)Data._star); // 100 / 14
-        Assert.True(p.vip_max_day * Data.currentCoin <= p.vip_max_coin && p.vip_max_day * Data._star <= p.vip_max_star);
-        Assert.Equal(1, Daily._dayVip);
-        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._stateVip14);
-
-        Daily._dayVip = p.vip_max_day; // the last day
-        Daily._nextTimeVip = DateTime.Now.AddSeconds(-1);
-        Game.Frames(40);
-        Game.Tap("VipDay14", "OnButton");
-        Continue();
+        Game.Tap("DailyRewardView", "OnButtonExit");
+        Game.Frames(60);
+        for (int day = 1; day <= p.vip_max_day; day++)
+        {
+            Game.Tap("VipDay14", "OnButton");
+            Continue();
+            Assert.Equal(day * (p.vip_max_coin / p.vip_max_day), (int)Data.currentCoin); // 50000 / 14 a day
+            Assert.Equal(day * (p.vip_max_star / p.vip_max_day), (int)Data._star); // 100 / 14 a day
+            if (day == 1)
+            {
+                Game.Tap("VipDay14", "OnButton"); // the same day again: no reward
+                Game.Frames(60);
+                Assert.Null(Hud._hudOpenReward);
+                Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._stateVip14);
+            }
+            Daily._nextTimeVip = DateTime.Now.AddSeconds(-1); // the next day
+            Game.Frames(40);
+        }
         Assert.Equal(SaveGame.DailyReward.State._COMPLETE, Daily._stateVip14);
         Assert.False(Hud._vip14._button.gameObject.activeSelf);
-        Assert.False(Daily.IsEnableVip());
     }
 
     [Fact]
