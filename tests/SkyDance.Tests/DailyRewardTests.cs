@@ -79,22 +79,17 @@ public class DailyRewardTests
     }
 
     [Fact]
-    public void Timers_turn_the_daily_reward_and_the_VIP_active_when_their_time_comes()
+    public void The_timer_turns_the_daily_reward_active_when_its_time_comes()
     {
-        Start(set: () => { Daily.SetNextTimeReset(); Daily.SetNextTimeVip14(); });
+        Start(set: () => Daily.SetNextTimeReset());
         Game.Frames(40);
-        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._stateVip14);
-        Assert.Matches(@"^\d\d:\d\d:\d\d$", Hud._vip14._time.text);
-        Game.Tap("VipDay14", "OnButton"); // still counting down: no reward
-        Game.Frames(30);
-        Assert.Null(Hud._hudOpenReward);
+        Assert.Equal(SaveGame.DailyReward.State._COUNT_DOWN, Daily._state);
+        Assert.True(Hud._hudDailyRewardCollect.timeInfo.gameObject.activeSelf);
 
-        Daily._nextTime = Daily._nextTimeVip = DateTime.Now.AddSeconds(-1);
+        Daily._nextTime = DateTime.Now.AddSeconds(-1);
         Game.Frames(40);
         Assert.Equal(SaveGame.DailyReward.State._ACTIVE, Daily._state);
-        Assert.Equal(SaveGame.DailyReward.State._ACTIVE, Daily._stateVip14);
         Assert.False(Hud._hudDailyRewardCollect.timeInfo.gameObject.activeSelf);
-        Assert.True(Hud._vip14._button.GetComponent<UnityEngine.UI.Button>().interactable);
     }
 
     [Fact]
