@@ -276,7 +276,8 @@ public partial class SaveGame
         }
     }
 
-    // Weekly sale-off: the character of the WeeklySaleOff/Promotion_Line row whose week (from its date) is running.
+    // Weekly sale-off: the character of the WeeklySaleOff/Promotion_Line row whose week (from its date) is running; the
+    // rows' weeks repeat in turn from the first row's date.
     [Serializable]
     public class WeeklyEvent
     {
@@ -293,10 +294,12 @@ public partial class SaveGame
         public bool IsEnable()
         {
             GameDesign.FileSkyDance_WeeklySaleOff.SheetPromotion_Line sheet = GameDesign.Instance._FileSkyDance_WeeklySaleOff._SheetPromotion_Line;
+            var first = sheet._propertyDetail[0];
+            int cycles = (DateTime.Now - new DateTime(first.year, first.month, first.day)).Days / (7 * sheet.totalData);
             for (int i = 0; i < sheet.totalData; i++)
             {
                 var row = sheet._propertyDetail[i];
-                DateTime start = new DateTime(row.year, row.month, row.day);
+                DateTime start = new DateTime(row.year, row.month, row.day).AddDays(7 * sheet.totalData * cycles);
                 if (DateTime.Now >= start && DateTime.Now < start.AddDays(7))
                 {
                     if (_timeEnd != start.AddDays(7))
