@@ -97,4 +97,42 @@ public class StoreTests
         Assert.True(d.isPayingUser);
         Assert.Equal(SaveGame.CharacterShop.enumCharacterShopState.bough, d.listCharacterShop[12].state); // the bonus dancer
     }
+
+    // The card's buy button, then the shard dialog's, for all missing shards.
+    static void BuySaleDancer()
+    {
+        Game.Tap("HudDancer", "OnClickButtonBuy");
+        Game.Frames(30);
+        Game.Tap("DialogShardCharacter", "OnClickButtonBuy");
+        Game.Frames(200);
+    }
+
+    [Fact]
+    public void The_weekly_sale_banner_opens_Dancers_on_its_dancer_sold_at_the_sale_price_and_goes_once_bought()
+    {
+        Play.ReturningPlayer(d => d.currentCoin = 3499);
+        var data = SaveGame._this.dataSaveDetail;
+        Game.Tap("DailyRewardView", "OnButtonExit");
+        Game.Frames(60);
+        HudWeeklySaveOff banner = HudController.Instance._hudWeeklySaveOff;
+        int dancer = banner._charSaveOff;
+        Assert.Equal(GameDesign.Instance._FileSkyDance_Character._SheetCharacter._propertyDetail[dancer].name, banner._charName.text);
+
+        Game.Tap("HudWeeklySaveOff", "OnButtonClick");
+        Game.Frames(60);
+        CharacterShopInterface card = HudDancer.Instance._item;
+        Assert.Equal(dancer, HudDancer.Instance.GetIndexCharByShop());
+        Assert.Equal(("5,000", "3,500"), (card._strPrice.text, card._strPriceSave.text)); // 10 shards of 500, 30% off
+        BuySaleDancer();
+        Assert.Equal((Dialog.TypeDialog.Buy_More_Coin, 3499f), (HudController.Instance._dialog._type, data.currentCoin));
+        Game.Tap("Dialog", "OnButtonNo");
+        Game.Frames(30);
+
+        data.currentCoin = 3500;
+        BuySaleDancer();
+        Assert.Equal((0f, SaveGame.CharacterShop.enumCharacterShopState.chossing), (data.currentCoin, data.listCharacterShop[dancer].state));
+        Assert.True(data._weeklyEvent._bough);
+        Assert.Null(HudController.Instance._hudWeeklySaveOff);
+    }
+
 }

@@ -826,13 +826,13 @@ public class Dialog : MonoBehaviour
         {
             if (SaveGame._this.dataSaveDetail.listCharacterShop[index].currentShard + numberOfShard < shardCharacter.shard)
             {
-                SaveGame._this.dataSaveDetail.currentCoin -= shardCharacter.coin_per_shard * numberOfShard;
+                SaveGame._this.dataSaveDetail.currentCoin -= HudWeeklySaveOff.GetPrice(index, shardCharacter.coin_per_shard) * numberOfShard;
                 SaveGame._this.dataSaveDetail.listCharacterShop[index].currentShard += numberOfShard;
                 Firebase_Analytics.Analytics_spend_coin_multi_shard_character(index, numberOfShard);
             }
             else if (SaveGame._this.dataSaveDetail.listCharacterShop[index].currentShard + numberOfShard == shardCharacter.shard)
             {
-                SaveGame._this.dataSaveDetail.currentCoin -= shardCharacter.coin_per_shard * numberOfShard;
+                SaveGame._this.dataSaveDetail.currentCoin -= HudWeeklySaveOff.GetPrice(index, shardCharacter.coin_per_shard) * numberOfShard;
                 SaveGame._this.dataSaveDetail.listCharacterShop[index].currentShard += numberOfShard;
                 Firebase_Analytics.Analytics_spend_coin_multi_shard_character(index, numberOfShard);
                 isDoneClose = true;
@@ -845,6 +845,7 @@ public class Dialog : MonoBehaviour
         if (isDoneClose)
         {
             CloseDialog(false);
+            if (SaveGame._this.dataSaveDetail._weeklyEvent.GetCharBonus() == index) SaveGame._this.dataSaveDetail._weeklyEvent._bough = true;
             SaveGame._this.SetUnlockCharacter(index, currentSkin, true);
             SaveGame._this.SetCharacterChoosing(index, currentSkin);
             HudController.Instance._charTelePort = index;

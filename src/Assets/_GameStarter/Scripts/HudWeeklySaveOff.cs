@@ -111,6 +111,13 @@ public class HudWeeklySaveOff : MonoBehaviour
             HudMainMenu.Instance.OnButtonClick(HudMainMenu.TypeButton.BT_Dancers);
         }
     }
+    // The coins of dancer `index` at `price`: coin_sale_off percent off while the banner shows it on sale and it isn't bought.
+    public static int GetPrice(int index, int price)
+    {
+        HudWeeklySaveOff banner = HudController.Instance._hudWeeklySaveOff;
+        if (banner == null || banner._charSaveOff != index || SaveGame._this.dataSaveDetail._weeklyEvent._bough) return price;
+        return price * (100 - GameDesign.Instance._FileSkyDance_WeeklySaleOff._SheetSaleOff._propertyDetail[0].coin_sale_off) / 100;
+    }
     #endregion
 
     #region Private function

@@ -45,7 +45,8 @@ public class HudDancer : MonoBehaviour
         {
             _avatarPanel.ReloadListAvatar();
         }
-        int playing = SaveGame._this.GetCharacterPlaying();
+        int playing = HudController.Instance.formSaveOff ? HudController.Instance._hudWeeklySaveOff._charSaveOff : SaveGame._this.GetCharacterPlaying();
+        HudController.Instance.formSaveOff = false;
         ShowCharacter(playing, SaveGame._this.GetSkinCharacterPlaying(playing), true);
         canSwipe = true;
     }

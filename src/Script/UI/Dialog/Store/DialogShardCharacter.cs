@@ -48,7 +48,7 @@ public class DialogShardCharacter : DialogInterface
         int missing = Shard().shard - SaveGame._this.dataSaveDetail.listCharacterShop[_index].currentShard;
         _number = System.Math.Max(1, System.Math.Min(number, missing));
         _strNumber.text = _number.ToString();
-        _strPrice.text = (_number * Shard().coin_per_shard).ToString("n0");
+        _strPrice.text = (_number * HudWeeklySaveOff.GetPrice(_index, Shard().coin_per_shard)).ToString("n0");
     }
 
     public void OnClickButtonArrowRight()
@@ -100,7 +100,7 @@ public class DialogShardCharacter : DialogInterface
 
     public void OnClickButtonBuy()
     {
-        int price = _number * Shard().coin_per_shard;
+        int price = _number * HudWeeklySaveOff.GetPrice(_index, Shard().coin_per_shard);
         if (SaveGame._this.dataSaveDetail.currentCoin >= price)
         {
             Dialog.Instance.BuyShardCharacter(_number);
