@@ -17,7 +17,7 @@ public class RunTests
 
     // The play button (from the third run on, Run on the boosts dialog it opens), then the dancer's start animation
     // reaching its BeginRun event, then the speed-up.
-    static void StartRun()
+    internal static void StartRun()
     {
         Game.Tap("HudController", "OnButtonStartClick");
         if (HudController.Instance.ShowSubMenu()) Game.Tap("Dialog", "OnButtonRun");
@@ -37,7 +37,7 @@ public class RunTests
     }
 
     // A jump (both halves of the screen touched), then the dancer misses the next platform: 4 s in the air.
-    static void JumpToDeath()
+    internal static void JumpToDeath()
     {
         Game.Touch(Left, Right);
         Assert.Equal(MainCharacter.enumCharacterState.CHARACTER_STATE_ON_AIR, MainCharacter._this._characterState);
@@ -56,7 +56,7 @@ public class RunTests
         JumpToDeath();
     }
 
-    static bool FramesUntil(System.Func<bool> done, int max = 900)
+    internal static bool FramesUntil(System.Func<bool> done, int max = 900)
     {
         for (int i = 0; i < max && !done(); i++) Game.Frames(1);
         return done();

@@ -135,4 +135,19 @@ public class StoreTests
         Assert.Null(HudController.Instance._hudWeeklySaveOff);
     }
 
+    [Fact]
+    public void An_offer_started_after_a_run_counts_down_at_once()
+    {
+        Play.ReturningPlayer(d => d._countPlay = 3);
+        Game.Tap("DayReward", "OnButtonClame", "0"); // today's reward claimed, so none is offered after the run
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue");
+        Game.Frames(150);
+        RunTests.StartRun();
+        RunTests.JumpToDeath();
+        Assert.True(RunTests.FramesUntil(() => HudController.Instance._dialog != null && HudController.Instance._dialog._type == Dialog.TypeDialog.Promotion));
+        Game.Frames(60);
+        var offer = (DialogOffer)HudController.Instance._dialog.GetDialog();
+        Assert.NotEqual("00:00:00", $"{offer._strH.text}:{offer._strM.text}:{offer._strS.text}");
+    }
 }

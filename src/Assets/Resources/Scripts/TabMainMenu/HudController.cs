@@ -2651,6 +2651,7 @@ public class HudController : MonoBehaviour
 				{
 					SaveGame._this.dataSaveDetail._notifyPromo = true;
 					_typePromo = SaveGame._this.dataSaveDetail._retentionFlow._typePromo;
+					GameManagerConrol.Instance.AddTimePromo(_typePromo, SaveGame._this.dataSaveDetail._retentionFlow._timeEnd);
 					GameManagerConrol.Instance.StartUpdateSpecialOffer();
 					ShowAppear(TypeAppear.Promotion);
 				}
@@ -2662,6 +2663,7 @@ public class HudController : MonoBehaviour
 				{
 					SaveGame._this.dataSaveDetail._notifyPromo = true;
 					_typePromo = SaveGame._this.dataSaveDetail._dailyFlow._typePromo;
+					GameManagerConrol.Instance.AddTimePromo(_typePromo, SaveGame._this.dataSaveDetail._dailyFlow._timeEnd);
 					GameManagerConrol.Instance.StartUpdateSpecialOffer();
 					ShowAppear(TypeAppear.Promotion);
 				}
