@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The dancer shop (Dancers tab of the character shop) and the pet shop (its Felix tab), from the main menu.
+// The dancer shop (Dancers tab of the character shop) and the pet shop (its Felix tab), from the main menu; the dancer, skin and pet in a run.
 public class DancerShopTests
 {
     static SaveGame.DataSaveDetailNew Data => SaveGame._this.dataSaveDetail;
@@ -139,5 +139,16 @@ public class DancerShopTests
         Game.Frames(120);
         Assert.Equal("Pet_2(Clone)", MainCharacter._this._birdModel._bird.name);
         Assert.True(MainCharacter._this._birdModel.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void A_dancer_other_than_the_first_jumps()
+    {
+        Play.ReturningPlayer(d => SaveGame._this.SetCharacterChoosing(1, 0));
+        RunTests.StartRun();
+        Game.Tap("MainCharacter", "OnCollisionEnter", "PathModel");
+        Game.Touch(RunTests.Left, RunTests.Right);
+        Assert.Equal(MainCharacter.enumCharacterState.CHARACTER_STATE_ON_AIR, MainCharacter._this._characterState);
+        Assert.Equal(("Man_2_Skin_1(Clone)", "JumpShortBegin"), (MainCharacter._this._currentCharacterModel.name, MainCharacter._this._currentCharacterModel._animator.lastPlayed));
     }
 }

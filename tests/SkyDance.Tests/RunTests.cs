@@ -7,7 +7,7 @@ using Xunit;
 // A run: started from the menu, a jump (a two-finger touch), coins, a death, the revive offer, the result, the record and replay.
 public class RunTests
 {
-    static readonly Vector2 Left = new Vector2(200, 800), Right = new Vector2(880, 800);
+    internal static readonly Vector2 Left = new Vector2(200, 800), Right = new Vector2(880, 800);
 
     // A returning player: the first start's save past the tutorial (the tutorial's own end state) and some runs ended, the game started again.
     static Game.Options ToMenuPastTutorial(int runs = 0)

@@ -13,12 +13,12 @@ public class AnimCharacterConfig : MonoBehaviour
     public class AnimCharacter
     {
         [Header("Short Jump")]
-        public AnimConfig[] _listShortJump;
+        public AnimConfig[] _listShortJump = new AnimConfig[0];
         [Header("Long Jump")]
-        public AnimConfig[] _listLongJump;
+        public AnimConfig[] _listLongJump = new AnimConfig[0];
     }
     public static AnimCharacterConfig Instance;
-    public AnimCharacter[] _listAnimChar;
+    public AnimCharacter[] _listAnimChar = new AnimCharacter[37];
 
     private int _indexShort;
     private int _indexLong;
