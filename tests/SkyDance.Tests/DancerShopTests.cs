@@ -151,4 +151,13 @@ public class DancerShopTests
         Assert.Equal(MainCharacter.enumCharacterState.CHARACTER_STATE_ON_AIR, MainCharacter._this._characterState);
         Assert.Equal(("Man_2_Skin_1(Clone)", "JumpShortBegin"), (MainCharacter._this._currentCharacterModel.name, MainCharacter._this._currentCharacterModel._animator.lastPlayed));
     }
+
+    [Fact]
+    public void The_fourth_skin_of_the_first_dancer_shows()
+    {
+        OpenDancer(0);
+        Game.Tap("HudDancer", "OnClickSkin", "3");
+        Game.Frames(1);
+        Assert.Equal("Man_1_Skin_4(Clone)", HudCharacter3dModel._this.ModelObject.GetComponentInChildren<CharacterModel>().name);
+    }
 }
