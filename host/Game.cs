@@ -56,7 +56,8 @@ public static class Game
         Firebase.CloudStore.Folder = o.CloudFolder;
         foreach (KeyValuePair<string, string[][]> scene in Scenes.All)
         {
-            SceneManager.RegisterScene(scene.Key, scene.Value.Select(root => root.Select(FindType).ToArray()).ToArray());
+            SceneManager.RegisterScene(scene.Key, scene.Value.Select(root => root.Select(t => FindType(t.Split('/').Last())).ToArray()).ToArray(),
+                scene.Value.Select(root => root[0].Contains('/') ? root[0].Split('/')[0] : null).ToArray());
         }
         SceneManager.LoadScene(FirstScene);
     }

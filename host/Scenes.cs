@@ -1,5 +1,6 @@
 // The scene lists of the start: for each scene, its root objects, each given as the component types it carries.
 // As in Unity's scenes, the values of their fields are not written here: the engine stand-in fills blank placeholders.
+// An object the scene held under a root is written "Root/Component", Root that root's first component.
 using System.Collections.Generic;
 
 public static class Scenes
@@ -28,7 +29,7 @@ public static class Scenes
             new[] { "HudMainMenu" },
             new[] { "MainTopHud" },
             new[] { "MainCharacter", "CharacterSoundPlay", "CoinMagnet", "TrophyMagnet", "UnityEngine.Rigidbody" },
-            new[] { "BirdFollow" },
+            new[] { "MainCharacter/BirdFollow" },
             new[] { "SegmentManager", "Tile.TileInterface" },
             new[] { "CoinPool" },
             new[] { "TrophyManager" },

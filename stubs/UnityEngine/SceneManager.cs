@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (written from the game's calls): scenes are lists of root objects, each a list of component types, registered by the host.
+// Stand-in for Unity's engine (written from the game's calls): scenes are lists of root objects (or objects under one), each a list of component types, registered by the host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,9 +10,16 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static readonly Dictionary<string, Type[][]> scenes = new Dictionary<string, Type[][]>();
+        static readonly Dictionary<string, string[]> parents = new Dictionary<string, string[]>();
         public static string ActiveSceneName { get; private set; }
 
-        public static void RegisterScene(string name, params Type[][] roots) => scenes[name] = roots;
+        public static void RegisterScene(string name, params Type[][] roots) => RegisterScene(name, roots, new string[roots.Length]);
+        // parents[i] names the root (by its first component) the i-th object is placed under, null for a root of its own.
+        public static void RegisterScene(string name, Type[][] roots, string[] parents)
+        {
+            scenes[name] = roots;
+            SceneManager.parents[name] = parents;
+        }
 
         internal static void Reset() => ActiveSceneName = null;
 
@@ -43,9 +50,11 @@ namespace UnityEngine.SceneManagement
             try
             {
                 var made = new List<GameObject>();
-                foreach (Type[] types in roots)
+                for (int i = 0; i < roots.Length; i++)
                 {
+                    Type[] types = roots[i];
                     var g = new GameObject(types.Length > 0 ? types[0].Name : "GameObject") { isSceneRoot = true };
+                    if (parents[name][i] != null) g.transform.SetParent(made.First(m => m.name == parents[name][i]).transform, false);
                     foreach (Type t in types) g.AddComponent(t);
                     made.Add(g);
                 }

@@ -160,4 +160,15 @@ public class DancerShopTests
         Game.Frames(1);
         Assert.Equal("Man_1_Skin_4(Clone)", HudCharacter3dModel._this.ModelObject.GetComponentInChildren<CharacterModel>().name);
     }
+
+    [Fact]
+    public void The_pet_keeps_up_with_the_running_dancer()
+    {
+        Play.ReturningPlayer(d => SaveGame._this.SetPetChoosing(0));
+        RunTests.StartRun();
+        Game.Frames(60);
+        Transform dancer = MainCharacter._this.transform, pet = MainCharacter._this._birdModel._bird.transform;
+        Assert.True(dancer.position.z > 10f);
+        Assert.True(Vector3.Distance(dancer.position, pet.position) < 5f);
+    }
 }
