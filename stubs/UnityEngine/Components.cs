@@ -196,9 +196,26 @@ namespace UnityEngine
 
     public struct RaycastHit { public Collider collider { get; set; } }
 
+    // A query answered from the live colliders' boxes: the ray (as a segment of maxDistance) against each enabled box collider.
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+            => Engine.LiveObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>())
+                .Where(c => c.enabled && Crosses(c, origin, origin + direction.normalized * maxDistance)).Select(c => new RaycastHit { collider = c }).ToArray();
+
+        // The segment from a to b meets the box (center, size) in the collider's own space.
+        static bool Crosses(BoxCollider c, Vector3 a, Vector3 b)
+        {
+            Vector3 p = c.transform.InverseTransformPoint(a) - c.center, d = c.transform.InverseTransformPoint(b) - c.center - p, h = c.size * 0.5f;
+            float lo = 0, hi = 1;
+            foreach (var (s, v, e) in new[] { (p.x, d.x, h.x), (p.y, d.y, h.y), (p.z, d.z, h.z) })
+            {
+                if (v == 0) { if (Math.Abs(s) > e) return false; continue; }
+                lo = Math.Max(lo, Math.Min((-e - s) / v, (e - s) / v));
+                hi = Math.Min(hi, Math.Max((-e - s) / v, (e - s) / v));
+            }
+            return lo <= hi;
+        }
     }
 
     public class CanvasGroup : Behaviour

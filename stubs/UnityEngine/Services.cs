@@ -148,8 +148,8 @@ namespace UnityEngine
     }
 
     // Resources: <output>/Assets/Resources/<path>.* ; .bytes/.txt are TextAssets, .prefab a list of component type names
-    // (one a line, the root's components; "tag: T" and "Type.field: json" lines for the root's tag and a field's value;
-    // "child: path" a child that is the prefab at that Resources path, as a nested prefab),
+    // (one a line, the root's components; "tag: T" and "Type.field: json" lines for the root's tag and a field's (or property's) value,
+    // where a path placed as a child names that child; "child: path" a child that is the prefab at that Resources path, as a nested prefab),
     // .asset the JSON of a ScriptableObject whose type is the T asked for.
     public static class Resources
     {
@@ -199,11 +199,12 @@ namespace UnityEngine
         {
             var g = new GameObject(name, true);
             var values = new List<string>();
+            var children = new Dictionary<string, GameObject>();
             foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("//")))
             {
-                // "tag: T" is the root's tag; "Type.field: json" a serialized field's value, set once the placeholders are filled.
+                // "tag: T" is the root's tag; "Type.field: json" a serialized field's (or a property's) value, set once the placeholders are filled.
                 if (line.StartsWith("tag:")) { g.tag = line.Substring(4).Trim(); continue; }
-                if (line.StartsWith("child:")) { Object.Instantiate(Load<GameObject>(line.Substring(6).Trim()), g.transform); continue; }
+                if (line.StartsWith("child:")) { children[line.Substring(6).Trim()] = Object.Instantiate(Load<GameObject>(line.Substring(6).Trim()), g.transform); continue; }
                 if (line.Contains(':')) { values.Add(line); continue; }
                 Type t = FindType(line);
                 if (t == null) Debug.LogError($"Prefab {name}: no component type named {line}");
@@ -216,8 +217,11 @@ namespace UnityEngine
                 Type t = FindType(line.Substring(0, dot));
                 // The prefab's component of that type: the root's, else the child the placeholders made for it.
                 Component c = g.GetComponentsInChildren<Component>(true).First(x => t.IsInstanceOfType(x));
-                var f = t.GetField(line.Substring(dot + 1, colon - dot - 1).Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                f.SetValue(c, JsonConvert.DeserializeObject(line.Substring(colon + 1), f.FieldType, new JsonSerializerSettings { Converters = { new AssetPath() } }));
+                string member = line.Substring(dot + 1, colon - dot - 1).Trim();
+                var f = t.GetField(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                var p = f == null ? t.GetProperty(member) : null;
+                object v = JsonConvert.DeserializeObject(line.Substring(colon + 1), f?.FieldType ?? p.PropertyType, new JsonSerializerSettings { Converters = { new AssetPath(children) } });
+                if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
             }
             return g;
         }
@@ -242,11 +246,15 @@ namespace UnityEngine
             return file == null ? null : Load(Path.GetRelativePath(Root, file)[..^ext.Length].Replace('\\', '/'), type);
         }
 
-        // In an .asset file, a field that holds another asset or a prefab is written as its Resources path.
+        // In an .asset file, a field that holds another asset or a prefab is written as its Resources path;
+        // in a prefab, a path placed as its child names that child.
         class AssetPath : JsonConverter
         {
+            readonly Dictionary<string, GameObject> children;
+            public AssetPath(Dictionary<string, GameObject> children = null) { this.children = children; }
             public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
-            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s) => r.Value is string p ? Load(p, t) : null;
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
+                => !(r.Value is string p) ? null : children != null && children.TryGetValue(p, out GameObject c) ? (t == typeof(GameObject) ? c : c.GetComponent(t)) : Load(p, t);
             public override void WriteJson(JsonWriter w, object v, JsonSerializer s) => throw new NotSupportedException();
         }
 
