@@ -56,6 +56,13 @@ public class RunTests
         JumpToDeath();
     }
 
+    // The dancer passes a trigger: the tap delivers the engine's message, naming its object as the N-th live one carrying its type.
+    static void Pass(Component c)
+    {
+        List<Component> live = Engine.LiveObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).Where(c.GetType().IsInstanceOfType).ToList();
+        Game.Tap("MainCharacter", "OnTriggerEnter", c.GetType().FullName + "#" + (live.IndexOf(c) + 1));
+    }
+
     internal static bool FramesUntil(System.Func<bool> done, int max = 900)
     {
         for (int i = 0; i < max && !done(); i++) Game.Frames(1);
@@ -194,6 +201,59 @@ public class RunTests
         Assert.True(FramesUntil(() => !dancer._currentCharacterModel.gameObject.activeSelf));
         Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
         Assert.Equal(1, SaveGame._this.dataSaveDetail._countPlay);
+    }
+
+    [Fact]
+    public void A_run_places_stars_shards_and_coin_magnets_on_the_roads_and_each_one_taken_counts()
+    {
+        ToMenuPastTutorial();
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        float stars = SaveGame._this.dataSaveDetail._star;
+        // Landed on road after road until a star, a shard and a coin magnet lie ahead on the roads' trophy spots.
+        var types = new[] { ItemConfig.TypeItem._Star_, ItemConfig.TypeItem._Shard, ItemConfig.TypeItem._CoinMagnet };
+        Trophy Placed(ItemConfig.TypeItem type) => TrophyManager._this.ListTrophy.FirstOrDefault(t => t.gameObject.activeInHierarchy && t._items._typeItem == type);
+        for (int i = 0; i < 40 && types.Any(t => Placed(t) == null); i++)
+        {
+            LandOnNextRoad();
+            Game.Frames(5);
+        }
+        foreach (ItemConfig.TypeItem type in types) Pass(Placed(type));
+        Game.Frames(20);
+        Assert.Equal(stars + 1, SaveGame._this.dataSaveDetail._star);
+        Assert.Equal(1, dancer.GetCurrentShard());
+        Assert.True(dancer.IsUseCoinMagnet());
+    }
+
+    [Fact]
+    public void Two_high_jump_hints_passed_count_perfect_jumps_and_let_a_slo_mo_start_that_lasts_the_Timeshift_seconds()
+    {
+        Play.ReturningPlayer(d => { d._listPowerUp[2]._level = 2; d._numTimeShift = 1; });
+        MainCharacter dancer = MainCharacter._this;
+        StartRun();
+        LandOnNextRoad();
+        // The first hint stops the run on its help; the jump made there goes on and is a perfect jump.
+        Pass(HighJumpHintPool._this.activeJumpHintModels[0]);
+        Assert.Equal(0, Time.timeScale);
+        Game.Touch(Left, Right);
+        Assert.Equal(1, Time.timeScale);
+        Assert.EndsWith("Perfect Jump", EffectTrickShot._this.Text.text);
+        LandOnNextRoad();
+
+        // At the second hint the slo-mo starts (its button), and lasts the Timeshift seconds of level 2 (7 s; 12 for the Coin Magnet's).
+        Pass(HighJumpHintPool._this.activeJumpHintModels[1]);
+        Game.Tap("HudController", "OnButtonTimeShift");
+        float start = Time.unscaledTime;
+        Assert.True(dancer._parSlow.activeSelf);
+        Game.Touch(Left, Right);
+        LandOnNextRoad();
+        Assert.True(FramesUntil(() => !dancer._parSlow.activeSelf));
+        Assert.Equal(7f, Time.unscaledTime - start, 0.1f);
+        Assert.Equal(0, SaveGame._this.dataSaveDetail._numTimeShift);
+        Assert.True(FramesUntil(() => Time.timeScale == 1, 60));
+
+        JumpToDeath();
+        Assert.Equal(2, SaveGame._this.dataSaveDetail.countPerfectJump);
     }
 
     [Fact]
