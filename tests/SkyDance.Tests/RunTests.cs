@@ -26,12 +26,18 @@ public class RunTests
         Game.Frames(70);
     }
 
-    // The dancer lands on the next platform (the next road spawned after the one it stands on).
-    static void LandOnNextRoad()
+    // The next platform: the next road spawned after the one the dancer stands on.
+    static RoadModel NextRoad()
     {
         int last = MainCharacter._this.CurrentRoad ? MainCharacter._this.CurrentRoad._indexSpawn_1 : -1;
-        RoadModel road = Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>())
+        return Engine.LiveObjects.SelectMany(g => g.GetComponents<RoadModel>())
             .Where(r => r._indexSpawn_1 > last && r.GetComponent<PathModel>() != null).OrderBy(r => r._indexSpawn_1).First();
+    }
+
+    // The dancer lands on the next platform.
+    static void LandOnNextRoad()
+    {
+        RoadModel road = NextRoad();
         typeof(MainCharacter).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { new Collision(road.GetComponent<Collider>()) });
         Assert.Equal(road, MainCharacter._this.CurrentRoad);
     }
@@ -61,6 +67,17 @@ public class RunTests
     {
         List<Component> live = Engine.LiveObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).Where(c.GetType().IsInstanceOfType).ToList();
         Game.Tap("MainCharacter", "OnTriggerEnter", c.GetType().FullName + "#" + (live.IndexOf(c) + 1));
+    }
+
+    // A long jump (made in the jump zone at the road's end), landed on the next platform that far (m) into it: its middle is at 20 m.
+    static void LongJumpAndLand(float into)
+    {
+        MainCharacter dancer = MainCharacter._this;
+        Pass(dancer.CurrentRoad.GetComponentsInChildren<BoxCollider>().First(c => c.CompareTag("highJumpObstacle")));
+        Game.Touch(Left, Right);
+        float z = NextRoad().transform.position.z + into;
+        Assert.True(FramesUntil(() => dancer.transform.position.z >= z) && !dancer.IsDie());
+        LandOnNextRoad();
     }
 
     internal static bool FramesUntil(System.Func<bool> done, int max = 900)
@@ -254,6 +271,20 @@ public class RunTests
 
         JumpToDeath();
         Assert.Equal(2, SaveGame._this.dataSaveDetail.countPerfectJump);
+    }
+
+    [Fact]
+    public void A_long_jump_landed_on_the_middle_of_the_next_platform_is_a_perfect_landing_and_one_landed_off_it_is_not()
+    {
+        ToMenuPastTutorial();
+        StartRun();
+        LandOnNextRoad();
+        LongJumpAndLand(5f);
+        Assert.Equal("", EffectTrickShot._this.Text.text);
+        LongJumpAndLand(20f);
+        Assert.EndsWith("Perfect Landing", EffectTrickShot._this.Text.text);
+        JumpToDeath();
+        Assert.Equal(1, SaveGame._this.dataSaveDetail.countPerfectLanding);
     }
 
     [Fact]
