@@ -28,6 +28,17 @@ public class SocialTests
         Game.Frames(60);
     }
 
+    // Players who each, on their own device, ended a run and signed in; the last one's game stays on.
+    static void PlayersWhoPlayed(string cloud, params (string id, string name, double score)[] players)
+    {
+        foreach ((string id, string name, double score) in players)
+        {
+            Play.ToMenu(Device(cloud, id, name));
+            RunEnds(score);
+            SignIn();
+        }
+    }
+
     static JObject Database(string cloud) => JObject.Parse(File.ReadAllText(Path.Combine(cloud, "database.json")));
 
     static List<string> TopRuns()
@@ -47,12 +58,7 @@ public class SocialTests
     public void Signed_in_players_top_runs_and_a_second_device_restoring_the_cloud_save()
     {
         string cloud = Play.NewFolder();
-        foreach ((string id, string name, double score) in new[] { ("b1", "Bob", 2000.0), ("c1", "Carol", 500.0) })
-        {
-            Play.ToMenu(Device(cloud, id, name));
-            RunEnds(score);
-            SignIn();
-        }
+        PlayersWhoPlayed(cloud, ("b1", "Bob", 2000.0), ("c1", "Carol", 500.0));
 
         // Alice's first device: progress from earlier play, a run; the top runs screen asks her to log in, she does:
         // her save goes up to the cloud.
@@ -134,4 +140,12 @@ public class SocialTests
         Assert.Equal(SocialController.StateLogin.NONE, Firebase_Auth.Instance._stateLogin);
         Assert.Empty(TopRuns());
     }
+
+    [Fact]
+    public void A_player_whose_only_friend_played_sees_that_friend_in_top_runs()
+    {
+        PlayersWhoPlayed(Play.NewFolder(), ("b1", "Bob", 2000.0), ("u1", "Alice", 700.0));
+        Assert.Equal(new[] { "1 Bob 2,000", "2 Alice 700" }, TopRuns());
+    }
+
 }

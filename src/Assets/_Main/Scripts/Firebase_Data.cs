@@ -341,7 +341,7 @@ public class Firebase_Data : MonoBehaviour
             LocalFriendList.Instance._saveDetail._indexFriend = FBController.Instance._friendList.Count - 1;
         }
 
-        if (LocalFriendList.Instance._saveDetail._indexFriend < FBController.Instance._friendList.Count - 1)
+        if (LocalFriendList.Instance._saveDetail._indexFriend < FBController.Instance._friendList.Count)
         {
             _stopLoadFriend = false;
             _stateLoadFriend = StateInfo.NONE;
