@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 // Sign-in, friends, top runs and cloud save: each player's device is a data folder; one cloud folder is shared.
@@ -146,6 +147,32 @@ public class SocialTests
     {
         PlayersWhoPlayed(Play.NewFolder(), ("b1", "Bob", 2000.0), ("u1", "Alice", 700.0));
         Assert.Equal(new[] { "1 Bob 2,000", "2 Alice 700" }, TopRuns());
+    }
+
+    [Fact]
+    public void Restarts_finding_a_newer_save_in_the_cloud_keep_the_friends()
+    {
+        string cloud = Play.NewFolder();
+        PlayersWhoPlayed(cloud, ("b1", "Bob", 2000.0), ("c1", "Carol", 500.0));
+        // Alice signs in on her first device and leaves the game (the progress is written).
+        Game.Options a = Play.ToMenu(Device(cloud, "u1", "Alice"));
+        SignIn();
+        Engine.Quit();
+
+        // She plays on her second device, whose next start puts that save up; the first device's start finds it newer and reloads.
+        Game.Options b = Play.ToMenu(Device(cloud, "u1", "Alice"));
+        SignIn();
+        for (int i = 1; i <= 10; i++)
+        {
+            SaveGame._this.dataSaveDetail.ActionPlay = i;
+            SaveGame._this.DataSave();
+            Play.ToMenu(b);
+            Play.ToMenu(a);
+            Assert.Equal(i, SaveGame._this.dataSaveDetail.ActionPlay);
+            Assert.Equal(Firebase_Data.StateInfo.COMPLETE, Firebase_Data.Instance._stateLoadFriend);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, LocalFriendList.Instance._saveDetail._listFriend.Where(f => !f._localFriend).Select(f => f._Name));
+            Play.ToMenu(b);
+        }
     }
 
 }

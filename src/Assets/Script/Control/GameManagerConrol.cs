@@ -111,7 +111,6 @@ public class GameManagerConrol : MonoBehaviour
 
             case 5:
                 LoadingControl.Instance.AddStatePercent(23, true);
-                LocalFriendList.Instance.Load();
                 CoinPool._this.Init();
                 TrophyManager._this.Init();
                 SaveGame._this.dataSaveDetail._dayLogin.SetDayLogin();

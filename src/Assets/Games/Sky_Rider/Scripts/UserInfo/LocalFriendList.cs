@@ -15,6 +15,7 @@ public class LocalFriendList : MonoBehaviour
         Instance = this;
         _saveDetail = new SaveDetail();
         SavePath = Application.persistentDataPath + "/friendlist.data";
+        Load();
     }
     public void SortTopScore()
     {
