@@ -265,6 +265,7 @@ public class Firebase_Storage : MonoBehaviour
                 case 2:
                     UploadSave();
                     SetState(10);
+                    _syncComplete = true;
                     break;
                 case 3:
                     resultSyn = SaveGame._this.CheckSyn(SaveGame._this._serverData, SaveGame._this.dataSaveDetail);

@@ -175,4 +175,13 @@ public class SocialTests
         }
     }
 
+    [Fact]
+    public void A_first_sign_in_completes_its_sync_without_waiting_for_the_time_out()
+    {
+        Play.ToMenu(Device(Play.NewFolder(), "u1", "Alice"));
+        SignIn();
+        Assert.True(Firebase_Storage.Instance._syncComplete);
+        Assert.False(SocialController.Instance._isProcessing);
+        Assert.False(LoadingMini.Instance._canvas.gameObject.activeSelf);
+    }
 }
