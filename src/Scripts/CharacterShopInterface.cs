@@ -240,9 +240,9 @@ public class CharacterShopInterface : MonoBehaviour
                             else
                             {
                                 _strPrice.text = "Purchase Shard";
-                                int salePrice = remainShard * HudWeeklySaveOff.GetPrice(index, shard.coin_per_shard);
-                                if (salePrice < remainShard * shard.coin_per_shard)
-                                    SetSaveOff(remainShard * shard.coin_per_shard, salePrice);
+                                int price = remainShard * shard.coin_per_shard, salePrice = remainShard * HudWeeklySaveOff.GetPrice(index, shard.coin_per_shard);
+                                if (salePrice < price)
+                                    SetSaveOff(price, salePrice);
                                 _btBuy.gameObject.SetActive(true);
                                 _btCollect.gameObject.SetActive(false);
                             }
