@@ -427,7 +427,7 @@ public class HudPetShop : BaseHUDScreen
 
     public void OnClickAvatar()
     {
-        if (!_isAddMany)
+        if (!_isAddMany && !_isPlayEffect)
         {
             int minIndex = 0;
             float distToMouse = Vector3.Distance(Input.mousePosition, _avatarPanel._listAvatar[minIndex].transform.position);
