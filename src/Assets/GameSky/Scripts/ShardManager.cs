@@ -239,9 +239,9 @@ public class ShardManager : MonoBehaviour
     public void RefreshShardChestData()
     {
         List<SaveGame.ShardSpawn> listShardRemove = new List<SaveGame.ShardSpawn>();
-        if (SaveGame._this.dataSaveDetail._listShardSpawn != null)
+        if (SaveGame._this.dataSaveDetail._listShardChest != null)
         {
-            foreach (SaveGame.ShardSpawn shardSpawn in SaveGame._this.dataSaveDetail._listShardSpawn)
+            foreach (SaveGame.ShardSpawn shardSpawn in SaveGame._this.dataSaveDetail._listShardChest)
             {
                 if (IsFullShard(shardSpawn._charIndex))
                 {
@@ -255,7 +255,7 @@ public class ShardManager : MonoBehaviour
         }
         foreach (SaveGame.ShardSpawn shardremove in listShardRemove)
         {
-            SaveGame._this.dataSaveDetail._listShardSpawn.Remove(shardremove);
+            SaveGame._this.dataSaveDetail._listShardChest.Remove(shardremove);
         }
         listShardRemove.Clear();
 
@@ -271,7 +271,8 @@ public class ShardManager : MonoBehaviour
             if (IsValidChestShard(row.id)
                 && !IsFullShard(row.id)
                 && !IsOwnedChar(row.id)
-                && !IsHaveThisRarity(toRarity(row.rarity))
+                && (SaveGame._this.dataSaveDetail._listShardChest == null
+                    || !SaveGame._this.dataSaveDetail._listShardChest.Exists(x => x._rarity == toRarity(row.rarity)))
                 && toRarity(row.rarity) == SaveGame.ShardSpawn.enumRarity.legendary)
             {
                 SaveGame.ShardSpawn shardSpawn = new SaveGame.ShardSpawn();
@@ -327,11 +328,11 @@ public class ShardManager : MonoBehaviour
         {
             double percent = 0;
             float rand = Random.Range(0, 100);
-            for (int j = 0; j < SaveGame._this.dataSaveDetail._listShardSpawn.Count; j++)
+            for (int j = 0; j < SaveGame._this.dataSaveDetail._listShardChest.Count; j++)
             {
                 if (rand < 100)
                 {
-                    ShardLoot _temp = output.Find(x => x.charIndex == SaveGame._this.dataSaveDetail._listShardSpawn[j]._charIndex);
+                    ShardLoot _temp = output.Find(x => x.charIndex == SaveGame._this.dataSaveDetail._listShardChest[j]._charIndex);
                     if (_temp != null)
                     {
                         _temp.num = _temp.num + 1;
@@ -339,7 +340,7 @@ public class ShardManager : MonoBehaviour
                     else
                     {
                         ShardLoot shardLoot = new ShardLoot();
-                        shardLoot.charIndex = SaveGame._this.dataSaveDetail._listShardSpawn[j]._charIndex;
+                        shardLoot.charIndex = SaveGame._this.dataSaveDetail._listShardChest[j]._charIndex;
                         shardLoot.num = 1;
                         output.Add(shardLoot);
                     }
