@@ -12,6 +12,7 @@ public class LoadingMini : MonoBehaviour, IPointerClickHandler
     public Text _text;
     public bool _isLoading;
     public bool _isTrackingAds;
+    private bool _pendingOut;
 
     void Awake ()
     {
@@ -41,6 +42,10 @@ public class LoadingMini : MonoBehaviour, IPointerClickHandler
         {
             PlayOut ();
         }
+        else
+        {
+            _pendingOut = true;
+        }
     }
 
     public void OnPointerClick (PointerEventData eventData)
@@ -50,10 +55,16 @@ public class LoadingMini : MonoBehaviour, IPointerClickHandler
     void PlayIn ()
     {
         _isLoading = true;
+        _pendingOut = false;
         _canvas.alpha = 0;
         _canvas.DOFade (1, 0.3f).OnComplete (() =>
         {
             _isLoading = false;
+            if (_pendingOut)
+            {
+                _pendingOut = false;
+                PlayOut ();
+            }
         });
     }
 
