@@ -221,11 +221,13 @@ public class GameManagerConrol : MonoBehaviour
                             {
                                 SaveGame._this.dataSaveDetail._signInGoogle = true;
                                 LoadingControl.Instance.AddStatePercent(40, true);
+                                newStep = false;
                                 SetState(40);
                             }
                             else
                             {
                                 LoadingControl.Instance.AddStatePercent(40, true);
+                                newStep = false;
                                 SetState(40);
                             }
                         });
@@ -233,6 +235,7 @@ public class GameManagerConrol : MonoBehaviour
                     else
                     {
                         LoadingControl.Instance.AddStatePercent(40, true);
+                        newStep = false;
                         SetState(40);
                     }
                 }
@@ -297,7 +300,11 @@ public class GameManagerConrol : MonoBehaviour
                 }
                 else if (FBController.Instance._stateLogin == SocialController.StateLogin.LOGIN)
                 {
-
+                    if (SocialController.Instance.CheckTimeOut())
+                    {
+                        LoadingControl.Instance.AddStatePercent(80, true);
+                        SetState(80);
+                    }
                 }
                 else
                 {
@@ -1033,7 +1040,10 @@ public class GameManagerConrol : MonoBehaviour
                 {
                     if (!_specialEventCheck2)
                     {
-                        HudController.Instance._hudWeeklyEvent.ConfigValue();
+                        if (HudController.Instance._hudWeeklyEvent != null)
+                        {
+                            HudController.Instance._hudWeeklyEvent.ConfigValue();
+                        }
 
                         _specialEventCheck2 = true;
                     }
