@@ -15,7 +15,10 @@ namespace Tile
             this._dictionaryClassName = new Dictionary<string, int>();
             for (int i = 0; i < this._listTile.Length; i++)
             {
-                this._dictionaryClassName.Add(this._listTile[i].Name, i);
+                if (!this._dictionaryClassName.ContainsKey(this._listTile[i].Name))
+                {
+                    this._dictionaryClassName.Add(this._listTile[i].Name, i);
+                }
             }
         }
 
