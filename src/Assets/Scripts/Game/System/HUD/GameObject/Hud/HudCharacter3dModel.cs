@@ -79,10 +79,12 @@ public class HudCharacter3dModel : MonoBehaviour
 
         ModelObject.localPosition = PetModel.Position;
         ModelObject.localEulerAngles = PetModel.Position;
-        for (int i = 0; i < PetModel._render.materials.Length; i++)
+        Material[] petMats = PetModel._render.materials;
+        for (int i = 0; i < petMats.Length; i++)
         {
-            PetModel._render.materials[i] = PetModel._listMat[i];
+            petMats[i] = PetModel._listMat[i];
         }
+        PetModel._render.materials = petMats;
 
         PetModel._anim.Play("idle");
         StartLight();
@@ -138,7 +140,10 @@ public class HudCharacter3dModel : MonoBehaviour
 
         if (MainCharacter._this._stopAnimInShop)
         {
-            this.CharacterModel._animator.speed = 0;
+            if (this.CharacterModel != null)
+            {
+                this.CharacterModel._animator.speed = 0;
+            }
         }
         else
         {
