@@ -257,6 +257,7 @@ public class HudDailyBonus : MonoBehaviour
         HudManager._this.IsEffectDoing = true;
         _isPlayEffect = true;
         _button.GetComponent<CanvasGroup>().alpha = 0;
+        _button.gameObject.SetActive(true);
         _box.anchoredPosition = new Vector2(220, _box.anchoredPosition.y);
         yield return new WaitForSeconds(delay);
         
