@@ -140,8 +140,7 @@ public class HudFreeGift : MonoBehaviour
     {
         while (true)
         {
-            TimeSpan detaltiem = new TimeSpan(0, 0, 1);
-            _timeCoolDown -= detaltiem;
+            _timeCoolDown = SaveGame._this.dataSaveDetail._freeGift._timeNext - DateTime.Now;
             
             if (SaveGame._this.dataSaveDetail._freeGift._state == SaveGame.FreeGift.Status.COOL_DOWN)
             {
