@@ -152,9 +152,20 @@ public class HudSettingNew : BaseHUDScreen
         }
     }
 
+    private RectTransform TagRect(Tag tag)
+    {
+        switch(tag){
+            case Tag.Challenge: return _tagChallenge.GetComponent<RectTransform>();
+            case Tag.TopRun: return _tagTopRun.GetComponent<RectTransform>();
+            default: return _tagSetting.GetComponent<RectTransform>();
+        }
+    }
+
     IEnumerator PlayIn(RectTransform rect, CanvasGroup canvas, DirecMove direc)
     {
         yield return new WaitForSeconds(0.2f);
+        if (rect != TagRect(_tag)) yield break;
+        LeanTween.cancel(rect.gameObject);
         rect.gameObject.SetActive(true);
         switch(_tag){
             case Tag.Challenge: {
@@ -186,6 +197,7 @@ public class HudSettingNew : BaseHUDScreen
     }
     IEnumerator PlayOut(RectTransform rect, CanvasGroup canvas, DirecMove direc)
     {
+        LeanTween.cancel(rect.gameObject);
         int posX = 300;
         if (direc == DirecMove.Right_To_Left)
         {
@@ -199,6 +211,6 @@ public class HudSettingNew : BaseHUDScreen
         LeanTween.alphaCanvas(canvas, 0, 0.5f).setEase(LeanTweenType.easeOutQuad);
 
         yield return new WaitForSeconds(0.5f);
-        rect.gameObject.SetActive(false);
+        if (rect != TagRect(_tag)) rect.gameObject.SetActive(false);
     }
 }
