@@ -117,6 +117,16 @@ public class QuestTests
     }
 
     [Fact]
+    public void The_timed_trophy_challenge_shows_its_trophies_and_minutes()
+    {
+        Start(() => Data.currentQuestGroup = 5); // the design's group 6: score_01, hit_sandfall_1, trophy_06
+        Run(coins: 0);
+        Game.Tap("HudController", "OnButtonPauseClick");
+        Game.Frames(30);
+        Assert.Equal("Collect 5 trophies within 10 minutes", Challenges.QuestHudManagerChallenge.listQuestHud[2].text.text);
+    }
+
+    [Fact]
     public void Pausing_shows_the_challenges_with_the_runs_progress_and_tapping_resumes_the_run_a_quest_not_met_stays_open()
     {
         Start();

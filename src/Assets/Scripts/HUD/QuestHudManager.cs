@@ -174,7 +174,7 @@ public class QuestHudManager : MonoBehaviour
                 }
                 else
                 {
-                    stringBuilder.AppendFormat(questType.quest_description, questDesign.value);
+                    stringBuilder.AppendFormat(questType.quest_description, questDesign.value, questDesign.value_2);
                     float percent = GetPercentComplete(type, questDesign.value);
 
                     if (isPause)
