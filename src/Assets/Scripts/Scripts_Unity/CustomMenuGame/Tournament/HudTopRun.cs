@@ -267,8 +267,9 @@ public class HudTopRun : BaseHUDScreen {
 		if (www.isDone && www.bytesDownloaded > 0) {
 
 			try {
-				if (www.texture != null) {
-					avatar.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2 (0.5f, 0.5f));
+				Texture2D tex = www.texture;
+				if (tex != null) {
+					avatar.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2 (0.5f, 0.5f));
 				} else {
 					if (GameManagerConrol.Instance._defaultAvatarSprite != null) {
 						avatar.sprite = GameManagerConrol.Instance._defaultAvatarSprite;
