@@ -5,7 +5,7 @@ public class TrophyMagnet : MonoBehaviour
 	public SphereCollider _sphereCollider;
 	public float _radius = 0.5f;
 	public void SetTrophyMagnet(float rad){
-		_sphereCollider.radius = _radius;
+		_sphereCollider.radius = rad;
 	}
 
 }
