@@ -1,4 +1,4 @@
-// Stand-in for the Firebase app SDK and its tasks (Firebase: FirebaseApp, AppOptions, DependencyStatus, FirebaseException), written from the game's calls; the cloud is a local folder (CloudStore.Folder).
+// Stand-in for the Firebase app SDK and its tasks (Firebase: FirebaseApp, AppOptions, DependencyStatus, FirebaseException; Firebase.Extensions: ContinueWithOnMainThread), written from the game's calls; the cloud is a local folder (CloudStore.Folder).
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -89,5 +89,14 @@ namespace Firebase
         }
 
         public new Task ContinueWith(Action<Task> continuation) => CloudStore.Later(() => continuation(this));
+    }
+}
+
+namespace Firebase.Extensions
+{
+    // The stand-in's ContinueWith already runs on the main thread, at the next frame.
+    public static class TaskExtension
+    {
+        public static Task ContinueWithOnMainThread<T>(this FirebaseTask<T> task, Action<Task<T>> continuation) => task.ContinueWith(continuation);
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Firebase;
 using Firebase.Analytics;
 using Firebase.Database;
+using Firebase.Extensions;
 using UnityEngine;
 
 public class Firebase_Data : MonoBehaviour
@@ -220,6 +221,7 @@ public class Firebase_Data : MonoBehaviour
             }catch(System.Exception e)
             {
                 Debug.Log("UwU: " + e);
+                _stateLoadMe = StateInfo.ERROR;
             }
         });
 
@@ -241,7 +243,7 @@ public class Firebase_Data : MonoBehaviour
         Debug.Log("<== Firebase Date ==> Get Friend ID: " + fbID);
         _stateLoadFriend = StateInfo.PROCESSING;
         _stateCurrentLoad = StateInfo.PROCESSING;
-        dbInstance.GetReference("users").OrderByChild(key).EqualTo(fbID).GetValueAsync().ContinueWith(task => {
+        dbInstance.GetReference("users").OrderByChild(key).EqualTo(fbID).GetValueAsync().ContinueWithOnMainThread(task => {
             if (task.IsFaulted || task.IsCanceled)
             {
                 Debug.Log("@@@@ GetFriendInfo the error...");
@@ -272,6 +274,8 @@ public class Firebase_Data : MonoBehaviour
                     IEnumerable<DataSnapshot> dataList = snapshot.Children;
                     IEnumerator<DataSnapshot> enumerator = dataList.GetEnumerator();
                     enumerator.MoveNext();
+                    try
+                    {
                     IDictionary dict  = (IDictionary)enumerator.Current.Value;
                     Debug.Log("<== TASK COMPLETE ==> Get Friend INFO: " + dict.ToString());
                     user._Auth_ID = dict["_Auth_ID"].ToString();
@@ -282,6 +286,11 @@ public class Firebase_Data : MonoBehaviour
                     user.UpdateScore(double.Parse(dict["_Score"].ToString()));
                     user._localFriend = false;
                     LocalFriendList.Instance.AddFriend(user);
+                    }
+                    catch (System.Exception e)
+                    {
+                        Debug.Log("<== Get Friend INFO failed ==> " + e);
+                    }
                     _stateLoadFriend = StateInfo.SUCCESS;
                     _stateCurrentLoad = StateInfo.SUCCESS;
                     if(LocalFriendList.Instance._saveDetail._indexFriend < FBController.Instance._friendList.Count - 1)
