@@ -814,7 +814,7 @@ public class SegmentManager : MonoBehaviour
             SpawnNextRoad(false);
             if (MainCharacter._this.stateHeadStart == 1 && !IsHighQuality())
             {
-                CachedRoadSpawn += oldCached + 3;
+                CachedRoadSpawn = oldCached + 3;
                 countResetLimit = 2;
             }
             if (countResetLimit > 0)
