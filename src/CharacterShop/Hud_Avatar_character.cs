@@ -203,12 +203,13 @@ public class HudAvatarCharacter : MonoBehaviour
 
     public void ChangeAvatarCharacterChoosing(int indexChar, int skin, bool first)
     {
+        int cursorIndex = -1;
         for (int i = 0; i < _listAvatar.Count; i++)
         {
             if (_listAvatar[i]._index == indexChar)
             {
                 _listAvatar[i]._img.sprite = HudDancer.Instance.SetSpriteAvatar(indexChar, skin);
-                SetCursor(i, first);
+                cursorIndex = i;
             }
             if (SaveGame._this.dataSaveDetail.listCharacterShop[_listAvatar[i]._index].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
             {
@@ -220,6 +221,10 @@ public class HudAvatarCharacter : MonoBehaviour
                 _listAvatar[i]._lock.gameObject.SetActive(value: false);
                 _listAvatar[i]._img.material = null;
             }
+        }
+        if (cursorIndex >= 0)
+        {
+            SetCursor(cursorIndex, first);
         }
     }
 
