@@ -242,7 +242,27 @@ public class HudCharacterShop : BaseHUDScreen
         });
         LeanTween.alphaCanvas(canvas, 0f, 0.5f).setEase(LeanTweenType.easeOutQuad);
         yield return new WaitForSeconds(0.5f);
-        rect.gameObject.SetActive(value: false);
+        if (rect.gameObject != CurrentTagObject())
+        {
+            rect.gameObject.SetActive(value: false);
+        }
+    }
+
+    private GameObject CurrentTagObject()
+    {
+        switch (_tag)
+        {
+            case Tag.World:
+                return _tagWorld.gameObject;
+            case Tag.Dancer:
+                return _tagDancer.gameObject;
+            case Tag.Felix:
+                return _tagFelix.gameObject;
+            case Tag.Boost:
+                return _tagBoost.gameObject;
+            default:
+                return null;
+        }
     }
 
     public void PlayInTopRect()
