@@ -118,6 +118,19 @@ public class SocialTests
     }
 
     [Fact]
+    public void A_run_passing_every_friend_goes_on()
+    {
+        // The top friends shown in runs: the new player's list of friends (LocalFriendList), all passed by the run's score.
+        Play.ReturningPlayer(d => d._isTopFriend = true);
+        RunTests.StartRun();
+        Game.Tap("EffectInstantGame", "AddFriendChallenge", "true");
+        MainCharacter._this._currentScore = 1e9;
+        Thread check = new Thread(() => Game.Tap("EffectInstantGame", "UpdateCheckFriendChallenge")) { IsBackground = true };
+        check.Start();
+        Assert.True(check.Join(10000), "the friend check never ended");
+    }
+
+    [Fact]
     public void Without_a_user_or_a_network_nobody_is_signed_in()
     {
         // No local user: the login is cancelled and the player stays signed out.

@@ -614,7 +614,7 @@ public class EffectInstantGame : MonoBehaviour
 
     public void UpdateCheckFriendChallenge()
     {
-        if (_friendRank != _currentRank && _currentRank > 0)
+        if (_friendRank != _currentRank && _currentRank > 0 && _friendRank >= 0)
         {
             if(!_isPlayNext)
             {
@@ -642,7 +642,7 @@ public class EffectInstantGame : MonoBehaviour
                                 check = true;
                         }
 
-                    } while (MainCharacter._this.GetCurrentScore() > LocalFriendList.Instance._saveDetail._listFriend[_friendRank]._Score);
+                    } while (_friendRank >= 0 && _friendRank != _currentRank && MainCharacter._this.GetCurrentScore() > LocalFriendList.Instance._saveDetail._listFriend[_friendRank]._Score);
 
                     if (check)
                         SetNextFriend(_friendRank);
