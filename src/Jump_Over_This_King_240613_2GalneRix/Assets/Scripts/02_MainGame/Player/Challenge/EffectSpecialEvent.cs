@@ -101,6 +101,11 @@ public class EffectSpecialEvent : EffectInstant
 
                 _listBoxSmall[i]._collected = false;
             }
+            else
+            {
+                _listBoxSmall[i]._box.gameObject.SetActive(false);
+                _listBoxSmall[i]._collected = true;
+            }
         }
 
     }
