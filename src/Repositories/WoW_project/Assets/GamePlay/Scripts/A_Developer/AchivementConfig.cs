@@ -46,7 +46,10 @@ public class AchivementConfig : MonoBehaviour
             SaveGame._this.dataSaveDetail.listAchivementDetail[index].state = SaveGame.enumQuestState.PreCompete;
             GoogleService._this.ReportAchivement(data.quest_android_id, index, 100, (complete, achieveId, idx, progress) =>
             {
-                SaveGame._this.dataSaveDetail.listAchivementDetail[idx].state = SaveGame.enumQuestState.Complete;
+                if (complete)
+                {
+                    SaveGame._this.dataSaveDetail.listAchivementDetail[idx].state = SaveGame.enumQuestState.Complete;
+                }
             });
         }
     }
