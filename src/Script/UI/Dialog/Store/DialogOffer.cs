@@ -296,7 +296,7 @@ public class DialogOffer : DialogInterface {
 
     private Sprite GetSpriteItem(RewardDesign.RewardPromo type)
     {
-        Sprite _value = new Sprite();
+        Sprite _value = null;
         switch (type)
         {
             case RewardDesign.RewardPromo.Coin:
