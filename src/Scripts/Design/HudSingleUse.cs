@@ -39,6 +39,7 @@ public class HudSingleUse : MonoBehaviour {
 			{
 				this._listPage [i].gameObject.SetActive (true);
 				this._listPage [i].GetComponent<CanvasGroup> ().alpha = 1f;
+				this._listPage [i].anchoredPosition = new Vector2 (0f, this._listPage [i].anchoredPosition.y);
 			} 
 			else 
 			{
