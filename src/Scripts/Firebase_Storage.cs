@@ -16,7 +16,7 @@ public class Firebase_Storage : MonoBehaviour
     private FirebaseStorage storage;
     private StorageReference data_ref;
     public SaveGame.SynResult resultSyn;
-    private int _stateSysn;
+    private volatile int _stateSysn;
     public bool _syncComplete;
     private string savePathBackupBinary;
     private string savePathBackupJson;
@@ -223,8 +223,11 @@ public class Firebase_Storage : MonoBehaviour
             else
             {
                 Firebase_Analytics.Analytics_Firebase_Storage("Download_Success");
-                SetState(3);
                 ReadSaveDate(savePathBackupServer);
+                if (_stateSysn != 100)
+                {
+                    SetState(3);
+                }
             }
 
         });
