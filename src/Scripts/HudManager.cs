@@ -133,12 +133,12 @@ public class HudManager : MonoBehaviour
 
 	public void ConfigQualitySetting(int level)
 	{
+		QualitySettings.SetQualityLevel(level, true);
+
 		if (level >= 5 && SaveGame._this.dataSaveDetail._isShadow == true)
 			QualitySettings.shadows = ShadowQuality.HardOnly;
 		else
 			QualitySettings.shadows = ShadowQuality.Disable;
-
-		QualitySettings.SetQualityLevel(level, true);
 
 		MainCharacter._this.OnChangeQualitySetting();
 		ParticalCloudSmokeManager._this.OnChangeQualitySetting();
@@ -160,12 +160,12 @@ public class HudManager : MonoBehaviour
 			setting = lastQulityType;
 		}
 
+		QualitySettings.SetQualityLevel(setting, true);
+
 		if (setting >= 5 && SaveGame._this.dataSaveDetail._isShadow == true)
 			QualitySettings.shadows = ShadowQuality.HardOnly;
 		else
 			QualitySettings.shadows = ShadowQuality.Disable;
-
-		QualitySettings.SetQualityLevel(setting, true);
 
 		MainCharacter._this.OnChangeQualitySetting();
 		ParticalCloudSmokeManager._this.OnChangeQualitySetting();
@@ -340,12 +340,12 @@ public class HudManager : MonoBehaviour
 
 		if (willCheckCommand)
 		{
-			if (MainTopHud.Instance.GetStateHighScore() >= MainTopHud.StateHighScore.HS_SHOW)
+			if (MainTopHud.Instance.GetStateHighScore() >= MainTopHud.StateHighScore.HS_SHOW && MainTopHud.Instance.GetStateHighScore() < MainTopHud.StateHighScore.HS_NOW)
 			{
 				indexText = UnityEngine.Random.Range(0, GameDesign.Instance._FileDieMessage._SheetAbout_to_reach_highscore.totalData);
 				GameOver1TextDie.text = GameDesign.Instance._FileDieMessage._SheetAbout_to_reach_highscore._propertyDetail[indexText].Text;
 			}
-			else if (MainTopHud.Instance.GetStateHighScore() == MainTopHud.StateHighScore.HS_SHOW)
+			else if (MainTopHud.Instance.GetStateHighScore() == MainTopHud.StateHighScore.HS_NOW)
 			{
 				indexText = UnityEngine.Random.Range(0, GameDesign.Instance._FileDieMessage._SheetBreak_highscore.totalData);
 				GameOver1TextDie.text = GameDesign.Instance._FileDieMessage._SheetBreak_highscore._propertyDetail[indexText].Text;
@@ -1402,10 +1402,10 @@ public class HudManager : MonoBehaviour
 							star = propertyDetail.skin_3;
 							break;
 					}
-				}
-				if (SaveGame._this.dataSaveDetail._star >= star)
-				{
-					retVal = true;
+					if (SaveGame._this.dataSaveDetail._star >= star)
+					{
+						retVal = true;
+					}
 				}
 			}
 		}

@@ -109,6 +109,8 @@ public class RunTests
         JumpToDeath();
         double score = dancer.GetCurrentScore();
         Assert.True(score > 0);
+        // The first run beat the best score (none yet): the death message says so.
+        Assert.Contains(HudManager._this.GameOver1TextDie.text, GameDesign.Instance._FileDieMessage._SheetBreak_highscore._propertyDetail.Select(m => m.Text));
         Assert.True(FramesUntil(() => HudController.Instance._hudResult != null && HudController.Instance._hudResult._strCoin.text == "3"));
         Assert.Equal(score.ToString("n0"), HudController.Instance._hudResult._score.text);
         Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
