@@ -23,7 +23,7 @@ public class PineGameObject : MonoBehaviour {
     }
 
     protected void CreateSingleton<T>(ref T instance, bool isDontDestroyOnUnload = false, bool isDeleteDuplicate = false) where T : class {
-        if (instance == null) {
+        if (instance == null || (instance is UnityEngine.Object unityObject && unityObject == null)) {
             instance = this as T;
             if (isDontDestroyOnUnload) {
                 DontDestroyOnLoad(gameObject);
