@@ -2136,7 +2136,7 @@ public class MainCharacter : MonoBehaviour
 
                     float valueCheckWhileLanding = 5;
                     Vector3 localVelocity = _transform.InverseTransformDirection(velocity);
-                    if (velocity.x < -valueCheckWhileLanding)
+                    if (localVelocity.x < -valueCheckWhileLanding)
                     {
                         /// landing while driving left
                         _varQuestCheck._varQuestLandTrick.countFromTheLeft++;
@@ -2148,7 +2148,7 @@ public class MainCharacter : MonoBehaviour
                             _varQuestCheck._varQuestLandTrick.totalPerfectFromTheLeft++;
                         }
                     }
-                    else if (velocity.x > +valueCheckWhileLanding)
+                    else if (localVelocity.x > +valueCheckWhileLanding)
                     {
                         /// landing while driving right
                         _varQuestCheck._varQuestLandTrick.countFromTheRight++;
