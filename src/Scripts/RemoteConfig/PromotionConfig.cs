@@ -311,7 +311,7 @@ public class PromotionConfig : MonoBehaviour {
 
 	public static string ConvertPrice(string value, int percent)
 	{
-		float a = float.Parse (value) * 100 / (100 - percent);
+		float a = float.Parse (value, System.Globalization.CultureInfo.InvariantCulture) * 100 / (100 - percent);
 		return Math.Round (a, 2).ToString ();
 	}
 	#endregion
