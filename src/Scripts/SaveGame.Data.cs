@@ -410,7 +410,7 @@ public partial class SaveGame
 
         public bool IsEnable()
         {
-            if (_typePromo != PromotionConfig.Promotion.None && DateTime.Now >= _timeEnd) SetDailyFlow();
+            if ((_typePromo != PromotionConfig.Promotion.None || _timeEnd != DateTime.MinValue) && DateTime.Now >= _timeEnd) SetDailyFlow();
             return _state == Status.ACTIVE;
         }
 
