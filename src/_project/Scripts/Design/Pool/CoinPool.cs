@@ -57,6 +57,9 @@ public class CoinPool : MonoBehaviour {
 
     public void DespwawnCoin(CoinObstacle coinObstacle) {
         if (coinObstacle != null) {
+            if (CoinListInActive.Contains(coinObstacle)) {
+                return;
+            }
 			if(CoinListActive.Contains(coinObstacle)) {
 				CoinListActive.Remove(coinObstacle);
 			}
@@ -97,7 +100,7 @@ public class CoinPool : MonoBehaviour {
 		   bool isCollectCompleteFormOfCoin = true;
 		   int count = CoinListActive.Count;
 		   for(int i = count - 1; i >= 0; --i) {
-                if(CoinListActive[i]._currentIndexSegment == coin._currentIndexSegment)
+                if(CoinListActive[i] != coin && CoinListActive[i]._currentIndexSegment == coin._currentIndexSegment)
                 {
                     isCollectCompleteFormOfCoin = false;
                     break;
