@@ -62,6 +62,7 @@ public class CoinEatingEffectManager : MonoBehaviour {
 	IEnumerator PlayPartical(ModelDetail modelDetail) {
 		for(int i = 0;i < modelDetail.listPartical.Length;i++) {
 			modelDetail.listPartical[i].Simulate(0f);
+			modelDetail.listPartical[i].Play();
 		}
 		yield return new WaitForSeconds(3f);
 		modelDetail.Parent.SetActive(false);
