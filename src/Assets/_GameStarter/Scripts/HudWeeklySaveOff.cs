@@ -152,8 +152,7 @@ public class HudWeeklySaveOff : MonoBehaviour
     {
         while (true)
         {
-            TimeSpan detaltiem = new TimeSpan(0, 0, 1);
-            _timeSpan -= detaltiem;
+            _timeSpan = SaveGame._this.dataSaveDetail._weeklyEvent._timeEnd - DateTime.Now;
             if (SaveGame._this.dataSaveDetail._specialEvent._state != SaveGame.SpecialEvent.Status.CLOSE)
             {
                 if (_timeSpan.Hours > 0)

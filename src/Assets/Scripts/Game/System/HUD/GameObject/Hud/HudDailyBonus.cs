@@ -176,8 +176,7 @@ public class HudDailyBonus : MonoBehaviour
         while (true)
         {
             yield return new WaitForSecondsRealtime(1f);
-            TimeSpan detaltiem = new TimeSpan(0, 0, 1);
-            _timeCount -= detaltiem;
+            _timeCount = SaveGame._this.dataSaveDetail.dailyBonus._timeNextBonus - DateTime.Now;
 
             if (SaveGame._this.dataSaveDetail.dailyBonus.stateBonus == SaveGame.DailyBonus.enumStateBonus.Bonus_Lock)
             {
