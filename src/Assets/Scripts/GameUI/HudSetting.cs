@@ -365,6 +365,7 @@ public class HudSetting : BaseHUDScreen
     IEnumerator PlayIn(RectTransform rect, CanvasGroup canvas, int direc)
     {
         yield return new WaitForSeconds(0.2f);
+        canvas.DOKill();
         rect.gameObject.SetActive(true);
         canvas.alpha = 0;
         int posX = -200;

@@ -182,7 +182,10 @@ public class HudShopNew : BaseHUDScreen
         LeanTween.alphaCanvas(canvas, 0f, 0.5f).setEase(LeanTweenType.easeOutQuad);
 
         yield return new WaitForSeconds(0.5f);
-        rect.gameObject.SetActive(false);
+        if (rect != (_tag == Tag.Store ? _tagStore : _tagPromos))
+        {
+            rect.gameObject.SetActive(false);
+        }
     }
 
 }

@@ -569,7 +569,10 @@ public class HudPetShop : BaseHUDScreen
             });
         LeanTween.alphaCanvas(canvas, 0.0f, 0.5f).setEase(LeanTweenType.easeOutQuad);
         yield return new WaitForSeconds(0.5f);
-        rect.gameObject.SetActive(false);
+        if (rect != (_tag == Tag.Felix ? _tagFelix : _tagSkill))
+        {
+            rect.gameObject.SetActive(false);
+        }
         
     }
     

@@ -214,6 +214,7 @@ public class HudTopRun : BaseHUDScreen {
 	{
 		yield return new WaitForSeconds (0.2f);
 
+		canvas.DOKill ();
 		rect.gameObject.SetActive (true);
 		canvas.alpha = 0f;
 
