@@ -28,7 +28,7 @@ namespace Tile
             this.InitDictionary();
         }
 
-        private void FitColliderToChildren(GameObject parentObject, GameObject aaaa)
+        private void FitColliderToChildren(GameObject parentObject, GameObject childrenObject)
         {
             BoxCollider boxCollider = parentObject.GetComponent<BoxCollider>();
             if (boxCollider == null)
@@ -37,7 +37,7 @@ namespace Tile
             }
             Bounds bounds = new Bounds(Vector3.zero, Vector3.zero);
             bool flag = false;
-            MeshRenderer[] componentsInChildren = aaaa.GetComponentsInChildren<MeshRenderer>();
+            MeshRenderer[] componentsInChildren = childrenObject.GetComponentsInChildren<MeshRenderer>();
             foreach (MeshRenderer meshRenderer in componentsInChildren)
             {
                 if (flag)
@@ -52,7 +52,7 @@ namespace Tile
             }
             if (flag)
             {
-                boxCollider.center = bounds.center - aaaa.transform.position;
+                boxCollider.center = bounds.center - childrenObject.transform.position;
                 boxCollider.size = bounds.size;
             }
             else
