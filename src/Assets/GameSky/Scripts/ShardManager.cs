@@ -81,7 +81,7 @@ public class ShardManager : MonoBehaviour
                 SaveGame.ShardSpawn shardSpawn = listShard[rand];
                 if(SaveGame._this.dataSaveDetail._listShardSpawn.Count < MAX_SHARD_COUNT
                     && !SaveGame._this.dataSaveDetail._listShardSpawn.Contains(shardSpawn)
-                    && !IsHaveThisRarity(shardSpawn._rarity))
+                    && !IsHaveThisRarity(shardSpawn._rarity, SaveGame._this.dataSaveDetail._listShardSpawn))
                 {
                     SaveGame._this.dataSaveDetail._listShardSpawn.Add(shardSpawn);
                 }
@@ -125,9 +125,9 @@ public class ShardManager : MonoBehaviour
         return false;
     }
 
-    bool IsHaveThisRarity(SaveGame.ShardSpawn.enumRarity _rarity)
+    bool IsHaveThisRarity(SaveGame.ShardSpawn.enumRarity _rarity, List<SaveGame.ShardSpawn> listShard)
     {
-        foreach (SaveGame.ShardSpawn shardSpawn in SaveGame._this.dataSaveDetail._listShardSpawn)
+        foreach (SaveGame.ShardSpawn shardSpawn in listShard)
         {
             if (shardSpawn._rarity == _rarity)
             {
@@ -272,7 +272,7 @@ public class ShardManager : MonoBehaviour
                 && !IsFullShard(row.id)
                 && !IsOwnedChar(row.id)
                 && (SaveGame._this.dataSaveDetail._listShardChest == null
-                    || !SaveGame._this.dataSaveDetail._listShardChest.Exists(x => x._rarity == toRarity(row.rarity)))
+                    || !IsHaveThisRarity(toRarity(row.rarity), SaveGame._this.dataSaveDetail._listShardChest))
                 && toRarity(row.rarity) == SaveGame.ShardSpawn.enumRarity.legendary)
             {
                 SaveGame.ShardSpawn shardSpawn = new SaveGame.ShardSpawn();
