@@ -78,7 +78,7 @@ public class HudCharacter3dModel : MonoBehaviour
         PetModel.transform.localEulerAngles = Vector3.zero;
 
         ModelObject.localPosition = PetModel.Position;
-        ModelObject.localEulerAngles = PetModel.Position;
+        ModelObject.localEulerAngles = PetModel.Rotation;
         Material[] petMats = PetModel._render.materials;
         for (int i = 0; i < petMats.Length; i++)
         {
