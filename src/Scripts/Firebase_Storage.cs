@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading.Tasks;
 using Firebase;
@@ -160,6 +161,25 @@ public class Firebase_Storage : MonoBehaviour
   
     }
 
+    // A save downloaded from the cloud is read back only as SaveGame's own records and the lists and values they hold.
+    class SaveTypesBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !IsSaveType(type)) throw new SerializationException("Not a save type: " + typeName);
+            return type;
+        }
+
+        static bool IsSaveType(Type type)
+        {
+            if (type.IsArray) return IsSaveType(type.GetElementType());
+            if (type.IsGenericType) return type.Namespace == "System.Collections.Generic" && Array.TrueForAll(type.GetGenericArguments(), IsSaveType);
+            return type.IsPrimitive || type == typeof(string) || type == typeof(DateTime)
+                || type.Assembly == typeof(SaveGame).Assembly && type.FullName.StartsWith(typeof(SaveGame).FullName + "+");
+        }
+    }
+
     void ReadSaveDate(string url)
     {
         if (File.Exists(url))
@@ -184,6 +204,7 @@ public class Firebase_Storage : MonoBehaviour
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveTypesBinder();
                 FileStream file = File.Open(url, FileMode.Open);
                 SaveGame.DataSaveDetail _dataSaveDetailOld = (SaveGame.DataSaveDetail)bf.Deserialize(file);
                 SaveGame._this._serverData = SaveGame._this.ConvertFromOldToNew(_dataSaveDetailOld);   
