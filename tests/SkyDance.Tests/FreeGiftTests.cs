@@ -198,17 +198,14 @@ public class FreeGiftTests
     }
 
     // The event's last road (SegmentManager._roadEndSpecial) ends the run at its EndSpecial trigger: the big coins met
-    // on the road are paid, then the chests reached (all three) open one by one, doubled by a watched ad or taken plain.
-    [Fact]
-    public void Event_run_ends_on_its_last_road_and_its_chests_pay_doubled_by_an_ad_or_plain()
+    // on the road are offered first.
+    static Game.Options RunTheEventToItsEnd(Action<SaveGame.DataSaveDetailNew> prize)
     {
         Game.Options o = ReturningPlayer(d =>
         {
             d._listWorld[0]._unlockArea[0] = true;
             d._specialEvent.IsEnable();
-            var prize = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetEvent_Line._propertyDetail[d._specialEvent._week];
-            if (prize.character_id == -1) d._listPet[prize.pet_id]._state = SaveGame.Pets.enumPetState.bough; // the week's prize owned:
-            else d.listCharacterShop[prize.character_id].state = SaveGame.CharacterShop.enumCharacterShopState.bough; // chests pay from their tables
+            prize(d);
         });
         Game.Tap("HudWeeklyEven", "OnButtonClick");
         Game.Frames(60);
@@ -227,6 +224,31 @@ public class FreeGiftTests
         Collider end = road.GetComponentsInChildren<Collider>().First(c => c.CompareTag("EndSpecial"));
         typeof(MainCharacter).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainCharacter._this, new object[] { end });
         Assert.True(FramesUntil(() => HudController.Instance._hudOpenReward != null));
+        return o;
+    }
+
+    static void OpenEventChest(HudOpenReward reward)
+    {
+        Assert.True(FramesUntil(() => reward._btOpen.interactable));
+        Game.Tap("HudOpenReward", "OnButtonOpen");
+        Assert.True(FramesUntil(() => reward._animChest.lastPlayed == "open"));
+        Game.Tap("EventOpenChest", "EnablePartical");
+        Game.Frames(10);
+        Game.Tap("EventOpenChest", "EndOpen");
+    }
+
+    static object Get(HudOpenReward reward, string field) => typeof(HudOpenReward).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
+
+    // The big coins are paid, then the chests reached (all three) open one by one, doubled by a watched ad or taken plain.
+    [Fact]
+    public void Event_run_ends_on_its_last_road_and_its_chests_pay_doubled_by_an_ad_or_plain()
+    {
+        Game.Options o = RunTheEventToItsEnd(d =>
+        {
+            var prize = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetEvent_Line._propertyDetail[d._specialEvent._week];
+            if (prize.character_id == -1) d._listPet[prize.pet_id]._state = SaveGame.Pets.enumPetState.bough; // the week's prize owned:
+            else d.listCharacterShop[prize.character_id].state = SaveGame.CharacterShop.enumCharacterShopState.bough; // chests pay from their tables
+        });
         HudOpenReward reward = HudController.Instance._hudOpenReward;
         Assert.Equal(HudController.TypeOpenChest._Big_coin, HudController.Instance._typeOpenChest);
         int bigCoins = MainCharacter._this._numBigCoin;
@@ -235,20 +257,14 @@ public class FreeGiftTests
         Game.Tap("HudOpenReward", "OnButtonContinue");
         Assert.Equal(100 * bigCoins, Data.currentCoin);
 
-        object Get(string field) => typeof(HudOpenReward).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
         foreach (string take in new[] { "OnButtonDouble", "OnButtonNoThanks", "OnButtonDouble" }) // the normal, hard and insane chests
         {
-            Assert.True(FramesUntil(() => reward._btOpen.interactable));
-            Game.Tap("HudOpenReward", "OnButtonOpen");
-            Assert.True(FramesUntil(() => reward._animChest.lastPlayed == "open"));
-            Game.Tap("EventOpenChest", "EnablePartical");
-            Game.Frames(10);
-            Game.Tap("EventOpenChest", "EndOpen");
+            OpenEventChest(reward);
             Assert.True(FramesUntil(() => reward._rectButtonDouble.GetComponent<CanvasGroup>().interactable)); // the double offer
-            var type = (HudOpenReward.TypeReward)Get("_typeReward");
+            var type = (HudOpenReward.TypeReward)Get(reward, "_typeReward");
             Func<double> saved = () => JObject.FromObject(Data)[type switch { HudOpenReward.TypeReward._Coin => "currentCoin", HudOpenReward.TypeReward._Star => "_star",
                 HudOpenReward.TypeReward._Slow => "_numTimeShift", HudOpenReward.TypeReward._CoinMagnet => "_numActiveCoin", _ => "_numHeadStart" }].Value<double>();
-            double before = saved(), value = (float)Get("_valueReward") * (take == "OnButtonDouble" ? 2 : 1);
+            double before = saved(), value = (float)Get(reward, "_valueReward") * (take == "OnButtonDouble" ? 2 : 1);
             Game.Tap("HudOpenReward", take); // the ad is shown and watched, the reward doubled / no thanks: taken as it is
             Game.Frames(60);
             if (take == "OnButtonDouble") Game.Tap("HudOpenReward", "OnButtonContinue");
@@ -258,6 +274,50 @@ public class FreeGiftTests
         Assert.True(FramesUntil(() => HudController.Instance.GetLastScreenStatus() == HudController.ScreenStatus._MAINMENU && !HudController.Instance._isPlayGame));
         Assert.Null(HudController.Instance._hudOpenReward);
         Assert.Equal(Data.currentCoin, (double)JObject.Parse(File.ReadAllText(Path.Combine(o.DataFolder, "savegame.json")))["currentCoin"]);
+    }
+
+    // Each roll at its lowest: every event chest draws the week's dancer, and the fewest shards its mode gives.
+    class LowestRolls : System.Random
+    {
+        public override int Next(int min, int max) => min;
+    }
+
+    // An event chest that draws the week's locked dancer adds the shards it rolls; the dancer unlocks once they complete it.
+    [Fact]
+    public void Event_chest_unlocks_the_weeks_dancer_only_when_its_rolled_shards_complete_it()
+    {
+        const int dancer = 25; // the prize of week 0
+        int shards = 0;
+        RunTheEventToItsEnd(d =>
+        {
+            shards = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_shard._propertyDetail[dancer].shard;
+            d._specialEvent._week = 0;
+            d.listCharacterShop[dancer].currentShard = shards - 3;
+        });
+        HudOpenReward reward = HudController.Instance._hudOpenReward;
+        Game.Frames(60);
+        Game.Tap("HudOpenReward", "OnButtonContinue"); // the big coins
+        FieldInfo rng = typeof(UnityEngine.Random).GetField("rng", BindingFlags.Static | BindingFlags.NonPublic);
+        object random = rng.GetValue(null);
+        rng.SetValue(null, new LowestRolls());
+        try
+        {
+            OpenEventChest(reward); // the normal chest: 1 shard
+            Assert.True(FramesUntil(() => reward._rectResult.gameObject.activeSelf));
+            Assert.Equal(HudOpenReward.TypeReward._ShardChar, Get(reward, "_typeReward"));
+            Assert.Equal(1f, Get(reward, "_valueReward"));
+            Assert.True(FramesUntil(() => !(bool)Get(reward, "_playingEffect")));
+            Game.Tap("HudOpenReward", "OnButtonContinue");
+            Assert.True(FramesUntil(() => Data.listCharacterShop[dancer].currentShard == shards - 2));
+
+            OpenEventChest(reward); // the hard chest: 2 shards complete the dancer
+            Assert.True(FramesUntil(() => reward._rectResult.gameObject.activeSelf));
+            Assert.Equal(HudOpenReward.TypeReward._UnlockChar, Get(reward, "_typeReward"));
+        }
+        finally
+        {
+            rng.SetValue(null, random);
+        }
     }
 
     [Fact]

@@ -1317,6 +1317,8 @@ public class HudOpenReward : MonoBehaviour
 			else if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].state == SaveGame.CharacterShop.enumCharacterShopState.Lock)
 			{
 				GameDesign.FileSkyDance_Character.SheetCharacter_shard.PropertyDetail propertyDetail3 = GameDesign.Instance._FileSkyDance_Character._SheetCharacter_shard._propertyDetail[_indexChar];
+				var propertyDetail2 = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetParameter._propertyDetail[_modeEvent];
+				_valueReward = UnityEngine.Random.Range(propertyDetail2.min_shard, propertyDetail2.max_shard);
 				if (SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].currentShard + _valueReward >= propertyDetail3.shard)
 				{
 					SaveGame._this.dataSaveDetail.listCharacterShop[_indexChar].currentShard = propertyDetail3.shard;
@@ -1326,9 +1328,7 @@ public class HudOpenReward : MonoBehaviour
                 }
                 else
                 {
-                    var propertyDetail2 = GameDesign.Instance._FileSkyDance_WeeklyTreasureHunt._SheetParameter._propertyDetail[_modeEvent];
                     _typeReward = TypeReward._ShardChar;
-                    _valueReward = UnityEngine.Random.Range(propertyDetail2.min_shard, propertyDetail2.max_shard);
 					_indexSkin = 0;
 
 					GameDesign.FileSkyDance_Character.SheetCharacter.PropertyDetail pro = GameDesign.Instance._FileSkyDance_Character._SheetCharacter._propertyDetail[_indexChar];
